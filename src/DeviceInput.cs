@@ -66,7 +66,7 @@ public class DeviceInput : MonoBehaviour {
 						if (!menu.switchDisabled) {
 							if (DimensionSwitch.current_switch_coolOff <= 0f) {
 								if (PlayerAliveState.player_alive_state != ALIVE_STATE.DEAD) {
-									if (GamePlayState.gameplay_state == GAMEPLAY_STATE.PLAYING) {
+									if (GamePlayState.gameplay_state == GamePlayState.GAMEPLAY_STATE.RUNNING) {
 										InputStates.input_type_state = InputStates.INPUT_TYPE.SWITCH;
 									}
 								}
@@ -79,7 +79,7 @@ public class DeviceInput : MonoBehaviour {
 					if (!menu.switchDisabled) {
 						if (DimensionSwitch.current_switch_coolOff <= 0f) {
 							if (PlayerAliveState.player_alive_state != ALIVE_STATE.DEAD) {
-								if (GamePlayState.gameplay_state == GAMEPLAY_STATE.PLAYING) {
+								if (GamePlayState.gameplay_state == GamePlayState.GAMEPLAY_STATE.RUNNING) {
 									InputStates.input_type_state = InputStates.INPUT_TYPE.SWITCH;
 								}
 							}

@@ -79,7 +79,7 @@ public class PlayerDimensionSwitch : MonoBehaviour
             AchievementManager.Instance.IncrementStatAsync(
                 AchievementDefinition.SwitchDimension,
                 1,
-                singlePlay: false
+                commit: false
             );
         }
 

@@ -365,7 +365,7 @@ public class SaveLoadManager
                         // Here continue skips only this line and moves to the next one.
                         continue;
                     }
-                    if (!new ObstacleBuilder(obstacleType, (WORLD_DIMENSION)data.dimension,  sceneData.levelNumber.row, isRuntime).BuildObstacle(data.Position, isEditMode: false))
+                    if (!new ObstacleBuilder(obstacleType, (WORLD_DIMENSION)data.dimension,  sceneData.levelNumber.row, isRuntime).BuildObstacle(data.Position, manualSwitch: false))
                     {
                         Debug.Log("Failed to load an obstacle");
                     }
@@ -419,9 +419,9 @@ public class SaveLoadManager
                 (int)data.width, (int)data.height, data.Position, platformType,
                 (WORLD_DIMENSION) data.dimension, world,
                 false, true, false,
-                isRuntime, reset: false);
+                isRuntime, switchOnStart: false);
 
-            if (builder.CreateNewPlatform(recycleLovers: !needsDisable))
+            if (builder.CreateNewPlatform(loadAssets: !needsDisable))
             {
                 GameObject platform = builder.CreatedPlatform;
                 if (platform != null && platform.GetComponent<DimensionSwitcher>())

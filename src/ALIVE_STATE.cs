@@ -1,0 +1,7 @@
+public enum ALIVE_STATE
+{
+    UNSET,
+    SPAWNED,
+    ALIVE,
+    DEAD
+}

@@ -1,0 +1,6 @@
+public enum LEVEL_FILE_STATE
+{
+    INVALID,
+    EMPTY,
+    IN_PROGRESS
+}

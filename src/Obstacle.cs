@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Put on spikes by ObstacleBuilder. Touching one tells every listener that the player hit an
+/// obstacle.
+/// </summary>
+public class Obstacle : MonoBehaviour
+{
+    /// <summary>
+    /// Static, so listeners hear touches from every obstacle in the scene.
+    /// </summary>
+    public static UnityEvent player_collide_with_obstacle_event = new UnityEvent();
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (!other.CompareTag("Player")) { return; }
+        player_collide_with_obstacle_event.Invoke();
+    }
+}

@@ -1,0 +1,12 @@
+public enum PowerUpType
+{
+    HighJump,
+    LongJump,
+    SpeedBoost,
+    Invincible,
+    CoinMagnet,
+    LowGravity,
+    Shield,
+    SlowFall,
+    SmallPug
+}
