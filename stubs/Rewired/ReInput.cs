@@ -2,12 +2,13 @@
 // whose actions the host drives through HostPress/HostHold/HostRelease, and the controller list
 // (keyboard always present, joysticks added by HostConnect) with its connection events.
 using System;
+using UnityEngine;
 
 namespace Rewired
 {
     public static class ReInput
     {
-        private static readonly Player player0 = new Player();
+        private static Player player0 = new Player();
 
         public static bool isReady => true;
 
@@ -58,7 +59,7 @@ namespace Rewired
                     throw new ArgumentException("unknown controller kind: " + kind);
             }
             player0.controllers.lastActive = controller;
-            ControllerConnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(controller));
+            Raise(ControllerConnectedEvent, new ControllerStatusChangedEventArgs(controller));
         }
 
         // Host: the last connected joystick leaves (nothing happens when only the keyboard is left).
@@ -71,9 +72,33 @@ namespace Rewired
             }
             Joystick joystick = helper.Joysticks[helper.joystickCount - 1];
             var args = new ControllerStatusChangedEventArgs(joystick);
-            ControllerPreDisconnectEvent?.Invoke(args);
+            Raise(ControllerPreDisconnectEvent, args);
             helper.RemoveJoystick(joystick);
-            ControllerDisconnectedEvent?.Invoke(args);
+            Raise(ControllerDisconnectedEvent, args);
+        }
+
+        // Host: back to the start (one player, keyboard only, no actions, no listeners), for a
+        // fresh run in the same process after the engine's Reset.
+        public static void HostReset()
+        {
+            player0 = new Player();
+            ControllerConnectedEvent = null;
+            ControllerPreDisconnectEvent = null;
+            ControllerDisconnectedEvent = null;
+        }
+
+        // Each listener runs as game code does under the engine: an exception is logged and the
+        // other listeners still run.
+        private static void Raise(Action<ControllerStatusChangedEventArgs> handlers, ControllerStatusChangedEventArgs args)
+        {
+            if (handlers == null)
+            {
+                return;
+            }
+            foreach (Action<ControllerStatusChangedEventArgs> handler in handlers.GetInvocationList())
+            {
+                Engine.GuardPublic(() => handler(args));
+            }
         }
     }
 }

@@ -81,6 +81,7 @@ namespace UnityEngine
         // ---- registry ----
         internal static void Register(GameObject go) { objects.Add(go); }
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(g => !g.destroyed).ToList();
+        public static GameObject[] ActiveRoots() => ActiveObjects().Where(g => g.transform.parent == null).ToArray();
         internal static IEnumerable<GameObject> ActiveObjects() => objects.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
 
         internal static GameObject Find(string path)
