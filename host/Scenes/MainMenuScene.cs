@@ -88,8 +88,4 @@ public static partial class Scenes
         return panel.Add<ControllerIconSwapper>(("XboxController", Set("Xbox")), ("PlaystationController", Set("Playstation")),
             ("SwitchController", Set("Switch")), ("DefaultController", Set("Default")), ("KeyboardAndMouse", Set("KeyboardAndMouse")));
     }
-
-    static void Play() { Kit.MainCamera(); }
-
-    static void Credits() { Kit.MainCamera(); }
 }
