@@ -64,6 +64,7 @@ namespace UnityEngine
         /// <summary>Starts the game as the player does: the load-time initialisers, then the first scene.</summary>
         public static void Boot(Assembly game, string firstScene)
         {
+            System.Threading.SynchronizationContext.SetSynchronizationContext(FrameContext.Instance);
             RunInitialisers(game, RuntimeInitializeLoadType.BeforeSceneLoad);
             LoadScene(firstScene);
             FinishSceneLoad();
@@ -516,6 +517,7 @@ namespace UnityEngine
                 Guard(() => Physics2D.Step(FrameTime));
             }
             Broadcast("Update");
+            FrameContext.Instance.Drain();
             RunCoroutines(false);
             RunInvokes();
             Broadcast("LateUpdate");
@@ -541,6 +543,20 @@ namespace UnityEngine
             scenes.Clear(); sceneOrder.Clear(); pendingScene = null; pendingOperation = null; QuitRequested = false;
             Time.Reset(); fixedAccumulator = 0; SceneManager.ClearHandlers(); Input.Reset();
             ActiveScene = new Scene("", -1); SceneForNewObjects = ActiveScene;
+        }
+    }
+
+    /// <summary>As Unity's: an await in game code resumes on the main thread, during the next frame.</summary>
+    sealed class FrameContext : System.Threading.SynchronizationContext
+    {
+        public static readonly FrameContext Instance = new FrameContext();
+        readonly System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)> queue = new System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)>();
+        public override void Post(System.Threading.SendOrPostCallback d, object state) { queue.Enqueue((d, state)); }
+        public override void Send(System.Threading.SendOrPostCallback d, object state) { d(state); }
+        public void Drain()
+        {
+            int n = queue.Count;
+            while (n-- > 0 && queue.TryDequeue(out var work)) Engine.GuardPublic(() => work.Item1(work.Item2));
         }
     }
 
