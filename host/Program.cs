@@ -60,7 +60,8 @@ public static class Program
         Engine.Run(2 * Engine.FrameTime);
     }
 
-    /// <summary>Prints the path and text of each active Text and TextMeshProUGUI under the path.</summary>
+    /// <summary>Prints the path and text of each active Text and TextMeshProUGUI under the path, and
+    /// under a given path also the sprite of each active SpriteRenderer.</summary>
     static void Show(string path)
     {
         var roots = path.Length == 0
@@ -70,6 +71,10 @@ public static class Program
         {
             foreach (var t in root.GetComponentsInChildren<Text>()) HostLog.Print("Text", PathOf(t.transform) + " = " + t.text);
             foreach (var t in root.GetComponentsInChildren<TextMeshProUGUI>()) HostLog.Print("Text", PathOf(t.transform) + " = " + t.text);
+            if (path.Length == 0) continue;
+            // under a path, also what each shown sprite renderer draws (a worn hat, say)
+            foreach (var r in root.GetComponentsInChildren<SpriteRenderer>())
+                if (r.enabled && r.sprite != null) HostLog.Print("Sprite", PathOf(r.transform) + " = " + r.sprite.name);
         }
     }
 

@@ -49,6 +49,7 @@ public class CoinManager : MonoBehaviour
         LevelDataEventManager.OnRuntimeLevelLoaded += OnRuntimeLevelLoaded;
         LevelDataEventManager.OnPlayerSpawned += OnPlayerSpawned;
         LevelDataEventManager.OnRuntimeLevelRestarted += OnRuntimeLevelRestarted;
+        LevelDataEventManager.OnCheckpointTriggered += BankPurpleCoins;
     }
 
     private void OnDisable()
@@ -56,6 +57,7 @@ public class CoinManager : MonoBehaviour
         LevelDataEventManager.OnRuntimeLevelLoaded -= OnRuntimeLevelLoaded;
         LevelDataEventManager.OnPlayerSpawned -= OnPlayerSpawned;
         LevelDataEventManager.OnRuntimeLevelRestarted -= OnRuntimeLevelRestarted;
+        LevelDataEventManager.OnCheckpointTriggered -= BankPurpleCoins;
     }
 
     private void OnRuntimeLevelLoaded(int world, int level, LevelSceneData sceneData)
@@ -164,6 +166,35 @@ public class CoinManager : MonoBehaviour
             }
         }
         return count;
+    }
+
+    /// <summary>
+    /// A checkpoint banks the purple coins picked up so far: they go into the profile, which the
+    /// checkpoint then saves, and are kept whatever happens later in the level.
+    /// </summary>
+    private void BankPurpleCoins()
+    {
+        PlayerProfile profile = PlayerProfile.activeProfile;
+        if (profile == null)
+        {
+            return;
+        }
+
+        foreach (string id in PurpleCoinsCollected)
+        {
+            if (!profile.PurpleCoinsCollected.Contains(id))
+            {
+                profile.PurpleCoinsCollected.Add(id);
+                profile.CurrentPurpleCoinsBalance += 1;
+            }
+
+            if (!PurpleCoinsBanked.Contains(id))
+            {
+                PurpleCoinsBanked.Add(id);
+            }
+        }
+        PurpleCoinsCollected.Clear();
+        purpleCoinChangedEvent.Invoke(GetPurpleCoinBalance());
     }
 
     /// <summary>

@@ -12,6 +12,7 @@ public static class LevelDataEventManager
     public static event Action OnRuntimeLevelCompleted;
     public static event Action OnPlayerFailed;
     public static event Action OnPlayerRetriedLevelFromStart;
+    public static event Action OnCheckpointTriggered;
     public static event Action OnCutsceneStarted;
     public static event Action OnCutsceneFinished;
 
@@ -58,10 +59,11 @@ public static class LevelDataEventManager
     }
 
     /// <summary>
-    /// Checkpoints are kept by GameManager; nothing else in the level reacts to them.
+    /// GameManager keeps the checkpoint's position; the coin manager banks the purple coins.
     /// </summary>
     public static void CheckpointTriggered()
     {
+        OnCheckpointTriggered?.Invoke();
     }
 
     public static void PlayerRetriedLevelFromCheckpoint()

@@ -37,6 +37,12 @@ public class RuntimeLevelLoader : MonoBehaviour
 
         yield return null;
 
+        // A level that opens with a cutscene has its dialogue runner out by now.
+        if (DialogueInstancer.dialogueSceneRunnerInstance != null)
+        {
+            LevelDataEventManager.CutsceneStarted();
+        }
+
         LevelDataEventManager.PlayerSpawned();
     }
 
@@ -60,6 +66,7 @@ public class RuntimeLevelLoader : MonoBehaviour
         }
 
         ConsoleManager.Log(string.Format("Loaded Level Data: {0}-{1}", worldNumber, levelNumber), false);
+        GiveTriggersToBoss(sceneData);
 
         LevelManager.levelData.world = worldNumber;
         LevelManager.levelData.level = levelNumber;
@@ -76,10 +83,35 @@ public class RuntimeLevelLoader : MonoBehaviour
 
         // The same spot GameManager puts the player on a retry from the start.
         player.transform.position = start.transform.position + new Vector3(0.0f, 0.25f, -0.15f);
+        player.GetComponent<PlayerAliveState>().killYValue = sceneData.KillYValue;
         LevelSessionData.player = player;
 
         LevelDataEventManager.RuntimeLevelLoaded(worldNumber, levelNumber, sceneData);
         return true;
+    }
+
+    /// <summary>
+    /// A boss level's file holds its trigger lines; each becomes a LevelTriggerObject at its
+    /// trigger point's x, which the boss fires as it passes.
+    /// </summary>
+    private void GiveTriggersToBoss(LevelSceneData sceneData)
+    {
+        BossLevelController bossLevel = FindObjectOfType<BossLevelController>();
+        if (bossLevel == null)
+        {
+            return;
+        }
+
+        LevelTriggerObject[] triggers = new LevelTriggerObject[sceneData.LevelTriggers.Count];
+        for (int i = 0; i < triggers.Length; i++)
+        {
+            TriggerEvent trigger = sceneData.LevelTriggers[i];
+            triggers[i] = new GameObject("Trigger_" + trigger.ToDataString).AddComponent<LevelTriggerObject>();
+            triggers[i].trigger = trigger;
+            triggers[i].transform.SetParent(sceneData.triggerBoxesParent);
+            triggers[i].transform.position = new Vector3(trigger.triggerPoint, trigger.positionParam.y);
+        }
+        bossLevel.triggers = triggers;
     }
 
     /// <summary>

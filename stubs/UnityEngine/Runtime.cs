@@ -261,7 +261,10 @@ namespace UnityEngine
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type t)
         {
-            object o = Activator.CreateInstance(t, true);
+            // As Unity's: empty text gives null, and a type without a parameterless constructor is made without one.
+            if (string.IsNullOrEmpty(json)) return null;
+            object o = t.IsValueType || t.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             JsonConvert.PopulateObject(json, o, settings);
             return o;
         }

@@ -1,0 +1,192 @@
+// Play, the story's parts: the cutscene runner with its characters and hint panels, the tutorial's
+// prompts and steps (1-0), the boss of level 8 with its pooled missiles and laser, and the outro video
+// of 4-8. A level places its cutscene (a DialogueInstancer named after its Sequence), its tutorial
+// steps and its boss as props in its file, so only a level that names them has them.
+using System;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+public static partial class Scenes
+{
+    /// <summary>Adds the story's objects to the Play scene (its last step).</summary>
+    static void PlayStory()
+    {
+        var pool = Kit.Go("CharacterPool");
+        pool.Add<CharacterPool>(("charInfos", new[]
+        {
+            Character(pool, "Professor", new[] { "Prof_Talk", "Prof_Worried" }, new[] { "", "Prof_Sweat" }),
+            Character(pool, "Otis", new[] { "Otis_Idle", "Otis_Bark" }, new string[0]),
+            Character(pool, "Sker", new[] { "Sker_Smug", "Sker_Laugh" }, new string[0]),
+        }));
+
+        var menus = GameObject.Find("C_InGameMenus");
+        Kit.Set(menus.transform.Find("MenuScript").GetComponent<InGameMenu>(), "OutroVideo", Kit.Go("OutroVideo").AddComponent<VideoPlayer>());
+
+        var profile = PlayerProfile.activeProfile;
+        if (profile != null && Helper.IsTutorialStage(profile.CurrentWorld, profile.CurrentLevel))
+        {
+            // The prompts start shown: TutorialManager finds each one by its path (active objects
+            // only) before it hides it.
+            var prompts = Kit.Go("C_Tutorial", menus);
+            Kit.Label(Kit.Go("C_Switch_1", prompts), "Text", "PRESS SWITCH TO CHANGE DIMENSION.");
+            Kit.Label(Kit.Go("C_Switch_2", prompts), "Text", "WHITE BORDERED BLOCKS ARE SOLID IN THIS DIMENSION.");
+            Kit.Label(Kit.Go("C_Switch_3", prompts), "Text", "DARK BORDERED BLOCKS ARE SOLID IN THE OTHER ONE.");
+            Kit.Label(Kit.Go("C_Switch_4", prompts), "Text", "PRESS SWITCH NOW!");
+            Kit.Label(Kit.Go("C_Spike_1", prompts), "Text", "SPIKES HURT. DON'T TOUCH THEM.");
+            Kit.Label(Kit.Go("C_Spike_2", prompts), "Text", "PRESS JUMP TO LEAP OVER THEM!");
+            Kit.Label(Kit.Go("C_PurpleCoin", prompts), "Text", "PURPLE COINS ARE RARE. FIND THEM ALL!");
+            Kit.Label(Kit.Go("C_GoldCoin", prompts), "Text", "GOLD COINS BUY HATS IN THE SHOP.");
+            Kit.Go("TutorialManager").AddComponent<TutorialManager>();
+            Kit.Go("TutorialStateManager").Add<TutorialStateManager>(("resetState", true), ("targetScene", "MainMenuScene"));
+        }
+
+        var runner = Engine.GetPrefab("dialogue/DialogueRunner") ?? RegisterStoryPrefabs();
+        foreach (DialogueInstancer.Sequence sequence in Enum.GetValues(typeof(DialogueInstancer.Sequence)))
+        {
+            Engine.RegisterPrefab("prefabs/props/common/" + sequence, () =>
+            {
+                var cutscene = Kit.Go(sequence.ToString());
+                cutscene.AddComponent<LevelProp>();
+                cutscene.Add<DialogueInstancer>(("dialogueRunner", runner), ("dialogueSequence", sequence));
+                return cutscene;
+            });
+        }
+    }
+
+    static CharacterInfo Character(GameObject pool, string name, string[] animations, string[] skins)
+    {
+        var body = Kit.Go(name, pool);
+        return new CharacterInfo
+        {
+            transform = body.transform, renderer = body.AddComponent<CreatureRenderer>(), animations = animations,
+            animationSkins = skins, localOffset = Vector3.zero, localScale = Vector3.one,
+        };
+    }
+
+    /// <summary>The prefabs of the story: the dialogue runner, the tutorial's step triggers and pan
+    /// targets, the boss and what it fires. Returns the runner.</summary>
+    static GameObject RegisterStoryPrefabs()
+    {
+        Engine.RegisterPrefab("dialogue/DialogueRunner", DialogueRunnerPrefab);
+        foreach (var (name, step) in new[] { ("T_Switch_1", "OnSwitch"), ("T_Spike", "OnSpike"), ("T_Jump", "JustJump"), ("T_Purple_Coin", "OnPurpleCoin"), ("T_Gold_Coin", "OnGoldCoin") })
+        {
+            Engine.RegisterPrefab("prefabs/props/common/" + name, () =>
+            {
+                var trigger = Kit.Go(name);
+                trigger.AddComponent<LevelProp>();
+                var box = trigger.AddComponent<BoxCollider2D>();
+                box.isTrigger = true;
+                box.size = new Vector2(0.5f, 20);
+                trigger.Add<TutorialStepTrigger>(("step", step));
+                return trigger;
+            });
+        }
+        foreach (var name in new[] { "SwitchTarget", "SwitchTarget_2", "SwitchTarget_3", "Spike" })
+            Engine.RegisterPrefab("prefabs/props/common/" + name, () => Kit.Go(name).AddComponent<LevelProp>().gameObject);
+        Engine.RegisterPrefab("prefabs/props/common/Boss", BossPrefab);
+        Engine.RegisterPrefab("prefabs/boss/Missile", () =>
+        {
+            var missile = Kit.Go("Missile");
+            missile.AddComponent<Missile>();
+            Kit.Go("Body", missile).AddComponent<Animator>();
+            Kit.Go("Smoke", missile).AddComponent<ParticleSystem>();
+            return missile;
+        });
+        foreach (var name in new[] { "Lazor_Charge", "Lazor", "Lazor_End" })
+            Engine.RegisterPrefab("prefabs/boss/" + name, () =>
+            {
+                var lazor = Kit.Go(name);
+                Kit.Go("Beam", lazor).AddComponent<Animator>();
+                return lazor;
+            });
+        return Engine.GetPrefab("dialogue/DialogueRunner");
+    }
+
+    /// <summary>Sker's ship over level 8: its path of waypoints (from the prop's x onwards), the
+    /// missile slots, the laser, and the level's triggers, which the level loader hands over.</summary>
+    static GameObject BossPrefab()
+    {
+        var boss = Kit.Go("Boss");
+        boss.AddComponent<LevelProp>();
+        var path = Kit.Go("Path", boss);
+        var points = new Transform[4];
+        for (int i = 0; i < points.Length; i++)
+        {
+            points[i] = Kit.Go("Waypoint_" + i, path).transform;
+            points[i].localPosition = new Vector3(i * 20, i == 1 ? 3 : 2, 0);
+        }
+        var level = boss.Add<BossLevelController>(("wayPoints", points), ("triggers", new LevelTriggerObject[0]));
+        var sker = Kit.Go("Sker", boss);
+        var missiles = Kit.Go("Missiles", sker);
+        var slots = new Transform[3];
+        for (int i = 0; i < slots.Length; i++) slots[i] = Kit.Go("Missile_" + i, missiles).transform;
+        var laser = Kit.Go("Laser", sker);
+        sker.Add<BossCharacterController>(
+            ("creature_renderer", Kit.Go("SkerShip", sker).AddComponent<CreatureRenderer>()),
+            ("bossLevel", level), ("missileTransforms", slots), ("missileTransformParent", missiles.transform),
+            ("laserTransform", laser.transform), ("laserCoverSprite", Kit.Go("LaserCover", laser).AddComponent<SpriteRenderer>()),
+            ("shipMain", Kit.Go("ShipMain", sker)), ("scaleOut", true), ("laserController", sker.AddComponent<LaserController2D>()));
+        return boss;
+    }
+
+    static GameObject DialogueRunnerPrefab()
+    {
+        var root = Kit.Go("DialogueRunner");
+        var speakers = Kit.Go("SpeakerCanvas", root).AddComponent<Canvas>();
+        var speakerA = Kit.Go("SpeakerA", speakers.gameObject).AddComponent<Image>();
+        var speakerB = Kit.Go("SpeakerB", speakers.gameObject).AddComponent<Image>();
+        var dialogue = Kit.Go("DialogueCanvas", root).AddComponent<Canvas>();
+        var nameBackground = Kit.Go("SpeakerNameBackground", dialogue.gameObject).AddComponent<Image>();
+        var speaker = Kit.Label(nameBackground.gameObject, "Speaker");
+        var content = Kit.Label(dialogue.gameObject, "Content");
+        var prompt = Kit.Go("ContinuePrompt", dialogue.gameObject, false);
+        Kit.Label(prompt, "Text", "PRESS JUMP");
+        var info = Kit.Go("ExtraInfoCanvas", root).AddComponent<Canvas>();
+        var infoText = Kit.Label(info.gameObject, "Information");
+        var infoImage = Kit.Go("InformationImage", info.gameObject).AddComponent<Image>();
+        var overlay = Kit.Go("OverlayCanvas", root).AddComponent<Canvas>();
+        var curtain = Kit.Go("Curtain", overlay.gameObject).AddComponent<Image>();
+        var slots = Kit.Go("SpeakerSlots", root);
+
+        var english = new DialogueLanguage { language = LocalisationManager.LANGUAGE.ENGLISH, inkJSONAsset = Resources.Load<TextAsset>("ink/story") };
+        root.Add<DialogueRunner>(
+            ("fallBackJSON", english.inkJSONAsset), ("dialogueLanguages", new[] { english }),
+            ("speakerCanvas", speakers), ("dialogueCanvas", dialogue), ("extraInfoCanvas", info), ("overlayCanvas", overlay),
+            ("dialogueSpeakerPrefab", speaker), ("dialogueContentPrefab", content), ("continuePrompt", prompt),
+            ("speakerAContainer", speakerA), ("speakerBContainer", speakerB), ("SpeakerNameBackground", nameBackground),
+            ("speakerColor", new System.Collections.Generic.List<Color> { Color.white, new Color(0.9f, 0.7f, 0.3f), new Color(0.6f, 0.3f, 0.8f), Color.red, Color.green }),
+            ("speakerTransforms", new[] { Kit.Go("SlotA", slots).transform, Kit.Go("SlotB", slots).transform }),
+            ("informationTextSpace", infoText), ("informationImageSpace", infoImage), ("curtain", curtain),
+            ("tutorialData", new[]
+            {
+                Hint("jump", "JUMP OVER GAPS AND SPIKES."),
+                Hint("switch", "SWITCH BETWEEN THE TWO DIMENSIONS."),
+                Hint("bark", "BARK AT SKER!"),
+            }),
+            ("pugSprites", new Sprite[0]), ("professorSprites", new Sprite[0]), ("skerSprites", new Sprite[0]),
+            ("hornburgSprites", new Sprite[0]), ("devSprites", new Sprite[0]));
+        return root;
+    }
+
+    static TutorialData Hint(string code, string text) => new TutorialData
+    {
+        tagCode = code, informationText = text,
+        XboxImage = new Sprite { name = code + "_Xbox" }, PlaystationImage = new Sprite { name = code + "_PlayStation" },
+        SwitchImage = new Sprite { name = code + "_Switch" }, KeyboardImage = new Sprite { name = code + "_Keyboard" },
+    };
+}
+
+/// <summary>The tutorial level's trigger boxes: the pug running in starts the step of the level's
+/// TutorialManager, as the tutorial scene's trigger events did.</summary>
+public class TutorialStepTrigger : MonoBehaviour
+{
+    public string step;
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        var tutorial = FindObjectOfType<TutorialManager>();
+        if (other.CompareTag("Player") && tutorial != null) tutorial.SendMessage(step);
+    }
+}
