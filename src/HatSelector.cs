@@ -659,12 +659,11 @@ public class HatSelector : MonoBehaviour
                 {
 
                     SoundManager.PlaySound("SFX_Bark_0");
+                    // The purple balance is deducted before BuyPurpleHat saves the profile, so
+                    // the save includes it.
+                    PlayerProfile.activeProfile.CurrentPurpleCoinsBalance -= all_hats[currentWorld][currentSelection].cost;
                     BuyPurpleHat();
                     robotAgent.PlayAnimation("ExcitedLoop_HatRobot", false, 2);
-
-                    // The purple balance is deducted here, after BuyPurpleHat has already saved
-                    // the profile. This deduction is not included in that save.
-                    PlayerProfile.activeProfile.CurrentPurpleCoinsBalance -= all_hats[currentWorld][currentSelection].cost;
 
                     PurpleCoinBalanceText.text = PlayerProfile.activeProfile.CurrentPurpleCoinsBalance.ToString();
                     Debug.Log("PURP COINS BALANCE = " + PlayerProfile.activeProfile.CurrentPurpleCoinsBalance);
@@ -984,7 +983,6 @@ public class HatSelector : MonoBehaviour
         robotAgent.Hide();
         // hide the hat selecter
        
-        this.hatShop.gameObject.SetActive(false);
 
         //Always go back to the first/default world when leaving hat selecter
         currentWorld = 0;
@@ -999,7 +997,7 @@ public class HatSelector : MonoBehaviour
 
         UpdateHatInfo();
 
-
+        this.hatShop.gameObject.SetActive(false);
 
     }
 

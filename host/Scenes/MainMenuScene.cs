@@ -277,7 +277,7 @@ public static partial class Scenes
     static Achievement AchievementRow(GameObject parent, string name, int id)
     {
         var row = Kit.Go(name, parent);
-        return row.Add<Achievement>(("Name", Kit.Label(row, "Name")), ("Description", Kit.Label(row, "Description")),
+        return row.Add<Achievement>(("Name", Kit.Label(row, "Name")),
             ("Progress", Kit.Label(row, "Progress")), ("Ach_name", id.ToString()), ("Ach_Desc", (id + 1).ToString()),
             ("Ach_progress", (id + 1).ToString()), ("Completedbackground", Kit.Go("CompletedBackground", row, false)),
             ("SecretBackground", Kit.Go("SecretBackground", row, false)), ("SelectedBackground", Kit.Go("SelectedBackground", row, false)),

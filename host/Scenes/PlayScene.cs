@@ -47,7 +47,7 @@ public static partial class Scenes
         pug.tag = "Player";
         pug.layer = LayerMask.NameToLayer("Player");
         var body = pug.AddComponent<Rigidbody2D>();
-        body.gravityScale = 3;
+        body.gravityScale = 2.5f;
         body.freezeRotation = true;
         pug.AddComponent<BoxCollider2D>().size = new Vector2(1.1f, 1.08f);
 
@@ -78,6 +78,7 @@ public static partial class Scenes
         Kit.Set(movement, "powerUps", powerUps);
         Kit.Set(movement, "particleController", dustController);
         pug.Add<PlayerAliveState>(("hat", hat), ("creatureObject", creature), ("killYValue", -10f));
+        if (System.Environment.GetEnvironmentVariable("TRACE") != null) pug.AddComponent<TmpTrace>();
         pug.Add<PlayerDimensionSwitch>(("switch_animation", Resources.Load<GameObject>("prefabs/player/SwitchAnimation")), ("powerUpMngr", powerUps));
         return pug;
     }
