@@ -212,19 +212,6 @@ public class CoinManager : MonoBehaviour
         profile.AddCoinBalance(goldCoinsCollected);
         goldCoinsCollected = 0;
 
-        foreach (string id in PurpleCoinsCollected)
-        {
-            if (!profile.PurpleCoinsCollected.Contains(id))
-            {
-                profile.PurpleCoinsCollected.Add(id);
-                profile.CurrentPurpleCoinsBalance += 1;
-            }
-
-            if (!PurpleCoinsBanked.Contains(id))
-            {
-                PurpleCoinsBanked.Add(id);
-            }
-        }
-        PurpleCoinsCollected.Clear();
+        BankPurpleCoins();
     }
 }

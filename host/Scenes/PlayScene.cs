@@ -18,7 +18,9 @@ public static partial class Scenes
         camera.gameObject.AddComponent<ProCamera2DForwardFocus>();
         var blur = camera.gameObject.AddComponent<MobileBlur>();
         blur.enabled = false;
-        Kit.Go("EventSystem").AddComponent<EventSystem>();
+        var events = Kit.Go("EventSystem");
+        events.AddComponent<EventSystem>();
+        events.AddComponent<ExtendedStandaloneInputModule>();
         Kit.Go("SceneLoader").AddComponent<bl_SceneLoader>();
         Kit.Go("LocalisationManager").AddComponent<LocalisationManager>();
 
@@ -38,6 +40,7 @@ public static partial class Scenes
 
         var menus = InGameMenus(blur, coinManager);
         PlayPug(menus);
+        PlayStory();
     }
 
     /// <summary>The pug: tagged and named Player on the Player layer, with its body, collider and scripts.</summary>
@@ -78,7 +81,6 @@ public static partial class Scenes
         Kit.Set(movement, "powerUps", powerUps);
         Kit.Set(movement, "particleController", dustController);
         pug.Add<PlayerAliveState>(("hat", hat), ("creatureObject", creature), ("killYValue", -10f));
-        if (System.Environment.GetEnvironmentVariable("TRACE") != null) pug.AddComponent<TmpTrace>();
         pug.Add<PlayerDimensionSwitch>(("switch_animation", Resources.Load<GameObject>("prefabs/player/SwitchAnimation")), ("powerUpMngr", powerUps));
         return pug;
     }

@@ -25,19 +25,24 @@ public static partial class Scenes
         Kit.Set(menus.transform.Find("MenuScript").GetComponent<InGameMenu>(), "OutroVideo", Kit.Go("OutroVideo").AddComponent<VideoPlayer>());
 
         var profile = PlayerProfile.activeProfile;
+        if (System.Environment.GetEnvironmentVariable("STORY_TRACE") != null) Kit.Go("StoryTraceTmp").AddComponent<StoryTraceTmp>();
         if (profile != null && Helper.IsTutorialStage(profile.CurrentWorld, profile.CurrentLevel))
         {
-            // The prompts start shown: TutorialManager finds each one by its path (active objects
-            // only) before it hides it.
+            // TutorialManager shows each prompt by its path and hides it again.
             var prompts = Kit.Go("C_Tutorial", menus);
-            Kit.Label(Kit.Go("C_Switch_1", prompts), "Text", "PRESS SWITCH TO CHANGE DIMENSION.");
-            Kit.Label(Kit.Go("C_Switch_2", prompts), "Text", "WHITE BORDERED BLOCKS ARE SOLID IN THIS DIMENSION.");
-            Kit.Label(Kit.Go("C_Switch_3", prompts), "Text", "DARK BORDERED BLOCKS ARE SOLID IN THE OTHER ONE.");
-            Kit.Label(Kit.Go("C_Switch_4", prompts), "Text", "PRESS SWITCH NOW!");
-            Kit.Label(Kit.Go("C_Spike_1", prompts), "Text", "SPIKES HURT. DON'T TOUCH THEM.");
-            Kit.Label(Kit.Go("C_Spike_2", prompts), "Text", "PRESS JUMP TO LEAP OVER THEM!");
-            Kit.Label(Kit.Go("C_PurpleCoin", prompts), "Text", "PURPLE COINS ARE RARE. FIND THEM ALL!");
-            Kit.Label(Kit.Go("C_GoldCoin", prompts), "Text", "GOLD COINS BUY HATS IN THE SHOP.");
+            Kit.Label(Kit.Go("C_Switch_1", prompts, false), "Text", "PRESS SWITCH TO CHANGE DIMENSION.");
+            Kit.Label(Kit.Go("C_Switch_2", prompts, false), "Text", "WHITE BORDERED BLOCKS ARE SOLID IN THIS DIMENSION.");
+            Kit.Label(Kit.Go("C_Switch_3", prompts, false), "Text", "DARK BORDERED BLOCKS ARE SOLID IN THE OTHER ONE.");
+            Kit.Label(Kit.Go("C_Switch_4", prompts, false), "Text", "PRESS SWITCH NOW!");
+            Kit.Label(Kit.Go("C_Spike_1", prompts, false), "Text", "SPIKES HURT. DON'T TOUCH THEM.");
+            Kit.Label(Kit.Go("C_Spike_2", prompts, false), "Text", "PRESS JUMP TO LEAP OVER THEM!");
+            Kit.Label(Kit.Go("C_PurpleCoin", prompts, false), "Text", "PURPLE COINS ARE RARE. FIND THEM ALL!");
+            Kit.Label(Kit.Go("C_GoldCoin", prompts, false), "Text", "GOLD COINS BUY HATS IN THE SHOP.");
+            // The tutorial pans the camera's parent, which follows the pug between the steps.
+            var rig = Kit.Go("CameraRig");
+            rig.AddComponent<CameraFollowPlayer>();
+            Camera.main.transform.SetParent(rig.transform, false);
+            Camera.main.transform.localPosition = Vector3.zero;
             Kit.Go("TutorialManager").AddComponent<TutorialManager>();
             Kit.Go("TutorialStateManager").Add<TutorialStateManager>(("resetState", true), ("targetScene", "MainMenuScene"));
         }
@@ -85,6 +90,19 @@ public static partial class Scenes
         }
         foreach (var name in new[] { "SwitchTarget", "SwitchTarget_2", "SwitchTarget_3", "Spike" })
             Engine.RegisterPrefab("prefabs/props/common/" + name, () => Kit.Go(name).AddComponent<LevelProp>().gameObject);
+        Engine.RegisterPrefab("prefabs/props/common/LevelCollectables", () =>
+        {
+            // The tutorial's coins, which its coin steps pan to: gold here, purple 14 further on.
+            var coins = Kit.Go("LevelCollectables");
+            coins.AddComponent<LevelProp>();
+            GoldCoin().transform.SetParent(coins.transform, false);
+            coins.transform.Find("Coin").name = "Coin_Gold";
+            var purple = PurpleCoin().transform;
+            purple.SetParent(coins.transform, false);
+            purple.localPosition = new Vector3(14, 0, 0);
+            coins.AddComponent<LevelCollectables>();
+            return coins;
+        });
         Engine.RegisterPrefab("prefabs/props/common/Boss", BossPrefab);
         Engine.RegisterPrefab("prefabs/boss/Missile", () =>
         {
@@ -188,5 +206,17 @@ public class TutorialStepTrigger : MonoBehaviour
     {
         var tutorial = FindObjectOfType<TutorialManager>();
         if (other.CompareTag("Player") && tutorial != null) tutorial.SendMessage(step);
+    }
+}
+public class StoryTraceTmp : MonoBehaviour
+{
+    float next;
+    void Update()
+    {
+        if (Time.time < next) return;
+        next = Time.time + 0.25f;
+        var p = GameObject.Find("Player");
+        if (p == null) return;
+        HostLog.Print("STrace", string.Format("t={0:F2} x={1:F2} y={2:F2} cam={3:F2} ts={4}", Time.time, p.transform.position.x, p.transform.position.y, Camera.main.transform.position.x, Time.timeScale));
     }
 }

@@ -95,8 +95,10 @@ namespace UnityEngine
                 {
                     if (g.name != parts[0] || (rooted && g.transform.parent != null)) continue;
                     if (parts.Length == 1) return g;
+                    // As Unity's: below an active first object, the path is followed as Transform.Find
+                    // does, so an inactive object at its end is found (the tutorial shows prompts so).
                     var t = g.transform.Find(parts[1]);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    if (t != null) return t.gameObject;
                 }
                 return null;
             }

@@ -130,15 +130,16 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false)
         {
             var list = new List<Component>();
-            Collect(this, t, includeInactive, list);
+            Collect(this, t, includeInactive, list, true);
             return list.ToArray();
         }
-        static void Collect(GameObject go, Type t, bool inactive, List<Component> list)
+        // As Unity's: the object asked is searched even while it (or a parent) is inactive; below it,
+        // children that are switched off themselves are left out unless includeInactive.
+        static void Collect(GameObject go, Type t, bool inactive, List<Component> list, bool root = false)
         {
-            if (!inactive && !go.activeInHierarchy && !go.isPrefab) return;
-            if (!inactive && go.isPrefab && !go.activeSelf) return;
+            if (!inactive && !root && !go.activeSelf) return;
             list.AddRange(go.GetComponents(t));
-            foreach (Transform c in go.transform.children.ToList()) Collect(c.gameObject, t, inactive, list);
+            foreach (Transform c in go.transform.children.ToList()) if (!c.destroyed) Collect(c.gameObject, t, inactive, list);
         }
         public T GetComponentInParent<T>()
         {
