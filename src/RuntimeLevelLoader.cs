@@ -37,10 +37,15 @@ public class RuntimeLevelLoader : MonoBehaviour
 
         yield return null;
 
-        // A level that opens with a cutscene has its dialogue runner out by now.
+        // A level that opens with a cutscene has its dialogue runner out by now; the pug spawns
+        // once it has closed and the level's menus are back.
         if (DialogueInstancer.dialogueSceneRunnerInstance != null)
         {
             LevelDataEventManager.CutsceneStarted();
+            while (DialogueInstancer.dialogueSceneRunnerInstance != null)
+            {
+                yield return null;
+            }
         }
 
         LevelDataEventManager.PlayerSpawned();

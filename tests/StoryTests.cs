@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -61,5 +62,85 @@ public class SteamAchievementTests
             SynchronizationContext.SetSynchronizationContext(context);
             Engine.Reset();
         }
+    }
+}
+
+public class StoryTests
+{
+    const string Play = "click Canvas/C_MainMenuScreen/StartScreen/Buttons/PlayButton";
+
+    static GameRun AtLevel(string level)
+    {
+        var completed = new List<string>();
+        for (int w = 1; w <= 4; w++)
+            for (int l = w == 1 ? 0 : 1; l <= 8; l++)
+                if (w + "_" + l != level) completed.Add("\"" + w + "_" + l + "\"");
+                else goto done;
+        done:
+        var run = new GameRun();
+        File.WriteAllText(run.ProfileFile, "{ \"data\": { \"ProfileName\": \"Demo_Player 2.0\", \"IntTypes\": {}, \"ListTypes\": { \"LevelsCompleted\": ["
+            + string.Join(",", completed) + "], \"LevelsUnlocked\": [\"1_1\", \"" + level + "\"] } } }");
+        return run;
+    }
+
+    /// <summary>Job 1: 1-8 opens with Sker's cutscene: lines typed out, characters and hints from the tags, X skips, the pug runs.</summary>
+    [Fact]
+    public void CutsceneRunsTheStoryAndSkipsToPlay()
+    {
+        string log = AtLevel("1_8").FromMainMenu(Play, "wait 2", "show DialogueRunner(Clone)/DialogueCanvas", "press Jump", "wait 1",
+            "press Jump", "wait 2", "connect xbox", "show DialogueRunner(Clone)", "key X", "wait 3");
+        Assert.Contains("Log: Attempting to use JSON asset for ENGLISH", log);
+        Assert.Contains("Speaker = SKER", log);
+        Assert.Contains("Content = SO THIS IS THE PROFESSOR'S FAMOUS PUG. HOW SMALL.", log);
+        Assert.Contains("Animation: Sker Sker_Smug loop", log);
+        Assert.Contains("Animation: Otis Otis_Bark loop", log);
+        Assert.Contains("Content = CATCH ME IF YOU CAN, DOG.", log);
+        Assert.Contains("Information = BARK AT SKER!", log);
+        Assert.Contains("Log: REWIRED IS HOOKED UP WITH XBOX", log);
+        Assert.Contains("Animation: SkerShip Sker_Attack", log.Substring(log.IndexOf("Information = BARK AT SKER!")));
+        Assert.DoesNotContain("Exception", log);
+    }
+
+    /// <summary>Job 2: New game starts the tutorial 1-0; the gold coin step shows its prompt; Skip leaves for the menu.</summary>
+    [Fact]
+    public void NewGameStartsTheTutorialAndSkipLeavesIt()
+    {
+        string log = new GameRun().FromMainMenu("press MenuSelect", "wait 1.5", "press Jump", "wait 3.9", "show C_InGameMenus/C_Tutorial",
+            "press Skip", "wait 1", "scene");
+        Assert.Contains("Log: Loaded Level Data: 1-0", log);
+        Assert.Contains("C_Tutorial/C_GoldCoin/Text = GOLD COINS BUY HATS IN THE SHOP.", log);
+        Assert.DoesNotContain("C_Tutorial/C_Switch_1", log);
+        Assert.Contains("Scene: MainMenuScene", log);
+    }
+
+    /// <summary>Jobs 3 and 5: the boss fires its triggers once a run, a retry resets them, completing 1-8 unlocks BeatSker; bark and switch reach Steam.</summary>
+    [Fact]
+    public void BossTriggersFireOncePerRunAndBeatingItUnlocksBeatSker()
+    {
+        var run = AtLevel("1_8");
+        string log = run.FromMainMenu(Play, "wait 2", "key X", "wait 1.5", "press Bark", "press Switch", "wait 0.5", "press Switch", "wait 10",
+            "show C_InGameMenus/C_GameOverMenu", "click C_InGameMenus/C_GameOverMenu/Buttons/RetryButton", "wait 7.4",
+            "hold Jump", "wait 0.4", "release Jump", "wait 10");
+        int retry = log.IndexOf("C_GameOverMenu/DistanceText");
+        Assert.True(retry > 0);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.Substring(0, retry), "Animation: SkerShip Sker_Attack"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.Substring(0, retry), "Laser: fire"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.Substring(retry), "Animation: SkerShip Sker_Attack"));
+        Assert.Contains("Laser: fire", log.Substring(retry));
+        Assert.Contains("Achievement: DPS_SIDE_003", log);
+        Assert.Contains("Stat: DPS_SIDE_002_STAT=2", log);
+        Assert.Contains("Achievement: DPS_SIDE_008", log);
+        Assert.Matches("\"LevelsCompleted\": \\[[^\\]]*\"1_8\"", File.ReadAllText(run.ProfileFile));
+    }
+
+    /// <summary>Job 4: completing 4-8 plays the outro with the OUTRO playlist, then the credits.</summary>
+    [Fact]
+    public void FinalLevelPlaysTheOutroThenCredits()
+    {
+        string log = AtLevel("4_8").FromMainMenu(Play, "wait 2", "key X", "wait 20", "scene");
+        Assert.Contains("Playlist: start OUTRO on MA_Prefab_Play_PlaylistController", log);
+        Assert.Contains("Video: OutroVideo plays", log);
+        Assert.Contains("Achievement: DPS_SIDE_009", log);
+        Assert.Contains("Scene: Credits", log);
     }
 }

@@ -3,7 +3,6 @@
 // of 4-8. A level places its cutscene (a DialogueInstancer named after its Sequence), its tutorial
 // steps and its boss as props in its file, so only a level that names them has them.
 using System;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -16,7 +15,7 @@ public static partial class Scenes
         var pool = Kit.Go("CharacterPool");
         pool.Add<CharacterPool>(("charInfos", new[]
         {
-            Character(pool, "Professor", new[] { "Prof_Talk", "Prof_Worried" }, new[] { "", "Prof_Sweat" }),
+            Character(pool, "Professor", new[] { "Prof_Talk" }, new string[0]),
             Character(pool, "Otis", new[] { "Otis_Idle", "Otis_Bark" }, new string[0]),
             Character(pool, "Sker", new[] { "Sker_Smug", "Sker_Laugh" }, new string[0]),
         }));
@@ -25,7 +24,6 @@ public static partial class Scenes
         Kit.Set(menus.transform.Find("MenuScript").GetComponent<InGameMenu>(), "OutroVideo", Kit.Go("OutroVideo").AddComponent<VideoPlayer>());
 
         var profile = PlayerProfile.activeProfile;
-        if (System.Environment.GetEnvironmentVariable("STORY_TRACE") != null) Kit.Go("StoryTraceTmp").AddComponent<StoryTraceTmp>();
         if (profile != null && Helper.IsTutorialStage(profile.CurrentWorld, profile.CurrentLevel))
         {
             // TutorialManager shows each prompt by its path and hides it again.
@@ -179,8 +177,6 @@ public static partial class Scenes
             ("informationTextSpace", infoText), ("informationImageSpace", infoImage), ("curtain", curtain),
             ("tutorialData", new[]
             {
-                Hint("jump", "JUMP OVER GAPS AND SPIKES."),
-                Hint("switch", "SWITCH BETWEEN THE TWO DIMENSIONS."),
                 Hint("bark", "BARK AT SKER!"),
             }),
             ("pugSprites", new Sprite[0]), ("professorSprites", new Sprite[0]), ("skerSprites", new Sprite[0]),
@@ -206,17 +202,5 @@ public class TutorialStepTrigger : MonoBehaviour
     {
         var tutorial = FindObjectOfType<TutorialManager>();
         if (other.CompareTag("Player") && tutorial != null) tutorial.SendMessage(step);
-    }
-}
-public class StoryTraceTmp : MonoBehaviour
-{
-    float next;
-    void Update()
-    {
-        if (Time.time < next) return;
-        next = Time.time + 0.25f;
-        var p = GameObject.Find("Player");
-        if (p == null) return;
-        HostLog.Print("STrace", string.Format("t={0:F2} x={1:F2} y={2:F2} cam={3:F2} ts={4}", Time.time, p.transform.position.x, p.transform.position.y, Camera.main.transform.position.x, Time.timeScale));
     }
 }

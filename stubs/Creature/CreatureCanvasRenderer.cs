@@ -1,24 +1,19 @@
 // Stand-in for the Creature animation runtime's CreatureCanvasRenderer, its UI-canvas renderer
-// (the runtime is not on this machine): nothing is drawn; it records the animation and skin asked
-// of it and prints each request through HostLog ("Animation").
+// (the runtime is not on this machine): nothing is drawn; it prints each animation and skin asked
+// of it through HostLog ("Animation").
 using UnityEngine;
 
 public class CreatureCanvasRenderer : MonoBehaviour
 {
     public bool should_loop = true;
 
-    public string HostAnimation { get; private set; }
-    public string HostSkin { get; private set; }
-
     public void BlendToAnimation(string animation_name, float blend_delta = 0.1f)
     {
-        HostAnimation = animation_name;
         HostLog.Print("Animation", gameObject.name + " " + animation_name + (should_loop ? " loop" : ""));
     }
 
     public void EnableSkinSwap(string swap_name_in, bool active)
     {
-        HostSkin = active ? swap_name_in : null;
         HostLog.Print("Animation", gameObject.name + " skin " + (active ? swap_name_in : "off"));
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Creature animation runtime's CreatureRenderer (the runtime is not on this
-// machine): nothing is drawn; it records the animation and skin asked of it and prints each
-// request through HostLog ("Animation").
+// machine): nothing is drawn; it prints each animation and skin asked of it
+// through HostLog ("Animation").
 using UnityEngine;
 
 public class CreatureRenderer : MonoBehaviour
@@ -9,18 +9,13 @@ public class CreatureRenderer : MonoBehaviour
     public bool counter_clockwise;
     public float local_time_scale = 1f;
 
-    public string HostAnimation { get; private set; }
-    public string HostSkin { get; private set; }
-
     public void BlendToAnimation(string animation_name, float blend_delta = 0.1f)
     {
-        HostAnimation = animation_name;
         HostLog.Print("Animation", gameObject.name + " " + animation_name + (should_loop ? " loop" : ""));
     }
 
     public void EnableSkinSwap(string swap_name_in, bool active)
     {
-        HostSkin = active ? swap_name_in : null;
         HostLog.Print("Animation", gameObject.name + " skin " + (active ? swap_name_in : "off"));
     }
 }

@@ -1,28 +1,26 @@
 // Stand-in for the boss laser asset's LaserController2D (the asset is not on this machine):
-// nothing is drawn; it records the laser phase last asked of it.
+// nothing is drawn; each laser phase asked of it is printed through HostLog ("Laser").
 using UnityEngine;
 
 public class LaserController2D : MonoBehaviour
 {
-    public string HostState { get; private set; } = "Stopped";
-
     public void OnChargeLaser()
     {
-        HostState = "Charging";
+        HostLog.Print("Laser", "charge");
     }
 
     public void OnLaserAlive()
     {
-        HostState = "Alive";
+        HostLog.Print("Laser", "alive");
     }
 
     public void OnFireLaser()
     {
-        HostState = "Firing";
+        HostLog.Print("Laser", "fire");
     }
 
     public void OnStopLaser()
     {
-        HostState = "Stopped";
+        HostLog.Print("Laser", "stop");
     }
 }
