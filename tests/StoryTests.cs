@@ -101,14 +101,16 @@ public class StoryTests
         Assert.DoesNotContain("Exception", log);
     }
 
-    /// <summary>Job 2: New game starts the tutorial 1-0; the gold coin step shows its prompt; Skip leaves for the menu.</summary>
+    /// <summary>Job 2: New game starts the tutorial 1-0; the gold coin step shows its prompt; the spike step holds the
+    /// pug until Jump; Skip leaves for the menu.</summary>
     [Fact]
     public void NewGameStartsTheTutorialAndSkipLeavesIt()
     {
-        string log = new GameRun().FromMainMenu("press MenuSelect", "wait 1.5", "press Jump", "wait 3.9", "show C_InGameMenus/C_Tutorial",
-            "press Skip", "wait 1", "scene");
+        string log = new GameRun().FromMainMenu("press MenuSelect", "wait 1.5", "press Jump", "wait 3", "show C_InGameMenus/C_Tutorial",
+            "wait 20", "show C_InGameMenus/C_Tutorial", "press Skip", "wait 1", "scene");
         Assert.Contains("Log: Loaded Level Data: 1-0", log);
         Assert.Contains("C_Tutorial/C_GoldCoin/Text = GOLD COINS BUY HATS IN THE SHOP.", log);
+        Assert.Contains("C_Tutorial/C_Spike_2/Text = PRESS JUMP TO LEAP OVER THEM!", log);
         Assert.DoesNotContain("C_Tutorial/C_Switch_1", log);
         Assert.Contains("Scene: MainMenuScene", log);
     }

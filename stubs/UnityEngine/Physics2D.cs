@@ -119,6 +119,7 @@ namespace UnityEngine
         public const int AllLayers = -1;
         public static bool queriesHitTriggers { get; set; } = true;
         const float Skin = 0.001f;
+        const float Friction = 0.4f;
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
         internal static bool Overlaps(Bounds a, Bounds b) =>
@@ -183,7 +184,10 @@ namespace UnityEngine
                 if ((body.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
                 var others = solids.Where(s => s.attachedRigidbody != body).ToList();
                 v.x = MoveAxis(body, own, others, v.x * dt, 0, contacts) / dt;
-                v.y = MoveAxis(body, own, others, v.y * dt, 1, contacts) / dt;
+                float fall = v.y * dt, moved = MoveAxis(body, own, others, fall, 1, contacts);
+                v.y = moved / dt;
+                // resting on ground: friction (Box2D's default 0.4) slows what is not driven each frame
+                if (fall < 0 && moved > fall + 1e-6f) v.x = Mathf.MoveTowards(v.x, 0, Friction * Math.Abs(gravity.y * body.gravityScale) * dt);
                 body.velocity = v;
             }
             foreach (var body in bodies.Where(b => b.bodyType == RigidbodyType2D.Kinematic))
