@@ -424,7 +424,6 @@ namespace UnityEngine
             switch (co.wait)
             {
                 case WaitForEndOfFrame _: return endOfFrame;
-                case WaitForSecondsRealtime w: return !endOfFrame && Time.unscaledTime - co.waitStartUnscaled >= w.seconds - 1e-4f;
                 case WaitForSeconds w: return !endOfFrame && Time.time - co.waitStart >= w.seconds - 1e-4f;
                 case Coroutine other: return !endOfFrame && other.done;
                 case AsyncOperation op: return !endOfFrame && op.isDone;
@@ -457,7 +456,6 @@ namespace UnityEngine
         }
 
         internal static void CancelInvoke(MonoBehaviour mb, string method) { invokes.RemoveAll(i => ReferenceEquals(i.target, mb) && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => ReferenceEquals(i.target, mb) && i.method == method);
 
         static void RunInvokes()
         {
@@ -574,9 +572,7 @@ namespace UnityEngine
         internal bool done;
     }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForSecondsRealtime : WaitForSeconds { public WaitForSecondsRealtime(float seconds) : base(seconds) { } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -584,8 +580,6 @@ namespace UnityEngine
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
     }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; } public override bool keepWaiting => p(); }
 
     public class AsyncOperation : YieldInstruction
     {

@@ -29,8 +29,6 @@ namespace UnityEngine
                 return new Bounds(c, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
             }
         }
-        public bool OverlapPoint(Vector2 p) => bounds.Contains(p);
-        public bool IsTouching(Collider2D other) => Physics2D.Overlaps(bounds, other.bounds);
     }
 
     public class BoxCollider2D : Collider2D
@@ -76,7 +74,6 @@ namespace UnityEngine
             if (bodyType != RigidbodyType2D.Dynamic) return;
             velocity += mode == ForceMode2D.Impulse ? f / mass : f * Time.fixedDeltaTime / mass;
         }
-        public void MovePosition(Vector2 p) { position = p; }
         public void Sleep() { }
         public void WakeUp() { }
     }
@@ -97,7 +94,6 @@ namespace UnityEngine
         public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
         public int contactCount => contacts.Length;
-        public ContactPoint2D GetContact(int i) => contacts[i];
     }
 
     public struct RaycastHit2D
@@ -135,7 +131,6 @@ namespace UnityEngine
             var box = new Bounds(point, new Vector3(Math.Abs(size.x), Math.Abs(size.y), 0));
             return Colliders().Where(c => InMask(c, layerMask) && (queriesHitTriggers || !c.isTrigger) && Overlaps(box, c.bounds)).ToArray();
         }
-        public static Collider2D OverlapPoint(Vector2 p, int layerMask = DefaultRaycastLayers) => Colliders().FirstOrDefault(c => InMask(c, layerMask) && c.bounds.Contains(p));
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);

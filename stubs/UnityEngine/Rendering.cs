@@ -89,7 +89,6 @@ namespace UnityEngine
         public override Bounds bounds => new Bounds(transform.position, Vector3.Scale(drawMode == SpriteDrawMode.Simple ? (Vector3)Vector2.one : (Vector3)size, Abs(transform.lossyScale)));
     }
 
-    public class LineRenderer : Renderer { public int positionCount { get; set; } public void SetPosition(int i, Vector3 p) { } }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public class Canvas : Behaviour
@@ -190,7 +189,6 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
     }
 
     public class ParticleSystem : Component

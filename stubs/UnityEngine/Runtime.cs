@@ -55,9 +55,6 @@ namespace UnityEngine
         public static Color color { get; set; }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawSphere(Vector3 c, float r) { }
-        public static void DrawWireSphere(Vector3 c, float r) { }
-        public static void DrawWireCube(Vector3 c, Vector3 s) { }
-        public static void DrawCube(Vector3 c, Vector3 s) { }
     }
 
     public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsEditor, OSXEditor, LinuxEditor, IPhonePlayer, Android, Switch, PS4, XboxOne }
@@ -77,17 +74,12 @@ namespace UnityEngine
                 return p;
             }
         }
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static string version => "1.0";
         public static bool isEditor => false;
         public static bool isPlaying => true;
         public static bool isMobilePlatform => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static int targetFrameRate { get; set; } = 50;
-        public static bool runInBackground { get; set; }
-        public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static void Quit() { HostLog.Print("Quit", "Application.Quit"); Engine.QuitRequested = true; }
-        public static void OpenURL(string url) { HostLog.Print("Log", "OpenURL " + url); }
     }
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
@@ -100,7 +92,6 @@ namespace UnityEngine
 
     public class UnityException : Exception { public UnityException(string m) : base(m) { } }
 
-    public enum SystemLanguage { English, French, German, Spanish, Italian, Japanese, Chinese, Portuguese, Russian, Unknown }
 
     public static class PlayerPrefs
     {
@@ -117,7 +108,6 @@ namespace UnityEngine
         }
         public static bool HasKey(string k) => Values.ContainsKey(k);
         public static void DeleteKey(string k) { Values.Remove(k); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetString(string k, string v) { Values[k] = v; Save(); }
         public static string GetString(string k, string d = "") => Values.TryGetValue(k, out var v) ? v?.ToString() : d;
         public static void SetInt(string k, int v) { Values[k] = v; Save(); }
@@ -137,16 +127,12 @@ namespace UnityEngine
         public static bool autorotateToPortraitUpsideDown { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; }
         public static bool autorotateToLandscapeRight { get; set; }
-        public static ScreenOrientation orientation { get; set; }
     }
-    public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight, AutoRotation }
 
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
     }
-    public enum CursorLockMode { None, Locked, Confined }
 
     public class TextAsset : Object
     {
@@ -291,13 +277,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string n) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
