@@ -26,7 +26,8 @@ public static partial class Scenes
 
         var levelManager = Kit.Go("LEVEL_MANAGER");
         levelManager.AddComponent<GameManager>();
-        levelManager.AddComponent<DimensionSwitch>();
+        // The tutorial finds the switch by the name DimensionSwitcher.
+        Kit.Go("DimensionSwitcher", levelManager).AddComponent<DimensionSwitch>();
         levelManager.AddComponent<LevelManager>();
         levelManager.AddComponent<RuntimeLevelLoader>();
         levelManager.AddComponent<InputStates>();
