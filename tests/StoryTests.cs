@@ -107,10 +107,14 @@ public class StoryTests
     public void NewGameStartsTheTutorialAndSkipLeavesIt()
     {
         string log = new GameRun().FromMainMenu("press MenuSelect", "wait 1.5", "press Jump", "wait 3", "show C_InGameMenus/C_Tutorial",
-            "wait 20", "show C_InGameMenus/C_Tutorial", "press Skip", "wait 1", "scene");
+            "wait 20", "show C_InGameMenus/C_Tutorial", "hold Jump", "wait 0.4", "release Jump", "wait 24", "show C_InGameMenus/C_Tutorial",
+            "hold Switch", "wait 0.2", "release Switch", "press Skip", "wait 1", "scene");
         Assert.Contains("Log: Loaded Level Data: 1-0", log);
         Assert.Contains("C_Tutorial/C_GoldCoin/Text = GOLD COINS BUY HATS IN THE SHOP.", log);
         Assert.Contains("C_Tutorial/C_Spike_2/Text = PRESS JUMP TO LEAP OVER THEM!", log);
+        string atSwitch = log.Substring(log.IndexOf("C_Tutorial/C_Switch_4/Text = PRESS SWITCH NOW!"));
+        Assert.Contains("Stat: DPS_SIDE_002_STAT=1", atSwitch);
+        Assert.DoesNotContain("Exception", log);
         Assert.DoesNotContain("C_Tutorial/C_Switch_1", log);
         Assert.Contains("Scene: MainMenuScene", log);
     }
