@@ -41,28 +41,29 @@ public static partial class Scenes
         return go;
     }
 
-    static GameObject GoldCoin()
+    /// <summary>A coin prop: tagged Coin, a trigger, and a spinning sprite.</summary>
+    static GameObject CoinProp(string name)
     {
-        var coin = Kit.Go("Coin");
+        var coin = Kit.Go(name);
         coin.tag = "Coin";
         coin.AddComponent<LevelProp>();
         coin.AddComponent<CircleCollider2D>().isTrigger = true;
         var sprite = Kit.Go("Sprite", coin);
         sprite.AddComponent<SpriteRenderer>();
         sprite.AddComponent<SpinningCoin>();
+        return coin;
+    }
+
+    static GameObject GoldCoin()
+    {
+        var coin = CoinProp("Coin");
         coin.AddComponent<Coin>();
         return coin;
     }
 
     static GameObject PurpleCoin()
     {
-        var coin = Kit.Go("Coin_Purple");
-        coin.tag = "Coin";
-        coin.AddComponent<LevelProp>();
-        coin.AddComponent<CircleCollider2D>().isTrigger = true;
-        var sprite = Kit.Go("Sprite", coin);
-        sprite.AddComponent<SpriteRenderer>();
-        sprite.AddComponent<SpinningCoin>();
+        var coin = CoinProp("Coin_Purple");
         var attract = Kit.Go("AttractParticle", coin);
         attract.AddComponent<ParticleSystem>();
         var collect = Kit.Go("CollectParticle", coin, false);
