@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Events (the engine is not on this machine): UnityAction delegates and
 // UnityEvents with runtime listeners; a clone keeps the listeners that call into objects of the clone.
+// As Unity's, Invoke skips a listener whose target is a destroyed UnityEngine.Object.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +21,7 @@ namespace UnityEngine.Events
         {
             foreach (var d in listeners.ToList())
             {
+                if (d.Target is Object o && o == null) continue;
                 try { d.DynamicInvoke(args); }
                 catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             }

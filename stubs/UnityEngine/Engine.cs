@@ -61,6 +61,28 @@ namespace UnityEngine
             return p;
         }
 
+        /// <summary>As Unity's Resources.UnloadUnusedAssets, which a scene load runs too: a built prefab that
+        /// no live object, running coroutine or other kept prefab reaches through its fields is freed, so
+        /// Resources.FindObjectsOfTypeAll no longer lists it and the next Resources.Load builds a fresh one.</summary>
+        internal static void UnloadUnusedPrefabs()
+        {
+            var reached = new HashSet<object>(ReferenceEqualityComparer.Instance);
+            var pending = new Stack<object>(AllObjects().Cast<object>().Concat(coroutines.SelectMany(c => c.stack)));
+            while (pending.Count > 0)
+            {
+                object v = pending.Pop();
+                if (v == null || v is string || v is Type || v is MemberInfo || (!v.GetType().IsValueType && !reached.Add(v))) continue;
+                if (v is Delegate d) { foreach (var one in d.GetInvocationList()) pending.Push(one.Target); continue; }
+                if (v is Array a) { if (!a.GetType().GetElementType().IsPrimitive) foreach (var x in a) pending.Push(x); continue; }
+                Type t = v.GetType();
+                if (t.IsPrimitive || t.IsEnum || (t.Namespace ?? "").StartsWith("System") && !(t.Namespace ?? "").StartsWith("System.Collections") && !t.Name.StartsWith("ValueTuple")) continue;
+                for (; t != null && t != typeof(object); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.FieldType.IsPrimitive && !f.FieldType.IsPointer) pending.Push(f.GetValue(v));
+            }
+            foreach (var key in prefabs.Where(p => !reached.Contains(p.Value)).Select(p => p.Key).ToList()) prefabs.Remove(key);
+        }
+
         /// <summary>Starts the game as the player does: the load-time initialisers, then the first scene.</summary>
         public static void Boot(Assembly game, string firstScene)
         {
@@ -495,6 +517,7 @@ namespace UnityEngine
             deferred++;
             try { Guard(build); } finally { deferred--; }
             foreach (var go in objects.Where(g => g.scene.name == name && g.transform.parent == null).ToList()) WakeTree(go);
+            UnloadUnusedPrefabs();
             SceneManager.RaiseSceneLoaded(ActiveScene);
             if (op != null) { op.progress = 1; op.isDone = true; }
         }

@@ -219,7 +219,11 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => Engine.FindAllIncludingPrefabs<T>().ToArray();
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            Engine.UnloadUnusedPrefabs();
+            return new AsyncOperation { isDone = true, progress = 1 };
+        }
     }
 
     public static class JsonUtility
