@@ -61,7 +61,8 @@ public static class Program
     }
 
     /// <summary>Prints the path and text of each active Text and TextMeshProUGUI under the path, and
-    /// under a given path also the sprite of each active SpriteRenderer.</summary>
+    /// under a given path also the font asset of each such text that has one, the sprite of each
+    /// active SpriteRenderer and the value of each active Slider.</summary>
     static void Show(string path)
     {
         var roots = path.Length == 0
@@ -72,9 +73,15 @@ public static class Program
             foreach (var t in root.GetComponentsInChildren<Text>()) HostLog.Print("Text", PathOf(t.transform) + " = " + t.text);
             foreach (var t in root.GetComponentsInChildren<TextMeshProUGUI>()) HostLog.Print("Text", PathOf(t.transform) + " = " + t.text);
             if (path.Length == 0) continue;
-            // under a path, also what each shown sprite renderer draws (a worn hat, say)
+            // under a path, also the font asset a text is set in (a language's font, say)
+            foreach (var t in root.GetComponentsInChildren<TextMeshProUGUI>())
+                if (t.font != null) HostLog.Print("Font", PathOf(t.transform) + " = " + t.font.name);
+            // what each shown sprite renderer draws (a worn hat, say)
             foreach (var r in root.GetComponentsInChildren<SpriteRenderer>())
                 if (r.enabled && r.sprite != null) HostLog.Print("Sprite", PathOf(r.transform) + " = " + r.sprite.name);
+            // and where each shown slider stands (a progress bar's markers, say)
+            foreach (var s in root.GetComponentsInChildren<Slider>())
+                HostLog.Print("Slider", PathOf(s.transform) + " = " + s.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 

@@ -172,7 +172,7 @@ public class C_MainMenu : Menu
 
 		// Keeps the back button hidden whenever the main menu is current, whichever path returned
 		// here.
-		if (currentMenu == MENU_STATE.MENU_MAIN && backButton.activeInHierarchy)
+		if (startScreenBase.gameObject.activeInHierarchy && backButton.activeInHierarchy)
 			backButton.SetActive(false);
 	}
 

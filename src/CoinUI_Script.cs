@@ -50,10 +50,7 @@ public class CoinUI_Script : MonoBehaviour
             {
                 playerData = PlayerProfile.activeProfile.GetPlayerProfileData();
                 CoinText.text = PlayerProfile.activeProfile.CurrentCoinsBalance.ToString();
-
-                // In the menu PurpleCoinCount is 0 after OnEnable, so this shows minus the purple
-                // coins spent, for example "-3" after spending 3.
-                PurpleCoinText.text = (PurpleCoinCount - PlayerProfile.activeProfile.TotalPurpleCoinsSpent).ToString();
+                PurpleCoinText.text = PlayerProfile.activeProfile.CurrentPurpleCoinsBalance.ToString();
             }
         }
     }

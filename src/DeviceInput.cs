@@ -59,7 +59,7 @@ public class DeviceInput : MonoBehaviour {
 			} else if (player.GetButtonDown("Switch")) {
 				try {
 					GameObject inGameMenu = GameObject.Find("C_InGameMenus/MenuScript");
-					// A switch needs a cooled-off switch, a living player and the PLAYING state,
+					// A switch needs a cooled-off switch, a living player and the RUNNING state,
 					// as well as the menu allowing it.
 					if (null != inGameMenu) {
 						menu = GameObject.Find("C_InGameMenus/MenuScript").GetComponent<InGameMenu>();

@@ -983,6 +983,7 @@ public class HatSelector : MonoBehaviour
         robotAgent.Hide();
         // hide the hat selecter
        
+        this.hatShop.gameObject.SetActive(false);
 
         //Always go back to the first/default world when leaving hat selecter
         currentWorld = 0;
@@ -997,7 +998,7 @@ public class HatSelector : MonoBehaviour
 
         UpdateHatInfo();
 
-        this.hatShop.gameObject.SetActive(false);
+
 
     }
 

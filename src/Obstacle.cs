@@ -3,7 +3,7 @@ using UnityEngine.Events;
 
 /// <summary>
 /// Put on spikes by ObstacleBuilder. Touching one tells every listener that the player hit an
-/// obstacle.
+/// obstacle, unless the player wears the bubble shield, which the touch takes instead.
 /// </summary>
 public class Obstacle : MonoBehaviour
 {
@@ -15,6 +15,12 @@ public class Obstacle : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other)
     {
         if (!other.CompareTag("Player")) { return; }
+        PowerUpManager powerUps = other.GetComponent<PowerUpManager>();
+        if (powerUps != null && powerUps.HasShield())
+        {
+            powerUps.RemoveShield();
+            return;
+        }
         player_collide_with_obstacle_event.Invoke();
     }
 }

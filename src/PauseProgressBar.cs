@@ -170,7 +170,7 @@ public class PauseProgressBar : MonoBehaviour
             int adjustedWorld = LevelManager.levelData.world - 1;
             int adjustedLevel = LevelManager.levelData.level - 1;
 
-            if (!PlayerProfile.activeProfile.HasCompletedLevel(adjustedWorld, adjustedLevel))
+            if (!PlayerProfile.activeProfile.HasCompletedLevel(LevelManager.levelData.world, LevelManager.levelData.level))
             {
                 // Levels the profile has not completed show the stored best distance when it is
                 // ahead of the current position, otherwise the current position.

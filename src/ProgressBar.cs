@@ -145,7 +145,7 @@ public class ProgressBar : MonoBehaviour
         int level = LevelManager.levelData.level - 1; // 0-indexed
 
         // If the level has been completed, set the slider to 1
-        if (PlayerProfile.activeProfile.HasCompletedLevel(world, level))
+        if (PlayerProfile.activeProfile.HasCompletedLevel(LevelManager.levelData.world, LevelManager.levelData.level))
         {
             slider.value = 1;
             levelComplete = true;
@@ -258,7 +258,7 @@ public class ProgressBar : MonoBehaviour
 
 
         // Check if the level has been completed
-        bool isLevelCompleted = PlayerProfile.activeProfile.HasCompletedLevel(world, level);
+        bool isLevelCompleted = PlayerProfile.activeProfile.HasCompletedLevel(LevelManager.levelData.world, LevelManager.levelData.level);
         if (!isLevelCompleted)
         {
             // Ensure FurthestDistancePerLevel is populated and calculations are valid

@@ -37,6 +37,7 @@ public class MainMenuTests
         string back = After(output, "Scene: MainMenuScene");
         Assert.Contains("StartScreen/Buttons/PlayButton/Text = PLAY", back);
         Assert.DoesNotContain("LevelSelect/WorldName", back);
+        Assert.DoesNotContain("BackButton", back);
     }
 
     [Fact]
@@ -60,7 +61,8 @@ public class MainMenuTests
     {
         string output = Progressed().FromMainMenu("click " + Start + "LevelSelectButton", "wait 1", "show", "press WorldRight", "wait 1",
             "show Canvas/C_MainMenuScreen/LevelSelect/LevelSummary", "show Canvas/C_MainMenuScreen/LevelSelect/WorldName", "press WorldLeft", "wait 1",
-            "click " + Tiles + "BUTTON 1 - 5", "wait 0.5", "scene", "click " + Tiles + "BUTTON 1 - 3", "wait 1", "scene");
+            "click " + Tiles + "BUTTON 1 - 5", "wait 0.5", "scene", "click " + Tiles + "BUTTON 1 - 2", "wait 1", "scene",
+            "show C_InGameMenus/C_InGameMenuUI/ProgressBar", "press Pause", "wait 0.3", "show C_InGameMenus/C_PauseMenu/ProgressSnapshot");
         Assert.Contains("BUTTON 1 - 1/Complete/Label = complete", output);
         Assert.Contains("BUTTON 1 - 1/Crown/Label = deathless", output);
         Assert.DoesNotContain("BUTTON 1 - 2/Crown", output);
@@ -75,7 +77,10 @@ public class MainMenuTests
         Assert.Contains("Sound: SFX_Menu_Negative", output);
         Assert.Contains("Scene: MainMenuScene", output);
         Assert.Contains("Sound: SFX_Menu_Confirm", output);
-        Assert.EndsWith("Scene: Play", output.Trim());
+        // 1-2 is completed: both furthest markers stand full
+        Assert.Contains("Scene: Play", After(output, "SFX_Menu_Confirm"));
+        Assert.Contains("Slider: C_InGameMenus/C_InGameMenuUI/ProgressBar/FurthestMarker = 1\n", output);
+        Assert.Contains("Slider: C_InGameMenus/C_PauseMenu/ProgressSnapshot/SnapshotFurthest = 1\n", output);
 
         string tutorial = new GameRun().FromMainMenu("click " + Start + "LevelSelectButton", "wait 1", "press Tutorial", "wait 1", "scene");
         Assert.Contains("Scene: Play", tutorial);
@@ -188,23 +193,27 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void CoinBalanceShowsTheProfilesGoldCoins()
+    public void CoinBalanceShowsTheProfilesGoldAndPurpleCoins()
     {
-        string output = WithProfile("\"CurrentCoinsBalance\":1234").FromMainMenu("show");
+        string output = WithProfile("\"CurrentCoinsBalance\":1234,\"CurrentPurpleCoinsBalance\":3,\"TotalPurpleCoinsSpent\":1").FromMainMenu("show");
         Assert.Contains("StartScreen/Coins = 1234", output);
+        Assert.Contains("StartScreen/PurpleCoins = 3", output);
     }
 
     [Fact]
-    public void LocalisedTextsFollowTheProfilesLanguageAndTheCycleWrapsToEnglish()
+    public void LocalisedTextsAndFontsFollowTheProfilesLanguageAndTheCycleWrapsToEnglish()
     {
         string french = WithProfile("\"CurrentLanguage\":2").FromMainMenu("show");
         Assert.Contains("PlayButton/Text = JOUER", french);
         Assert.Contains("ShopButton/Text = BOUTIQUE", french);
 
-        string last = WithProfile("\"CurrentLanguage\":13").FromMainMenu("click " + Start + "SettingsButton", "wait 0.5", "show",
-            "click Canvas/C_MainMenuScreen/Settings/LanguageButton", "show");
+        const string Settings = "Canvas/C_MainMenuScreen/Settings";
+        string last = WithProfile("\"CurrentLanguage\":13").FromMainMenu("click " + Start + "SettingsButton", "wait 0.5", "show " + Settings,
+            "click " + Settings + "/LanguageButton", "show " + Settings);
         Assert.Contains("LanguageButton/Language = 繁體中文", last);
         Assert.Contains("LanguageButton/Text = LANGUAGE", last);
+        Assert.Contains("Font: " + Settings + "/LanguageButton/Language = CJK_Fallback", last);
         Assert.Contains("LanguageButton/Language = ENGLISH", After(last, "INDEX: 0"));
+        Assert.DoesNotContain("Font:", After(last, "INDEX: 0"));
     }
 }

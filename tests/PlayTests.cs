@@ -1,6 +1,7 @@
 // The Play jobs, driven as a user does: a hand-written profile set to a level, the main menu's Play
 // button ("CONTINUING GAME FROM LEVEL w-l"), then typed commands; the log, `show` and the profile file.
 using System.IO;
+using System.Linq;
 using Xunit;
 
 public class PlayTests
@@ -15,13 +16,16 @@ public class PlayTests
         return run;
     }
 
-    /// <summary>Jobs 1, 2, 3, 6, 9, 10: load 1-1, jump the spike, switch onto the B bridge, coins, power-up jump, complete, Next.</summary>
+    /// <summary>Jobs 1, 2, 3, 6, 9, 10: load 1-1, jump the spike, switch onto the B bridge, coins, power-up jump, complete, Next;
+    /// in 1-2, the second level of the run, the flag, a death at the A wall after it, retry from it, one stat line a switch.</summary>
     [Fact]
     public void RunThroughLevelOneCompletesItAndLoadsTheNext()
     {
         var run = WithProfile("\"1_0\"", "\"1_1\"");
         string log = run.FromMainMenu(Play, "wait 1.3", "hold Jump", "wait 0.5", "release Jump", "wait 0.8", "press Switch",
-            "wait 5", "show C_InGameMenus/C_InGameMenuUI", "wait 2.2", "hold Jump", "wait 0.4", "release Jump", "wait 3", "show C_InGameMenus", "press MenuSelect", "wait 1");
+            "wait 5", "show C_InGameMenus/C_InGameMenuUI", "wait 2.2", "hold Jump", "wait 0.4", "release Jump", "wait 3", "show C_InGameMenus", "press MenuSelect", "wait 1",
+            "press Switch", "wait 2", "press Switch", "wait 5", "show C_InGameMenus/C_GameOverMenu",
+            "click C_InGameMenus/C_GameOverMenu/Buttons/RetryCheckpointButton", "wait 0.5", "press Switch", "wait 2");
         Assert.Contains("Log: CONTINUING GAME FROM LEVEL 1-1", log);
         Assert.Contains("Log: Loaded Level Data: 1-1", log);
         Assert.Contains("Playlist: clip LAB_0", log);
@@ -31,12 +35,18 @@ public class PlayTests
         Assert.Contains("CoinUI/PurpleCoins = 2 / 2", log);
         Assert.Contains("C_GameCompleteMenu/LevelTitle = Laboratory 1", log);
         Assert.Contains("C_GameCompleteMenu/PerfectRun = PERFECT RUN!", log);
-        Assert.Contains("Log: Loaded Level Data: 1-2", log);
+        string second = log.Substring(log.IndexOf("Log: Loaded Level Data: 1-2"));
+        Assert.Contains("Animation: Flag Flag_Hit loop", second);
+        Assert.Contains("C_GameOverMenu/DistanceText = Distance traveled: 35.41m", second);
+        string retried = second.Substring(second.IndexOf("DistanceText"));
+        Assert.Contains("Log: Activating Powerup: LowGravity", retried);
+        Assert.DoesNotContain("Sound: SFX_Coin", retried);
+        Assert.Equal(new[] { "1", "2", "3", "4" }, log.Split('\n').Where(l => l.StartsWith("Stat: DPS_SIDE_002_STAT=")).Select(l => l.Trim().Split('=')[1]));
         string profile = File.ReadAllText(run.ProfileFile);
         Assert.Matches("\"LevelsCompleted\": \\[\\s*\"1_0\",\\s*\"1_1\"", profile);
         Assert.Matches("\"LevelsCompletedDeathless\": \\[\\s*\"1_1\"", profile);
         Assert.Matches("\"LevelsUnlocked\": \\[\\s*\"1_1\",\\s*\"1_2\"", profile);
-        Assert.Contains("\"TotalSwitches\": 1", profile);
+        Assert.Contains("\"TotalSwitches\": 3", profile);
         Assert.Contains("\"CurrentCoinsBalance\": 3", profile);
         Assert.Contains("\"CurrentPurpleCoinsBalance\": 2", profile);
         Assert.DoesNotContain("\"TotalJumps\": 0", profile);
@@ -50,7 +60,9 @@ public class PlayTests
         string log = run.FromMainMenu(Play, "wait 1.3", "hold Jump", "wait 0.5", "release Jump", "wait 1.5", "press Pause", "wait 0.5",
             "show C_InGameMenus/C_PauseMenu", "click C_InGameMenus/C_PauseMenu/Buttons/ResumeButton", "wait 3", "show C_InGameMenus/C_GameOverMenu",
             "click C_InGameMenus/C_GameOverMenu/Buttons/RetryCheckpointButton", "wait 0.2", "press Bark", "wait 5",
-            "click C_InGameMenus/C_GameOverMenu/Buttons/ExitButton", "wait 1", "scene", "show");
+            "click C_InGameMenus/C_GameOverMenu/Buttons/ExitButton", "wait 1", "scene", "show",
+            "click Canvas/C_MainMenuScreen/StartScreen/Buttons/LevelSelectButton", "wait 1",
+            "click Canvas/C_MainMenuScreen/LevelSelect/WORLD_SCREENS/WORLD_1_SCREEN/BUTTON 1 - 1", "wait 4", "show C_InGameMenus/C_GameOverMenu");
         Assert.Contains("Animation: Flag Flag_Hit loop", log);
         Assert.Contains("Volume: playlist master 0.5", log);
         Assert.Contains("C_PauseMenu/LevelTitle = Laboratory 1", log);
@@ -58,13 +70,15 @@ public class PlayTests
         Assert.Contains("Sound: SFX_Bark_1", log);
         Assert.Contains("Scene: MainMenuScene", log);
         Assert.Contains("ProfileName = Hi, Demo_Player 2.0!", log);
+        Assert.Contains("C_GameOverMenu/DistanceText = Distance traveled: 9.24m", log.Substring(log.IndexOf("Scene: MainMenuScene")));
         Assert.DoesNotContain("Exception", log);
         string profile = File.ReadAllText(run.ProfileFile);
-        Assert.Contains("\"TotalDeaths\": 2", profile);
+        Assert.Contains("\"TotalDeaths\": 3", profile);
         Assert.Contains("\"CurrentCoinsBalance\": 0", profile);
     }
 
-    /// <summary>Jobs 3, 4, 7: in A the wall of 1-2 stops the pug and kills it; in B it passes and takes every power-up.</summary>
+    /// <summary>Jobs 3, 4, 7: in A the wall of 1-2 stops the pug and kills it; in B it passes, takes every power-up and the shield
+    /// takes the spike.</summary>
     [Fact]
     public void WallKillsInATheOtherDimensionPassesAndPowerUpsApply()
     {
@@ -72,7 +86,10 @@ public class PlayTests
         Assert.Contains("Log: CONTINUING GAME FROM LEVEL 1-2", died);
         Assert.Contains("C_GameOverMenu/DistanceText = Distance traveled: 10.", died);
 
-        string passed = WithProfile("\"1_1\"", "\"1_1\", \"1_2\"").FromMainMenu(Play, "wait 1.2", "press Switch", "wait 12", "show C_InGameMenus");
+        string passed = WithProfile("\"1_1\"", "\"1_1\", \"1_2\"").FromMainMenu(Play, "wait 1.2", "press Switch", "wait 4.5", "show Player",
+            "wait 1.5", "show Player", "wait 6", "show C_InGameMenus");
+        // the spike after the shield takes the bubble instead of the pug
+        Assert.Single(passed.Split('\n'), l => l.StartsWith("Sprite: Player/BubbleShield(Clone)"));
         foreach (var type in new[] { "LowGravity", "SlowFall", "Shield", "SmallPug", "SpeedBoost", "LongJump" })
             Assert.Contains("Log: Activating Powerup: " + type, passed);
         Assert.Contains("C_GameCompleteMenu/LevelTitle = Laboratory 2", passed);

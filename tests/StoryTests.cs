@@ -143,7 +143,9 @@ public class StoryTests
     [Fact]
     public void FinalLevelPlaysTheOutroThenCredits()
     {
-        string log = AtLevel("4_8").FromMainMenu(Play, "wait 2", "key X", "wait 20", "scene");
+        string log = AtLevel("4_8").FromMainMenu(Play, "wait 2", "key X", "wait 1", "show C_InGameMenus/C_InGameMenuUI/ProgressBar", "wait 19", "scene");
+        // 4-8 is not completed yet (3-7 is): its furthest marker starts short of the end
+        Assert.DoesNotContain("ProgressBar/FurthestMarker = 1\n", log);
         Assert.Contains("Playlist: start OUTRO on MA_Prefab_Play_PlaylistController", log);
         Assert.Contains("Video: OutroVideo plays", log);
         Assert.Contains("Achievement: DPS_SIDE_009", log);

@@ -43,7 +43,7 @@ public static partial class Scenes
         var startScreen = Kit.Go("StartScreen", mainScreen);
         var buttons = Kit.Go("Buttons", startScreen);
         var play = Kit.Button(buttons, "PlayButton");
-        Kit.Label(play.gameObject, "Text");
+        Kit.Label(play.gameObject, "Text").gameObject.AddComponent<FontLocalisation>();
         var levelSelectButton = MenuButton(buttons, "LevelSelectButton", 2);
         var shop = MenuButton(buttons, "ShopButton", 3);
         var profile = MenuButton(buttons, "ProfileButton", 4);

@@ -28,7 +28,12 @@ public static partial class Scenes
             go.AddComponent<PlayableDirector>();
             return go;
         });
-        Engine.RegisterPrefab("prefabs/player/BubbleShield", () => Kit.Go("BubbleShield").AddComponent<BubbleShield>().gameObject);
+        Engine.RegisterPrefab("prefabs/player/BubbleShield", () =>
+        {
+            var go = Kit.Go("BubbleShield");
+            go.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("sprites/player/bubble_shield");
+            return go.AddComponent<BubbleShield>().gameObject;
+        });
         Engine.RegisterPrefab("prefabs/player/Balloons", () => Kit.Go("Balloons").AddComponent<Balloons>().gameObject);
         Engine.RegisterPrefab("prefabs/player/JumpDust", () => Kit.Go("JumpDust").AddComponent<ParticleSystem>().gameObject);
         Engine.RegisterPrefab("prefabs/ui/CheckpointMarker", () => Kit.Go("CheckpointMarker"));

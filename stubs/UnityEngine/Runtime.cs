@@ -245,7 +245,21 @@ namespace UnityEngine
                 return props;
             }
         }
-        static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new UnityFields(), ObjectCreationHandling = ObjectCreationHandling.Replace };
+        /// <summary>An asset field of a data file under Resources: where Unity keeps the asset's file id, the
+        /// stand-in names the asset by its Resources path, and loads it.</summary>
+        class AssetReference : JsonConverter
+        {
+            public override bool CanWrite => false;
+            public override bool CanConvert(Type t) => typeof(Object).IsAssignableFrom(t);
+            public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
+            {
+                if (r.Value is string path) return Resources.Load(path, t);
+                r.Skip();
+                return null;
+            }
+            public override void WriteJson(JsonWriter w, object v, JsonSerializer s) { throw new NotSupportedException(); }
+        }
+        static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new UnityFields(), ObjectCreationHandling = ObjectCreationHandling.Replace, Converters = { new AssetReference() } };
         public static string ToJson(object o) => JsonConvert.SerializeObject(o, settings);
         public static string ToJson(object o, bool pretty) => JsonConvert.SerializeObject(o, pretty ? Formatting.Indented : Formatting.None, settings);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
