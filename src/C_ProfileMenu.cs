@@ -498,8 +498,8 @@ public class C_ProfileMenu : Menu
         {
             // Only the first character of each completed-level id is read as the world digit,
             // which limits this to worlds 0 to 9. It also adds LevelsPerWorld to PercentageTotal
-            // on every call.
-            if (char.GetNumericValue(i[0]) == worldNum)
+            // on every call. The tutorial's entry (level 0) is not one of the world's levels.
+            if (char.GetNumericValue(i[0]) == worldNum && !i.EndsWith("_0"))
             {
                 j1++;
             }

@@ -619,9 +619,9 @@ public class LevelSelectManager : MonoBehaviour
         foreach (var levelCompleted in profile.LevelsCompleted)
         {
             // Only the first character of each completed entry is read as the world number, so
-            // this count works for worlds 1-9 only.
+            // this count works for worlds 1-9 only. The tutorial's entry (level 0) is not counted.
             double levelWorld = char.GetNumericValue(levelCompleted[0]);
-            if (levelWorld == worldNum)
+            if (levelWorld == worldNum && !levelCompleted.EndsWith("_0"))
             {
                 complete++;
             }

@@ -438,14 +438,14 @@ public class PlayerProfile
 
     /// <summary>
     /// Records the current level as complete and can open the one after it: the next level of the
-    /// world, or the first of the next world after the last. The tutorial only opens 1-1.
+    /// world, or the first of the next world after the last. The tutorial (1_0) only opens 1-1.
     /// </summary>
     public void CompleteCurrentLevel(bool unlockNext)
     {
         int world = CurrentWorld;
         int level = CurrentLevel;
 
-        if (level > 0 && !HasCompletedLevel(world, level))
+        if (!HasCompletedLevel(world, level))
         {
             LevelsCompleted.Add(LevelKey(world, level));
         }

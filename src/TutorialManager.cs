@@ -250,9 +250,9 @@ public class TutorialManager : MonoBehaviour
 
         GameObject.Find("DimensionSwitcher").GetComponent<DimensionSwitch>().initiate_switch();
 
-        // The player is held in place for 0.4 s while the switch starts.
+        // The player is held in place while the switch freezes the game.
         GameObject.Find("Player").GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
-        yield return new WaitForSeconds(0.4f);
+        yield return new WaitForSeconds(DimensionSwitch.FREEZE_TIME);
         GameObject.Find("Player").GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
         // Assigning constraints replaces all flags, so afterwards only rotation stays frozen.
         GameObject.Find("Player").GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;

@@ -81,8 +81,10 @@ public class EditorTests : IDisposable
         // MAIN, triggers, platforms, start/end/props, obstacles, trigger boxes.
         int Rank(int id) => Array.FindIndex(new[] { new[] { 0 }, new[] { 5 }, new[] { 3 }, new[] { 1, 2, 4 }, new[] { 9 }, new[] { 6, 7, 8 } }, g => g.Contains(id));
 
-        foreach (var (world, level) in new[] { (1, 1), (1, 2), (1, 3) })
+        // The shipped levels too, the story's (1-0, 1-8, 4-8) with their props, before any Play scene was built.
+        foreach (var (world, level) in new[] { (1, 0), (1, 1), (1, 2), (1, 3), (1, 8), (4, 8) })
         {
+            var shipped = File.ReadAllLines(LevelFile(world, level)).Select(l => JsonUtility.ToJson(JsonUtility.FromJson<LevelObjectData>(l))).OrderBy(l => l);
             var scene = new LevelSceneData(world, level);
             Assert.True(SaveLoadManager.LoadLevelData(scene, world, level, false));
             var loaded = Built(scene);
@@ -90,6 +92,7 @@ public class EditorTests : IDisposable
 
             var records = File.ReadAllLines(LevelFile(world, level)).Select(JsonUtility.FromJson<LevelObjectData>).ToList();
             Assert.Equal("MAIN", records[0].name);
+            Assert.Equal(shipped, records.Select(r => JsonUtility.ToJson(r)).OrderBy(l => l));
             Assert.Equal(records.Select(r => Rank(r.objectID)).OrderBy(r => r), records.Select(r => Rank(r.objectID)));
 
             var again = new LevelSceneData(world, level);
@@ -152,7 +155,7 @@ public class EditorTests : IDisposable
         Directory.CreateDirectory(world2);
         File.WriteAllText(Path.Combine(world2, "Vine.prefab"), "");
         File.WriteAllText(Path.Combine(world2, "Vine.prefab.meta"), "");
-        var common = Engine.PrefabPaths.Where(p => p.StartsWith("prefabs/props/common/")).Select(p => p.Split('/').Last()).ToList();
+        var common = Directory.GetFiles(Path.Combine(data, "Resources", "prefabs", "props", "common")).Select(Path.GetFileNameWithoutExtension).ToList();
         Assert.NotEmpty(common);
         Assert.Equal(common.Append("Vine").OrderBy(n => n), SaveLoadManager.GetPropFiles(2).OrderBy(n => n));
         Assert.Equal(common.OrderBy(n => n), SaveLoadManager.GetPropFiles(3).OrderBy(n => n));

@@ -101,22 +101,35 @@ public class StoryTests
         Assert.DoesNotContain("Exception", log);
     }
 
-    /// <summary>Job 2: New game starts the tutorial 1-0; the gold coin step shows its prompt; the spike step holds the
-    /// pug until Jump; Skip leaves for the menu.</summary>
+    /// <summary>Job 2: New game starts the tutorial 1-0; its steps show their prompts; the pug lives through the switch step
+    /// and completes it; NEXT LEVEL is 1-1. On that profile PLAY continues at 1-1, level select counts no level of world 1
+    /// done, and Skip leaves the tutorial for the menu, twice in one run.</summary>
     [Fact]
-    public void NewGameStartsTheTutorialAndSkipLeavesIt()
+    public void TutorialPlayedThroughLeadsToLevelOneAndSkipLeavesItEachTime()
     {
-        string log = new GameRun().FromMainMenu("press MenuSelect", "wait 1.5", "press Jump", "wait 3", "show C_InGameMenus/C_Tutorial",
+        var run = new GameRun();
+        string log = run.FromMainMenu("press MenuSelect", "wait 1.5", "press Jump", "wait 3", "show C_InGameMenus/C_Tutorial",
             "wait 20", "show C_InGameMenus/C_Tutorial", "hold Jump", "wait 0.4", "release Jump", "wait 24", "show C_InGameMenus/C_Tutorial",
-            "hold Switch", "wait 0.2", "release Switch", "press Skip", "wait 1", "scene");
+            "hold Switch", "wait 0.2", "release Switch", "wait 15", "hold Jump", "wait 0.4", "release Jump", "wait 6",
+            "show C_InGameMenus/C_GameCompleteMenu", "press MenuSelect", "wait 2");
         Assert.Contains("Log: Loaded Level Data: 1-0", log);
         Assert.Contains("C_Tutorial/C_GoldCoin/Text = GOLD COINS BUY HATS IN THE SHOP.", log);
         Assert.Contains("C_Tutorial/C_Spike_2/Text = PRESS JUMP TO LEAP OVER THEM!", log);
         string atSwitch = log.Substring(log.IndexOf("C_Tutorial/C_Switch_4/Text = PRESS SWITCH NOW!"));
         Assert.Contains("Stat: DPS_SIDE_002_STAT=1", atSwitch);
+        Assert.DoesNotContain("DistanceText", log);
+        Assert.Contains("C_GameCompleteMenu/LevelTitle = Tutorial", log);
+        Assert.Contains("Log: Loaded Level Data: 1-1", log);
         Assert.DoesNotContain("Exception", log);
-        Assert.DoesNotContain("C_Tutorial/C_Switch_1", log);
-        Assert.Contains("Scene: MainMenuScene", log);
+
+        log = run.FromMainMenu("click Canvas/C_MainMenuScreen/StartScreen/Buttons/LevelSelectButton", "wait 1", "show Canvas/C_MainMenuScreen/LevelSelect/LevelSummary",
+            "press Tutorial", "wait 3", "press Skip", "wait 2", "scene", "wait 3", "key Space", "wait 3",
+            "click Canvas/C_MainMenuScreen/StartScreen/Buttons/LevelSelectButton", "wait 1", "press Tutorial", "wait 3", "press Skip", "wait 2", "scene",
+            "wait 3", "key Space", "wait 3", Play, "wait 1");
+        Assert.Contains("LevelSummary/Levels = Levels 0/8", log);
+        Assert.Equal(2, log.Split('\n').Count(l => l.Trim() == "Scene: MainMenuScene"));
+        Assert.DoesNotContain("Error: Scene", log);
+        Assert.Contains("Log: CONTINUING GAME FROM LEVEL 1-1", log);
     }
 
     /// <summary>Jobs 3 and 5: the boss fires its triggers once a run, a retry resets them, completing 1-8 unlocks BeatSker; bark and switch reach Steam.</summary>

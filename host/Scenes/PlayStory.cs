@@ -1,7 +1,8 @@
-// Play, the story's parts: the cutscene runner with its characters and hint panels, the tutorial's
-// prompts and steps (1-0), the boss of level 8 with its pooled missiles and laser, and the outro video
-// of 4-8. A level places its cutscene (a DialogueInstancer named after its Sequence), its tutorial
-// steps and its boss as props in its file, so only a level that names them has them.
+// Play, the story's parts: the characters, the tutorial's prompts (hidden) and the camera rig, and the
+// outro video of 4-8; and the story's prefabs: the cutscene runner with its hint panels, the tutorial's
+// steps (1-0), the boss of level 8 with its pooled missiles and laser. A level places its cutscene (a
+// DialogueInstancer named after its Sequence), its tutorial and its boss as props in its file, so only a
+// level that names them has them.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,39 +24,21 @@ public static partial class Scenes
         var menus = GameObject.Find("C_InGameMenus");
         Kit.Set(menus.transform.Find("MenuScript").GetComponent<InGameMenu>(), "OutroVideo", Kit.Go("OutroVideo").AddComponent<VideoPlayer>());
 
-        var profile = PlayerProfile.activeProfile;
-        if (profile != null && Helper.IsTutorialStage(profile.CurrentWorld, profile.CurrentLevel))
-        {
-            // TutorialManager shows each prompt by its path and hides it again.
-            var prompts = Kit.Go("C_Tutorial", menus);
-            Kit.Label(Kit.Go("C_Switch_1", prompts, false), "Text", "PRESS SWITCH TO CHANGE DIMENSION.");
-            Kit.Label(Kit.Go("C_Switch_2", prompts, false), "Text", "WHITE BORDERED BLOCKS ARE SOLID IN THIS DIMENSION.");
-            Kit.Label(Kit.Go("C_Switch_3", prompts, false), "Text", "DARK BORDERED BLOCKS ARE SOLID IN THE OTHER ONE.");
-            Kit.Label(Kit.Go("C_Switch_4", prompts, false), "Text", "PRESS SWITCH NOW!");
-            Kit.Label(Kit.Go("C_Spike_1", prompts, false), "Text", "SPIKES HURT. DON'T TOUCH THEM.");
-            Kit.Label(Kit.Go("C_Spike_2", prompts, false), "Text", "PRESS JUMP TO LEAP OVER THEM!");
-            Kit.Label(Kit.Go("C_PurpleCoin", prompts, false), "Text", "PURPLE COINS ARE RARE. FIND THEM ALL!");
-            Kit.Label(Kit.Go("C_GoldCoin", prompts, false), "Text", "GOLD COINS BUY HATS IN THE SHOP.");
-            // The tutorial pans the camera's parent, which follows the pug between the steps.
-            var rig = Kit.Go("CameraRig");
-            rig.AddComponent<CameraFollowPlayer>();
-            Camera.main.transform.SetParent(rig.transform, false);
-            Camera.main.transform.localPosition = Vector3.zero;
-            Kit.Go("TutorialManager").AddComponent<TutorialManager>();
-            Kit.Go("TutorialStateManager").Add<TutorialStateManager>(("resetState", true), ("targetScene", "MainMenuScene"));
-        }
-
-        var runner = Engine.GetPrefab("dialogue/DialogueRunner") ?? RegisterStoryPrefabs();
-        foreach (DialogueInstancer.Sequence sequence in Enum.GetValues(typeof(DialogueInstancer.Sequence)))
-        {
-            Engine.RegisterPrefab("prefabs/props/common/" + sequence, () =>
-            {
-                var cutscene = Kit.Go(sequence.ToString());
-                cutscene.AddComponent<LevelProp>();
-                cutscene.Add<DialogueInstancer>(("dialogueRunner", runner), ("dialogueSequence", sequence));
-                return cutscene;
-            });
-        }
+        // TutorialManager shows each prompt by its path and hides it again.
+        var prompts = Kit.Go("C_Tutorial", menus);
+        Kit.Label(Kit.Go("C_Switch_1", prompts, false), "Text", "PRESS SWITCH TO CHANGE DIMENSION.");
+        Kit.Label(Kit.Go("C_Switch_2", prompts, false), "Text", "WHITE BORDERED BLOCKS ARE SOLID IN THIS DIMENSION.");
+        Kit.Label(Kit.Go("C_Switch_3", prompts, false), "Text", "DARK BORDERED BLOCKS ARE SOLID IN THE OTHER ONE.");
+        Kit.Label(Kit.Go("C_Switch_4", prompts, false), "Text", "PRESS SWITCH NOW!");
+        Kit.Label(Kit.Go("C_Spike_1", prompts, false), "Text", "SPIKES HURT. DON'T TOUCH THEM.");
+        Kit.Label(Kit.Go("C_Spike_2", prompts, false), "Text", "PRESS JUMP TO LEAP OVER THEM!");
+        Kit.Label(Kit.Go("C_PurpleCoin", prompts, false), "Text", "PURPLE COINS ARE RARE. FIND THEM ALL!");
+        Kit.Label(Kit.Go("C_GoldCoin", prompts, false), "Text", "GOLD COINS BUY HATS IN THE SHOP.");
+        // The camera sits on a rig that follows the pug; the tutorial pans the rig between its steps.
+        var rig = Kit.Go("CameraRig");
+        rig.AddComponent<CameraFollowPlayer>();
+        Camera.main.transform.SetParent(rig.transform, false);
+        Camera.main.transform.localPosition = Vector3.zero;
     }
 
     static CharacterInfo Character(GameObject pool, string name, string[] animations, string[] skins)
@@ -68,11 +51,37 @@ public static partial class Scenes
         };
     }
 
-    /// <summary>The prefabs of the story: the dialogue runner, the tutorial's step triggers and pan
-    /// targets, the boss and what it fires. Returns the runner.</summary>
-    static GameObject RegisterStoryPrefabs()
+    /// <summary>The prefabs of the story: the dialogue runner, the cutscenes, the tutorial's steps,
+    /// step triggers and pan targets, the boss and what it fires.</summary>
+    static void RegisterStoryPrefabs()
     {
         Engine.RegisterPrefab("dialogue/DialogueRunner", DialogueRunnerPrefab);
+        foreach (DialogueInstancer.Sequence sequence in Enum.GetValues(typeof(DialogueInstancer.Sequence)))
+        {
+            if (sequence == DialogueInstancer.Sequence.OTHER) continue;
+            Engine.RegisterPrefab("prefabs/props/common/" + sequence, () =>
+            {
+                var cutscene = Kit.Go(sequence.ToString());
+                cutscene.AddComponent<LevelProp>();
+                cutscene.Add<DialogueInstancer>(("dialogueRunner", Resources.Load<GameObject>("dialogue/DialogueRunner")), ("dialogueSequence", sequence));
+                return cutscene;
+            });
+        }
+        // Level 1-0's own: the tutorial's steps and the state that its Skip reads.
+        Engine.RegisterPrefab("prefabs/props/common/TutorialManager", () =>
+        {
+            var tutorial = Kit.Go("TutorialManager");
+            tutorial.AddComponent<LevelProp>();
+            tutorial.AddComponent<TutorialManager>();
+            return tutorial;
+        });
+        Engine.RegisterPrefab("prefabs/props/common/TutorialStateManager", () =>
+        {
+            var state = Kit.Go("TutorialStateManager");
+            state.AddComponent<LevelProp>();
+            state.Add<TutorialStateManager>(("resetState", true), ("targetScene", "MainMenuScene"));
+            return state;
+        });
         foreach (var (name, step) in new[] { ("T_Switch_1", "OnSwitch"), ("T_Spike", "OnSpike"), ("T_Jump", "JustJump"), ("T_Purple_Coin", "OnPurpleCoin"), ("T_Gold_Coin", "OnGoldCoin") })
         {
             Engine.RegisterPrefab("prefabs/props/common/" + name, () =>
@@ -117,7 +126,6 @@ public static partial class Scenes
                 Kit.Go("Beam", lazor).AddComponent<Animator>();
                 return lazor;
             });
-        return Engine.GetPrefab("dialogue/DialogueRunner");
     }
 
     /// <summary>Sker's ship over level 8: its path of waypoints (from the prop's x onwards), the

@@ -1,6 +1,7 @@
 // The prefabs that Resources.Load finds for the Play scene: the level start and end, the props that level
 // files name under prefabs/props/ (coins, the checkpoint flag, power-ups, a falling rock), and the pug's
-// effects (switch animation, shield bubble, balloons, jump dust) and the progress bar's checkpoint marker.
+// effects (switch animation, shield bubble, balloons, jump dust), the progress bar's checkpoint marker
+// and the story's prefabs (PlayStory.cs).
 using UnityEngine;
 using UnityEngine.Playables;
 
@@ -37,6 +38,7 @@ public static partial class Scenes
         Engine.RegisterPrefab("prefabs/player/Balloons", () => Kit.Go("Balloons").AddComponent<Balloons>().gameObject);
         Engine.RegisterPrefab("prefabs/player/JumpDust", () => Kit.Go("JumpDust").AddComponent<ParticleSystem>().gameObject);
         Engine.RegisterPrefab("prefabs/ui/CheckpointMarker", () => Kit.Go("CheckpointMarker"));
+        RegisterStoryPrefabs();
     }
 
     static GameObject LevelMarker(string name, OBJECT_TYPE type)
