@@ -127,16 +127,16 @@ public class EditorTests : IDisposable
     [Fact]
     public void QueryCountsTheNamesOverAWorldsLevels()
     {
-        File.WriteAllLines(LevelFile(2, 1), new[] { Line(0, -10, OBJECT_TYPE.MAIN, "MAIN"), Line(1, 1, OBJECT_TYPE.PROP, "Coin_Purple"),
+        File.WriteAllLines(LevelFile(5, 1), new[] { Line(0, -10, OBJECT_TYPE.MAIN, "MAIN"), Line(1, 1, OBJECT_TYPE.PROP, "Coin_Purple"),
             Line(2, 1, OBJECT_TYPE.PROP, "Coin"), Line(3, 1, OBJECT_TYPE.PROP, "Coin_Purple") });
-        File.WriteAllLines(LevelFile(2, 5), new[] { Line(0, -10, OBJECT_TYPE.MAIN, "MAIN"), Line(1, 1, OBJECT_TYPE.PROP, "Coin_Purple_7") });
-        File.WriteAllText(LevelFile(2, 6), "");
+        File.WriteAllLines(LevelFile(5, 5), new[] { Line(0, -10, OBJECT_TYPE.MAIN, "MAIN"), Line(1, 1, OBJECT_TYPE.PROP, "Coin_Purple_7") });
+        File.WriteAllText(LevelFile(5, 6), "");
         int count = 99;
-        SaveLoadManager.QueryLevelData("Coin_Purple", ref count, 2);
+        SaveLoadManager.QueryLevelData("Coin_Purple", ref count, 5);
         Assert.Equal(3, count);
-        SaveLoadManager.QueryLevelData("Coin", ref count, 2);
+        SaveLoadManager.QueryLevelData("Coin", ref count, 5);
         Assert.Equal(4, count);
-        Assert.Contains("Warning: Could not open level file for query: LEVEL_2_8.txt", log);
+        Assert.Contains("Warning: Could not open level file for query: LEVEL_5_8.txt", log);
     }
 
     [Fact]

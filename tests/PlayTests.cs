@@ -94,4 +94,24 @@ public class PlayTests
             Assert.Contains("Log: Activating Powerup: " + type, passed);
         Assert.Contains("C_GameCompleteMenu/LevelTitle = Laboratory 2", passed);
     }
+
+    /// <summary>Issue 12: after the cheat code, level select counts world 2's purple coins from its files; 2-8 opens with its cutscene,
+    /// its spike is jumped, and NEXT LEVEL goes on to 3-1, which completes.</summary>
+    [Fact]
+    public void EveryWorldHasItsLevelFilesAndNextLevelCrossesIntoTheNextWorld()
+    {
+        const string Select = "Canvas/C_MainMenuScreen/LevelSelect";
+        string log = new GameRun().FromMainMenu("press Menu_Up", "press Menu_Up", "press Menu_Down", "press Menu_Down", "press Menu_Left",
+            "press Menu_Right", "press Menu_Left", "press Menu_Right", "press MenuBack", "press MenuSelect", "wait 0.5", "press MenuBack", "wait 1",
+            "click Canvas/C_MainMenuScreen/StartScreen/Buttons/LevelSelectButton", "wait 1", "press WorldRight", "wait 1", "show " + Select + "/LevelSummary",
+            "click " + Select + "/WORLD_SCREENS/WORLD_2_SCREEN/BUTTON 2 - 8", "wait 2", "show DialogueRunner(Clone)/DialogueCanvas", "key X", "wait 8.8",
+            "hold Jump", "wait 0.4", "release Jump", "wait 8", "show C_InGameMenus/C_GameCompleteMenu", "press MenuSelect",
+            "wait 1.3", "hold Jump", "wait 0.5", "release Jump", "wait 6", "show C_InGameMenus/C_GameCompleteMenu");
+        Assert.DoesNotContain("Could not open level file", log);
+        Assert.Contains("LevelSummary/Coins = 0/8", log);
+        Assert.Contains("Content = YOU AGAIN, DOG? GOOD LUCK CATCHING ME HERE.", log);
+        Assert.Contains("C_GameCompleteMenu/LevelTitle = Prehistoric Boss", log);
+        Assert.Contains("C_GameCompleteMenu/LevelTitle = Steam Powered 1", log.Substring(log.IndexOf("Log: Loaded Level Data: 3-1")));
+        Assert.DoesNotContain("Exception", log);
+    }
 }
