@@ -59,7 +59,7 @@ public static class LevelDataEventManager
     }
 
     /// <summary>
-    /// GameManager keeps the checkpoint's position; the coin manager banks the purple coins.
+    /// The coin manager banks the purple coins.
     /// </summary>
     public static void CheckpointTriggered()
     {

@@ -28,9 +28,6 @@ public class LevelManager : MonoBehaviour
 
     public bool isCutscene;
 
-    // The spawn portal opens to this scale and closes again after portalOpenTime seconds.
-    private Vector3 portalScale = new Vector3(2, 2, 2);
-    private float portalOpenTime = 1f;
     private GameObject spawnPortal;
 
     private void Awake()
@@ -115,7 +112,7 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the spawn portal at LevelStart, holds it while the player jumps out, then closes it.
+    /// Shows the spawn portal at LevelStart again, for the player to jump out of.
     /// </summary>
     public IEnumerator ReplaySpawnPortal()
     {
@@ -131,20 +128,5 @@ public class LevelManager : MonoBehaviour
         }
 
         spawnPortal.SetActive(true);
-        spawnPortal.transform.localScale = Vector3.zero;
-
-        while (spawnPortal.transform.localScale != portalScale)
-        {
-            spawnPortal.transform.localScale = Vector3.MoveTowards(spawnPortal.transform.localScale, portalScale, 7.5f * Time.deltaTime);
-            yield return null;
-        }
-
-        yield return new WaitForSeconds(portalOpenTime);
-
-        while (spawnPortal.transform.localScale != Vector3.zero)
-        {
-            spawnPortal.transform.localScale = Vector3.MoveTowards(spawnPortal.transform.localScale, Vector3.zero, 7.5f * Time.deltaTime);
-            yield return null;
-        }
     }
 }

@@ -49,7 +49,7 @@ public class PlayTests
         Assert.Contains("\"TotalSwitches\": 3", profile);
         Assert.Contains("\"CurrentCoinsBalance\": 3", profile);
         Assert.Contains("\"CurrentPurpleCoinsBalance\": 2", profile);
-        Assert.DoesNotContain("\"TotalJumps\": 0", profile);
+        Assert.Contains("\"TotalJumps\": 2", profile);
     }
 
     /// <summary>Jobs 4, 5, 8, 11: checkpoint, pause and resume, a fall below the kill height, retry from the checkpoint, bark, exit.</summary>

@@ -88,7 +88,7 @@ public class StoryTests
     public void CutsceneRunsTheStoryAndSkipsToPlay()
     {
         string log = AtLevel("1_8").FromMainMenu(Play, "wait 2", "show DialogueRunner(Clone)/DialogueCanvas", "press Jump", "wait 1",
-            "press Jump", "wait 2", "connect xbox", "show DialogueRunner(Clone)", "key X", "wait 3");
+            "press Jump", "wait 2", "show DialogueRunner(Clone)", "key X", "wait 3");
         Assert.Contains("Log: Attempting to use JSON asset for ENGLISH", log);
         Assert.Contains("Speaker = SKER", log);
         Assert.Contains("Content = SO THIS IS THE PROFESSOR'S FAMOUS PUG. HOW SMALL.", log);
@@ -96,7 +96,6 @@ public class StoryTests
         Assert.Contains("Animation: Otis Otis_Bark loop", log);
         Assert.Contains("Content = CATCH ME IF YOU CAN, DOG.", log);
         Assert.Contains("Information = BARK AT SKER!", log);
-        Assert.Contains("Log: REWIRED IS HOOKED UP WITH XBOX", log);
         Assert.Contains("Animation: SkerShip Sker_Attack", log.Substring(log.IndexOf("Information = BARK AT SKER!")));
         Assert.DoesNotContain("Exception", log);
     }

@@ -1,6 +1,5 @@
 // Stand-in for the Creature animation runtime's game agent and game controller (the runtime is
-// not on this machine): the controller hands its renderer to its agent, calls the agent's
-// initState at Start and updateStep every frame.
+// not on this machine): an agent reaches its renderer through its controller.
 using UnityEngine;
 
 public class CreatureGameAgent : MonoBehaviour
@@ -19,22 +18,4 @@ public class CreatureGameAgent : MonoBehaviour
 public class CreatureGameController : MonoBehaviour
 {
     public CreatureRenderer creature_renderer;
-    public CreatureGameAgent creature_agent;
-
-    private void Start()
-    {
-        if (creature_agent != null)
-        {
-            creature_agent.game_controller = this;
-            creature_agent.initState();
-        }
-    }
-
-    private void Update()
-    {
-        if (creature_agent != null)
-        {
-            creature_agent.updateStep();
-        }
-    }
 }

@@ -130,12 +130,6 @@ namespace DarkTonic.MasterAudio
             HostLog.Print("Playlist", "pause all");
         }
 
-        // Host: the master volume back to its start, for a fresh run in the same process.
-        public static void HostReset()
-        {
-            playlistMasterVolume = 1f;
-        }
-
         private static string Format(float value)
         {
             return value.ToString("0.##", CultureInfo.InvariantCulture);

@@ -77,16 +77,6 @@ namespace Rewired
             Raise(ControllerDisconnectedEvent, args);
         }
 
-        // Host: back to the start (one player, keyboard only, no actions, no listeners), for a
-        // fresh run in the same process after the engine's Reset.
-        public static void HostReset()
-        {
-            player0 = new Player();
-            ControllerConnectedEvent = null;
-            ControllerPreDisconnectEvent = null;
-            ControllerDisconnectedEvent = null;
-        }
-
         // Each listener runs as game code does under the engine: an exception is logged and the
         // other listeners still run.
         private static void Raise(Action<ControllerStatusChangedEventArgs> handlers, ControllerStatusChangedEventArgs args)

@@ -58,16 +58,11 @@ namespace Steamworks
 
     public static class SteamAPI
     {
-        // The game's async continuations may run off the main thread, so shared state is locked.
-        internal static readonly object Sync = new object();
         private static readonly Queue<Action> pending = new Queue<Action>();
 
         internal static void Post(Action deliver)
         {
-            lock (Sync)
-            {
-                pending.Enqueue(deliver);
-            }
+            pending.Enqueue(deliver);
         }
 
         /// <summary>
@@ -75,12 +70,8 @@ namespace Steamworks
         /// </summary>
         public static void RunCallbacks()
         {
-            Action[] due;
-            lock (Sync)
-            {
-                due = pending.ToArray();
-                pending.Clear();
-            }
+            Action[] due = pending.ToArray();
+            pending.Clear();
             foreach (Action deliver in due)
             {
                 deliver();
@@ -104,29 +95,18 @@ namespace Steamworks
         public static Callback<T> Create(Action<T> func)
         {
             var callback = new Callback<T>(func);
-            lock (SteamAPI.Sync)
-            {
-                registered.Add(callback);
-            }
+            registered.Add(callback);
             return callback;
         }
 
         public void Dispose()
         {
-            lock (SteamAPI.Sync)
-            {
-                registered.Remove(this);
-            }
+            registered.Remove(this);
         }
 
         internal static void Dispatch(T result)
         {
-            Callback<T>[] listeners;
-            lock (SteamAPI.Sync)
-            {
-                listeners = registered.ToArray();
-            }
-            foreach (Callback<T> listener in listeners)
+            foreach (Callback<T> listener in registered.ToArray())
             {
                 listener.func(result);
             }
@@ -158,10 +138,7 @@ namespace Steamworks
         {
             SteamAPI.Post(() =>
             {
-                lock (SteamAPI.Sync)
-                {
-                    received = true;
-                }
+                received = true;
                 Callback<UserStatsReceived_t>.Dispatch(new UserStatsReceived_t { m_nGameID = GameID, m_eResult = EResult.k_EResultOK });
             });
             return true;
@@ -169,43 +146,34 @@ namespace Steamworks
 
         public static bool GetStat(string pchName, out int pData)
         {
-            lock (SteamAPI.Sync)
-            {
-                stats.TryGetValue(pchName, out pData);
-                return received;
-            }
+            stats.TryGetValue(pchName, out pData);
+            return received;
         }
 
         public static bool SetStat(string pchName, int nData)
         {
-            lock (SteamAPI.Sync)
+            if (!received)
             {
-                if (!received)
-                {
-                    return false;
-                }
-                if (stats.TryGetValue(pchName, out int old) && old == nData)
-                {
-                    return true;
-                }
-                stats[pchName] = nData;
+                return false;
             }
+            if (stats.TryGetValue(pchName, out int old) && old == nData)
+            {
+                return true;
+            }
+            stats[pchName] = nData;
             HostLog.Print("Stat", pchName + "=" + nData);
             return true;
         }
 
         public static bool SetAchievement(string pchName)
         {
-            lock (SteamAPI.Sync)
+            if (!received)
             {
-                if (!received)
-                {
-                    return false;
-                }
-                if (!achievements.Add(pchName))
-                {
-                    return true;
-                }
+                return false;
+            }
+            if (!achievements.Add(pchName))
+            {
+                return true;
             }
             HostLog.Print("Achievement", pchName);
             return true;
@@ -213,12 +181,9 @@ namespace Steamworks
 
         public static bool StoreStats()
         {
-            lock (SteamAPI.Sync)
+            if (!received)
             {
-                if (!received)
-                {
-                    return false;
-                }
+                return false;
             }
             PostStored();
             return true;
@@ -226,17 +191,14 @@ namespace Steamworks
 
         public static bool ResetAllStats(bool bAchievementsToo)
         {
-            lock (SteamAPI.Sync)
+            if (!received)
             {
-                if (!received)
-                {
-                    return false;
-                }
-                stats.Clear();
-                if (bAchievementsToo)
-                {
-                    achievements.Clear();
-                }
+                return false;
+            }
+            stats.Clear();
+            if (bAchievementsToo)
+            {
+                achievements.Clear();
             }
             PostStored();
             return true;

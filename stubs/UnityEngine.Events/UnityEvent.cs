@@ -16,7 +16,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> listeners = new List<Delegate>();
         public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetPersistentEventCount() => 0;
         protected void Fire(params object[] args)
         {
             foreach (var d in listeners.ToList())
@@ -41,7 +40,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction a) { listeners.Remove(a); }
         public void Invoke() { Fire(); }
     }
 
@@ -49,15 +47,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T0> a) { listeners.Remove(a); }
         public void Invoke(T0 a) { Fire(a); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T0, T1> a) { listeners.Remove(a); }
-        public void Invoke(T0 a, T1 b) { Fire(a, b); }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.SceneManagement (the engine is not on this machine): scenes are the
 // ones the host registers; loading one ends the frame's objects but the DontDestroyOnLoad ones.
-using System;
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -12,8 +11,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; }
         public int buildIndex { get; }
         public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
-        public bool IsValid() => buildIndex >= 0;
-        public bool isLoaded => name == Engine.ActiveScene.name;
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -26,15 +23,10 @@ namespace UnityEngine.SceneManagement
         internal static void RaiseSceneLoaded(Scene s) { Engine.GuardPublic(() => sceneLoaded?.Invoke(s, LoadSceneMode.Single)); }
         internal static void ClearHandlers() { sceneLoaded = null; }
         public static int sceneCount => 1;
-        public static int sceneCountInBuildSettings => Engine.SceneNames.Count;
         public static Scene GetActiveScene() => Engine.ActiveScene;
         public static Scene GetSceneAt(int i) => Engine.ActiveScene;
         public static Scene GetSceneByName(string name) => Engine.SceneByName(name);
         public static void LoadScene(string name) { Engine.LoadScene(name); }
-        public static void LoadScene(string name, LoadSceneMode mode) { Engine.LoadScene(name); }
-        public static void LoadScene(int index) { Engine.LoadScene(Engine.SceneNames[index]); }
-        public static AsyncOperation LoadSceneAsync(string name) => Engine.LoadSceneAsync(name);
         public static AsyncOperation LoadSceneAsync(int index) => Engine.LoadSceneAsync(Engine.SceneNames[index]);
-        public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode) => Engine.LoadSceneAsync(name);
     }
 }

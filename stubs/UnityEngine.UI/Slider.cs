@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.UI.Slider (the engine is not on this machine): value kept inside
-// minValue..maxValue; a change of value invokes onValueChanged with the new value.
+// 0..maxValue; a change of value invokes onValueChanged with the new value.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -10,19 +10,12 @@ namespace UnityEngine.UI
         {
         }
 
-        private float min = 0f;
         private float max = 1f;
         private float current = 0f;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         // Set by the scene (the host), as in Unity's inspector.
-        public float minValue
-        {
-            get { return min; }
-            set { min = value; this.value = current; }
-        }
-
         public float maxValue
         {
             get { return max; }
@@ -34,7 +27,7 @@ namespace UnityEngine.UI
             get { return current; }
             set
             {
-                float clamped = Mathf.Clamp(value, min, max);
+                float clamped = Mathf.Clamp(value, 0, max);
                 if (clamped == current)
                 {
                     return;

@@ -157,8 +157,6 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool Has(Component c, string name) => Method(c.GetType(), name, 0) != null;
-
         /// <summary>Calls a message on a behaviour; a method that returns IEnumerator runs as a coroutine.</summary>
         internal static bool Call(MonoBehaviour mb, string name, object[] args)
         {
@@ -169,14 +167,6 @@ namespace UnityEngine
             Guard(() => r = m.Invoke(mb, a));
             if (r is IEnumerator e) StartCoroutine(mb, e);
             return true;
-        }
-
-        internal static object Invoke(MonoBehaviour mb, string name, object[] args)
-        {
-            var m = Method(mb.GetType(), name, args?.Length ?? 0);
-            object r = null;
-            if (m != null) Guard(() => r = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args));
-            return r;
         }
 
         /// <summary>Runs game code as the engine does: an exception is logged and the frame goes on.</summary>

@@ -35,7 +35,6 @@ namespace UnityEngine
     {
         public Vector2 size { get; set; } = Vector2.one;
         public float edgeRadius { get; set; }
-        public bool autoTiling { get; set; }
         internal override Vector2 LocalSize => size;
     }
 
@@ -50,7 +49,6 @@ namespace UnityEngine
         public Vector2[] points { get; set; } = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
         public int pathCount { get; set; } = 1;
         public void SetPath(int i, Vector2[] path) { points = path; }
-        public Vector2[] GetPath(int i) => points;
         internal override Vector2 LocalSize => new Vector2(points.Max(p => p.x) - points.Min(p => p.x), points.Max(p => p.y) - points.Min(p => p.y));
         internal override Vector2 LocalCenter => offset + new Vector2((points.Max(p => p.x) + points.Min(p => p.x)) / 2, (points.Max(p => p.y) + points.Min(p => p.y)) / 2);
     }
@@ -58,12 +56,9 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public RigidbodyType2D bodyType { get; set; }
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1;
         public float mass { get; set; } = 1;
-        public float drag { get; set; }
         public bool simulated { get; set; } = true;
         public bool freezeRotation { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
@@ -74,8 +69,6 @@ namespace UnityEngine
             if (bodyType != RigidbodyType2D.Dynamic) return;
             velocity += mode == ForceMode2D.Impulse ? f / mass : f * Time.fixedDeltaTime / mass;
         }
-        public void Sleep() { }
-        public void WakeUp() { }
     }
 
     public struct ContactPoint2D
@@ -88,12 +81,8 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
-        public GameObject gameObject => collider?.gameObject;
-        public Transform transform => collider?.transform;
         public Vector2 relativeVelocity { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
-        public int contactCount => contacts.Length;
     }
 
     public struct RaycastHit2D
@@ -103,8 +92,6 @@ namespace UnityEngine
         public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
         public float fraction { get; internal set; }
-        public Transform transform => collider?.transform;
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
@@ -112,7 +99,6 @@ namespace UnityEngine
     {
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         public const int DefaultRaycastLayers = ~4;
-        public const int AllLayers = -1;
         public static bool queriesHitTriggers { get; set; } = true;
         const float Skin = 0.001f;
         const float Friction = 0.4f;
@@ -132,8 +118,6 @@ namespace UnityEngine
             return Colliders().Where(c => InMask(c, layerMask) && (queriesHitTriggers || !c.isTrigger) && Overlaps(box, c.bounds)).ToArray();
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             Vector2 d = direction.normalized;

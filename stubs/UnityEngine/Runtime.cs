@@ -17,10 +17,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static float fixedTime => time;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; internal set; }
         internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; frameCount = 0; }
@@ -30,24 +27,13 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
         public static void Log(object m) { HostLog.Print("Log", m?.ToString() ?? "Null"); }
-        public static void Log(object m, Object context) { Log(m); }
         public static void LogFormat(string f, params object[] a) { Log(string.Format(f, a)); }
         public static void LogWarning(object m) { HostLog.Print("Warning", m?.ToString() ?? "Null"); }
-        public static void LogWarning(object m, Object context) { LogWarning(m); }
         public static void LogWarningFormat(string f, params object[] a) { LogWarning(string.Format(f, a)); }
         public static void LogError(object m) { HostLog.Print("Error", m?.ToString() ?? "Null"); }
-        public static void LogError(object m, Object context) { LogError(m); }
         public static void LogErrorFormat(string f, params object[] a) { LogError(string.Format(f, a)); }
-        public static void LogException(Exception e) { HostLog.Print("Exception", e.Message); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color c) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color c, float duration) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c, float duration) { }
-        public static void Break() { }
     }
 
     public static class Gizmos
@@ -57,7 +43,6 @@ namespace UnityEngine
         public static void DrawSphere(Vector3 c, float r) { }
     }
 
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, WindowsEditor, OSXEditor, LinuxEditor, IPhonePlayer, Android, Switch, PS4, XboxOne }
 
     public static class Application
     {
@@ -75,10 +60,6 @@ namespace UnityEngine
             }
         }
         public static string version => "1.0";
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isMobilePlatform => false;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static void Quit() { HostLog.Print("Quit", "Application.Quit"); Engine.QuitRequested = true; }
     }
 
@@ -112,17 +93,13 @@ namespace UnityEngine
         public static string GetString(string k, string d = "") => Values.TryGetValue(k, out var v) ? v?.ToString() : d;
         public static void SetInt(string k, int v) { Values[k] = v; Save(); }
         public static int GetInt(string k, int d = 0) => Values.TryGetValue(k, out var v) ? Convert.ToInt32(v) : d;
-        public static void SetFloat(string k, float v) { Values[k] = v; Save(); }
-        public static float GetFloat(string k, float d = 0) => Values.TryGetValue(k, out var v) ? Convert.ToSingle(v) : d;
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
-        internal static void Forget() { values = null; }
     }
 
     public static class Screen
     {
         public static int width => 1920;
         public static int height => 1080;
-        public static bool fullScreen { get; set; } = true;
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; }
@@ -137,8 +114,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public override string ToString() => text;
     }
@@ -197,7 +172,6 @@ namespace UnityEngine
         }
 
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static Object[] LoadAll(string path, Type type)
         {
             var found = new List<Object>();
@@ -261,7 +235,6 @@ namespace UnityEngine
         }
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new UnityFields(), ObjectCreationHandling = ObjectCreationHandling.Replace, Converters = { new AssetReference() } };
         public static string ToJson(object o) => JsonConvert.SerializeObject(o, settings);
-        public static string ToJson(object o, bool pretty) => JsonConvert.SerializeObject(o, pretty ? Formatting.Indented : Formatting.None, settings);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type t)
         {
@@ -272,7 +245,6 @@ namespace UnityEngine
             JsonConvert.PopulateObject(json, o, settings);
             return o;
         }
-        public static void FromJsonOverwrite(string json, object o) { JsonConvert.PopulateObject(json, o, settings); }
     }
 
     public struct LayerMask
@@ -282,7 +254,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string n) => Array.IndexOf(names, n);
-        public static string LayerToName(int l) => l >= 0 && l < names.Length ? names[l] : "";
         public static int GetMask(params string[] layers)
         {
             int m = 0;
@@ -297,20 +268,18 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string n) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type u) { m_Type0 = t; m_Type1 = u; }
     }
     public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
     {
         public RuntimeInitializeLoadType loadType { get; }
-        public RuntimeInitializeOnLoadMethodAttribute() { loadType = RuntimeInitializeLoadType.AfterSceneLoad; }
         public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType t) { loadType = t; }
     }
 }
