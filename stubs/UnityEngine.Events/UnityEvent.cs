@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Events (the engine is not on this machine): UnityAction delegates and
-// UnityEvents with runtime listeners; a clone keeps the listeners that call into objects of the clone.
+// UnityEvents with runtime listeners (RemoveListener takes off every call to the same method on the same object); a clone keeps the listeners that call into objects of the clone.
 // As Unity's, Invoke skips a listener whose target is a destroyed UnityEngine.Object.
 using System;
 using System.Collections.Generic;
@@ -40,6 +40,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) { listeners.Add(a); }
+        public void RemoveListener(UnityAction a) { listeners.RemoveAll(d => d.Equals(a)); }
         public void Invoke() { Fire(); }
     }
 
@@ -47,6 +48,7 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> a) { listeners.Add(a); }
+        public void RemoveListener(UnityAction<T0> a) { listeners.RemoveAll(d => d.Equals(a)); }
         public void Invoke(T0 a) { Fire(a); }
     }
 }
