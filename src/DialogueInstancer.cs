@@ -57,7 +57,7 @@ public class DialogueInstancer : MonoBehaviour
 
     /// <summary>
     /// Lazy lookup. If the scene has no DialogueInstancer, an empty GameObject with a fresh
-    /// component is made, and none of its serialized fields are set.
+    /// component is made. None of its serialized fields are set, so it does not run at start.
     /// </summary>
     public static DialogueInstancer Instance
     {
@@ -69,6 +69,7 @@ public class DialogueInstancer : MonoBehaviour
                 if (instance == null)
                 {
                     instance = new GameObject { name = "DialogueInstancer"}.AddComponent<DialogueInstancer>();
+                    instance.runAtStart = false;
                     return instance;
                 }
             }

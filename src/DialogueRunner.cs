@@ -192,6 +192,12 @@ public class DialogueRunner : MonoBehaviour
         player.controllers.maps.SetAllMapsEnabled(true);
     }
 
+    void OnDestroy()
+    {
+        ReInput.ControllerConnectedEvent -= OnControllerConnected;
+        ReInput.ControllerDisconnectedEvent -= OnControllerDisconnected;
+    }
+
     void StartStory()
     {
         //same as below - here for debug testing
@@ -289,31 +295,31 @@ public class DialogueRunner : MonoBehaviour
             curtain.fillAmount -= ((1 / curtainIntroTime) * Time.deltaTime);
         }
         
-        if (curtain.fillAmount <= 0 && runIntroCurtain == true)
+        if ((curtain == null || curtain.fillAmount <= 0) && runIntroCurtain == true)
         {
             runIntroCurtain = false;
         }
     }
     
     /// <summary>
-    /// Closes in about 0.9 s. The flag is cleared first so the restore steps run once. They put the
-    /// level objects back, re-enable the menu, resume play and report the cutscene as finished.
+    /// Closes in about 0.9 s. The flag is cleared first so the restore steps run once. They put back
+    /// the level objects and the menu that Awake found, resume play and report the cutscene as finished.
     /// </summary>
     private void OutroCurtain()
     {
         if (curtain != null)
         {
             curtain.fillAmount += ((1 / curtainOutroTime)*Time.deltaTime);
-            if (curtain.fillAmount >= 1)
-            {
-                runOutroCurtain = false;
-                level_data.transform.position = levelData;
-                level_manager.transform.position = levelManager;
-                console_menu_object.SetActive(true);
-                menus.ResumePlay();
-                LevelDataEventManager.CutsceneFinished();
-                DialogueInstancer.Instance.EndCutscene();
-            }
+        }
+        if (curtain == null || curtain.fillAmount >= 1)
+        {
+            runOutroCurtain = false;
+            if (level_data != null) { level_data.transform.position = levelData; }
+            if (level_manager != null) { level_manager.transform.position = levelManager; }
+            if (console_menu_object != null) { console_menu_object.SetActive(true); }
+            if (menus != null) { menus.ResumePlay(); }
+            LevelDataEventManager.CutsceneFinished();
+            DialogueInstancer.Instance.EndCutscene();
         }
     }
     
@@ -333,7 +339,8 @@ public class DialogueRunner : MonoBehaviour
             string currentLine = story.Continue();
             // Removes the newline Ink leaves at the end of each line.
             currentLine = currentLine.Trim();
-            // Lines are written as "Speaker:Text". Text after a second colon is not shown.
+            // Lines are written as "Speaker:Text". Text after a second colon is not shown. A line
+            // without a colon (narration, or a line of tags only) has no speaker.
             string[] dialogue = ProcessLine(currentLine);
             Display(dialogue[0], dialogue[1]);
             // Kept so that a controller change can replay this line's tags with new pictures.
@@ -355,7 +362,7 @@ public class DialogueRunner : MonoBehaviour
     
     string[] ProcessLine(string line)
     {
-        return line.Split(':');
+        return line.Contains(":") ? line.Split(':') : new[] { "", line };
     }
     
     void Display(string speaker, string content)
@@ -616,8 +623,8 @@ public class DialogueRunner : MonoBehaviour
     #region Rewired Specific Methods
     /// <summary>
     /// Sets every tutorial entry's picture for the given device. Unknown pads use the Xbox picture,
-    /// and no joysticks means the keyboard picture. It then replays the current line's tags,
-    /// including load tags, once per entry.
+    /// and the keyboard (or no device used yet) means the keyboard picture. It then replays the
+    /// current line's tags, including load tags, once.
     /// </summary>
     void ActiveControllerMapping(Controller Active)
         {
@@ -626,7 +633,7 @@ public class DialogueRunner : MonoBehaviour
                    
                     for (int i = 0; i < tutorialData.Length; i++)
                 {
-                    if (player.controllers.joystickCount > 0)
+                    if (Active is Joystick)
                     {
                         Debug.Log("controller connected");
                         System.Guid hardware = Active.hardwareTypeGuid;
@@ -664,13 +671,13 @@ public class DialogueRunner : MonoBehaviour
                         Debug.Log("Keyboard connected");
                         tutorialData[i].informationImage = tutorialData[i].KeyboardImage;
                     }
+                }
 
-                    if (tagList != null)
+                if (tagList != null)
+                {
+                    foreach (var tag in tagList)
                     {
-                        foreach (var tag in tagList)
-                        {
-                            ProcessTag(tag);
-                        }
+                        ProcessTag(tag);
                     }
                 }
             }

@@ -38,7 +38,8 @@ public class DialogueSystem : MonoBehaviour
 
     /// <summary>
     /// Reads from the Assets/Resources/dialogue folder on disk by file path, not through
-    /// Resources.Load, so it depends on that folder being present at runtime.
+    /// Resources.Load. Where that folder or file is missing (as in a built player), it logs an error
+    /// and returns null.
     /// </summary>
     public static DialogueEvent ParseFile(string file_name)
     {
@@ -48,7 +49,7 @@ public class DialogueSystem : MonoBehaviour
             DialogueEvent de = JsonUtility.FromJson<DialogueEvent>(file);
             return de;
         }
-        catch (FileNotFoundException e)
+        catch (IOException e)
         {
             Debug.LogError(e.Message + " " + e.StackTrace);
         }

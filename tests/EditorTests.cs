@@ -203,6 +203,9 @@ public class EditorTests : IDisposable
     [Fact]
     public void LegacyDialogueFileIsParsed()
     {
+        // A build ships no dialogue folder: an error is logged and nothing is read.
+        Assert.Null(DialogueSystem.ParseFile("lab_intro"));
+        Assert.Contains(log, l => l.StartsWith("Error: ") && l.Contains("lab_intro.json"));
         string dir = Path.Combine(data, "Resources", "dialogue");
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "lab_intro.json"),

@@ -100,6 +100,22 @@ public class StoryTests
         Assert.DoesNotContain("Exception", log);
     }
 
+    /// <summary>Job 1: 4-8 opens with a narration line (no speaker) and goes on; with the keyboard in use beside a pad the
+    /// hints take the keyboard's pictures; a controller change after the cutscene reaches no runner.</summary>
+    [Fact]
+    public void CutsceneShowsNarrationAndFollowsTheDeviceInUse()
+    {
+        string log = AtLevel("4_8").FromMainMenu("connect xbox", "connect keyboard", Play, "wait 2", "show DialogueRunner(Clone)/DialogueCanvas",
+            "press Jump", "wait 2", "show DialogueRunner(Clone)/DialogueCanvas", "key X", "wait 3", "connect playstation", "wait 1");
+        Assert.Contains("Content = MEOWTOPIA AT LAST. THE CITY OF CATS IS QUIET TONIGHT.", log);
+        Assert.Contains("Content = YOU FOLLOWED ME ALL THE WAY TO MEOWTOPIA? STUBBORN DOG.", log);
+        string cutscene = log.Substring(log.IndexOf("Log: Loaded Level Data: 4-8"));
+        Assert.Contains("Log: Keyboard connected", cutscene);
+        Assert.DoesNotContain("Log: controller connected", cutscene);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(cutscene, "Animation: Sker Sker_Smug"));
+        Assert.DoesNotContain("Exception", log);
+    }
+
     /// <summary>Job 2: New game starts the tutorial 1-0; its steps show their prompts; the pug lives through the switch step
     /// and completes it; NEXT LEVEL is 1-1. On that profile PLAY continues at 1-1, level select counts no level of world 1
     /// done, and Skip leaves the tutorial for the menu, twice in one run.</summary>
