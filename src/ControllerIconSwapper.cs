@@ -82,6 +82,8 @@ public class ControllerIconSwapper : MonoBehaviour
     void OnControllerConnected(ControllerStatusChangedEventArgs args)
     {
         Debug.Log("A controller was connected! Name = " + args.name + " Id = " + args.controllerId + " Type = " + args.controllerType);
+        // As in setup, with any set unassigned no set is switched.
+        if (!(XboxController && PlaystationController && SwitchController && KeyboardAndMouse && DefaultController)) return;
         // A newly connected controller takes over the prompts at once, even if another joystick
         // was already shown.
         ActiveControllerMapping(args.controller);
@@ -90,6 +92,7 @@ public class ControllerIconSwapper : MonoBehaviour
     void OnControllerDisconnected(ControllerStatusChangedEventArgs args)
     {
         Debug.Log("A controller was disconnected! Name = " + args.name + " Id = " + args.controllerId + " Type = " + args.controllerType);
+        if (!(XboxController && PlaystationController && SwitchController && KeyboardAndMouse && DefaultController)) return;
 
         if (player.controllers.joystickCount > 0)
         {
@@ -112,6 +115,7 @@ public class ControllerIconSwapper : MonoBehaviour
     void OnControllerPreDisconnect(ControllerStatusChangedEventArgs args)
     {
         Debug.Log("A controller is being disconnected! Name = " + args.name + " Id = " + args.controllerId + " Type = " + args.controllerType);
+        if (!(XboxController && PlaystationController && SwitchController && KeyboardAndMouse && DefaultController)) return;
 
         // This runs before removal, so the leaving joystick may still be counted and chosen here.
         // The disconnect handler then picks again.

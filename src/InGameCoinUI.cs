@@ -32,6 +32,13 @@ public class InGameCoinUI : MonoBehaviour
     }
 
 
+    // Subscribed in Awake and removed in OnDestroy, so a level load still reaches the coin UI
+    // while it is hidden.
+    void Awake()
+    {
+        LevelDataEventManager.OnRuntimeLevelLoaded += OnRuntimeLevelLoaded;
+    }
+
     // Start is called before the first frame update
     void Start()
     {
@@ -71,8 +78,6 @@ public class InGameCoinUI : MonoBehaviour
     private void SetUIState(bool state)
     {
         coinUI.SetActive(state);
-        // Disabling the component also fires OnDisable, which unsubscribes from level-load events
-        // until it is enabled again.
         this.enabled = state;
     }
 
@@ -100,7 +105,6 @@ public class InGameCoinUI : MonoBehaviour
                 CoinManager.instance.InGameCoinUI = this;
             }
 
-            LevelDataEventManager.OnRuntimeLevelLoaded += OnRuntimeLevelLoaded;
             GoldCoinText = coinManager.GetGoldCoinBalance().ToString();
 
             int purpleCoinCount = CoinManager.instance.PurpleCoinsCount();
@@ -195,8 +199,10 @@ public class InGameCoinUI : MonoBehaviour
             }
         }
 
-    void OnDisable()
+    void OnDestroy()
     {
         LevelDataEventManager.OnRuntimeLevelLoaded -= OnRuntimeLevelLoaded;
+        CoinManager.goldCoinChangedEvent.RemoveListener(updateGoldCoinTextAction);
+        CoinManager.purpleCoinChangedEvent.RemoveListener(updatePurpleCoinTextAction);
     }
 }

@@ -66,8 +66,6 @@ public class InGameMenuNavigator : Navigator
         {
             if (pauseMenuBase.activeInHierarchy)
             {
-                // The failed branch below searches this same pause-menu path, so the pause menu's
-                // buttons are what get collected there.
                 GameObject eventSystem = GameObject.Find("C_InGameMenus/C_PauseMenu/Buttons");
                 if (null != eventSystem)
                 {
@@ -97,7 +95,7 @@ public class InGameMenuNavigator : Navigator
             
             if (failedMenuBase.activeInHierarchy)
             {
-                GameObject eventSystem = GameObject.Find("C_InGameMenus/C_PauseMenu/Buttons");
+                GameObject eventSystem = GameObject.Find("C_InGameMenus/C_GameOverMenu/Buttons");
                 if (null != eventSystem)
                 {
                     Button[] buttons = eventSystem.GetComponentsInChildren<Button>();
@@ -106,7 +104,7 @@ public class InGameMenuNavigator : Navigator
 
                     if (failScreenButtons.Count.Equals(0))
                     {
-                        ConsoleManager.LogError("Failed to retrieve any buttons from the pause screen with path: C_InGameMenus/C_PauseMenu/Buttons");
+                        ConsoleManager.LogError("Failed to retrieve any buttons from the fail screen with path: C_InGameMenus/C_GameOverMenu/Buttons");
                     }
                     else
                     {
@@ -327,6 +325,8 @@ public class InGameMenuNavigator : Navigator
                     // on it.
                     selectedButton = settingsExitButton;
                     settingsExitButton.Select();
+                    settingSliders[0].SetSelectState(false);
+                    settingSliders[1].SetSelectState(false);
                     break;
 
                 default:
@@ -397,7 +397,7 @@ public class InGameMenuNavigator : Navigator
     }
 
     /// <summary>
-    /// The fail menu's buttons come from C_GameOverMenu here, unlike the path used in OnEnable.
+    /// The fail menu's buttons come from C_GameOverMenu, as in OnEnable.
     /// </summary>
     public void NavigatorOnLevelFailed()
     {

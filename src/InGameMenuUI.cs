@@ -49,6 +49,7 @@ public class InGameMenuUI : MonoBehaviour
     public void PausePlayer(bool paused)
     {
         playerPaused = paused;
+        InGameMenuState.INGAME_MENU_STATE lastMenuState = InGameMenuState.ingame_menu_state;
         if (paused)
         {
             InGameMenuState.ingame_menu_state = InGameMenuState.INGAME_MENU_STATE.ACTIVATED;
@@ -59,6 +60,11 @@ public class InGameMenuUI : MonoBehaviour
             InGameMenuState.ingame_menu_state = InGameMenuState.INGAME_MENU_STATE.DEACTIVATED;
             GamePlayState.gameplay_state = GamePlayState.GAMEPLAY_STATE.RUNNING;
             disableUnfreezePosition = false;
+        }
+        // As InGameMenuState's own setters do, the event fires only when the menu state changed.
+        if (lastMenuState != InGameMenuState.ingame_menu_state)
+        {
+            InGameMenuState.ingame_menu_state_event.Invoke();
         }
     }
 }

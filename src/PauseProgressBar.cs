@@ -24,6 +24,7 @@ public class PauseProgressBar : MonoBehaviour
     [SerializeField] private GameObject checkpointPrefab;
 
     List<LevelCheckpoint> CheckpointsInLevel = new List<LevelCheckpoint>();
+    List<GameObject> checkpointMarkers = new List<GameObject>();
     GameObject player;
     GameObject levelStart;
     GameObject levelEnd;
@@ -130,8 +131,10 @@ public class PauseProgressBar : MonoBehaviour
 
     void SetUpCheckpoints()
     {
-        //Index starts at 1 as the first object is the end object
-        for (var index = 1; index < ProgressBar.CheckpointsInLevel.Count; index++)
+        // The markers of an earlier opening go first, so each checkpoint keeps one marker.
+        foreach (GameObject marker in checkpointMarkers) Destroy(marker);
+        checkpointMarkers.Clear();
+        for (var index = 0; index < ProgressBar.CheckpointsInLevel.Count; index++)
         {
             float sliderPos = (ProgressBar.CheckpointsInLevel[index].gameObject.transform.position.x - levelStart.transform.position.x) / (levelEnd.transform.position.x - levelStart.transform.position.x) * 170;
 
@@ -140,6 +143,7 @@ public class PauseProgressBar : MonoBehaviour
             // The scale factor accounts for the parent's scaling of the local position on the bar.
             check.GetComponent<RectTransform>().localPosition = new Vector3(sliderPos * transform.parent.localScale.x, -0.819f, 0);
             check.transform.localScale = new Vector3(0.8f, 0.8f, 0);
+            checkpointMarkers.Add(check);
         }
     }
 

@@ -123,7 +123,7 @@ public class ProgressBar : MonoBehaviour
         // Add callback for DimensionSwitch
         //localise to this script
         swap_dimension_action += SwapDimension;
-        // Listeners are added on every spawn and are never removed in this class.
+        // Listeners are added on spawn and removed in OnDestroy.
         DimensionSwitch.dimension_switch_event.AddListener(swap_dimension_action);
 
         // Add reset callback
@@ -152,20 +152,28 @@ public class ProgressBar : MonoBehaviour
         }
 
         CheckpointsInLevel.Clear();
-        // FindObjectsOfTypeAll also returns inactive objects and assets, so the count can include
-        // checkpoints that are not active in the scene.
-        CheckpointsInLevel.AddRange(Resources.FindObjectsOfTypeAll<LevelCheckpoint>());
-        for (int i = 1; i < CheckpointsInLevel.Count; i++)
+        // Only the active checkpoints of the loaded scenes, not prefab assets.
+        CheckpointsInLevel.AddRange(FindObjectsOfType<LevelCheckpoint>());
+        for (int i = 0; i < CheckpointsInLevel.Count; i++)
         {
             // Checkpoint x is normalised against the level's start-to-end span, then scaled to a
             // 170-unit bar width (180 - 10). For example, a checkpoint halfway along the level
-            // lands at 85 before the parent-scale multiply. The loop starts at 1, so the first
-            // entry found is never given a marker.
+            // lands at 85 before the parent-scale multiply.
             var pos = (CheckpointsInLevel[i].gameObject.transform.position.x - levelStart.transform.position.x) / (levelEnd.transform.position.x - levelStart.transform.position.x) * (180f - 10f);
             GameObject i2 = Instantiate(CheckpointBase, new Vector3(0, -.5f, 0), transform.rotation);
             i2.transform.SetParent(gameObject.transform.GetChild(0));
             i2.GetComponent<RectTransform>().localPosition = new Vector3(pos * transform.parent.localScale.x, -.819f, 0);
             i2.transform.localScale = new Vector3(.8f, .8f, 0);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        // The listeners exist once a spawn has set init.
+        if (init)
+        {
+            DimensionSwitch.dimension_switch_event.RemoveListener(swap_dimension_action);
+            GameManager.reset_switch_state.RemoveListener(reset);
         }
     }
 

@@ -37,7 +37,8 @@ public static partial class Scenes
         });
         Engine.RegisterPrefab("prefabs/player/Balloons", () => Kit.Go("Balloons").AddComponent<Balloons>().gameObject);
         Engine.RegisterPrefab("prefabs/player/JumpDust", () => Kit.Go("JumpDust").AddComponent<ParticleSystem>().gameObject);
-        Engine.RegisterPrefab("prefabs/ui/CheckpointMarker", () => Kit.Go("CheckpointMarker"));
+        // the marker's flag is a text, so `show` lists the markers on a bar
+        Engine.RegisterPrefab("prefabs/ui/CheckpointMarker", () => Kit.Label(Kit.Go("CheckpointMarker"), "Flag", "|").transform.parent.gameObject);
         RegisterStoryPrefabs();
     }
 
