@@ -114,4 +114,14 @@ public class PlayTests
         Assert.Contains("C_GameCompleteMenu/LevelTitle = Steam Powered 1", log.Substring(log.IndexOf("Log: Loaded Level Data: 3-1")));
         Assert.DoesNotContain("Exception", log);
     }
+
+    /// <summary>Issue 21: the HUD's progress bar and the pause screen's snapshot each mark the level's one checkpoint.</summary>
+    [Fact]
+    public void ProgressBarsMarkTheLevelsCheckpoint()
+    {
+        string[] lines = WithProfile("\"1_0\"", "\"1_1\"").FromMainMenu(Play, "wait 1.5", "show C_InGameMenus/C_InGameMenuUI/ProgressBar",
+            "press Pause", "wait 0.5", "show C_InGameMenus/C_PauseMenu/ProgressSnapshot").Split('\n');
+        Assert.Single(lines, l => l.StartsWith("Text: C_InGameMenus/C_InGameMenuUI/ProgressBar/Markers/CheckpointMarker(Clone)/Flag"));
+        Assert.Single(lines, l => l.StartsWith("Text: C_InGameMenus/C_PauseMenu/ProgressSnapshot/Markers/CheckpointMarker(Clone)/Flag"));
+    }
 }
