@@ -25,9 +25,9 @@ public class C_IdentFader : MonoBehaviour
     public Image icon;
     public Button pressStart;
     /// <summary>
-    /// Starts at index 2, so the first two idents are never shown.
+    /// Starts at index 0, so every ident is shown in turn.
     /// </summary>
-    int currentIndex = 2;
+    int currentIndex = 0;
     bool showingPressStart = false;
     float timePassed;
     float fontSize;
@@ -39,8 +39,8 @@ public class C_IdentFader : MonoBehaviour
             img.color -= new Color(0, 0, 0,1);
         }
         fontSize = pressStart.GetComponentInChildren<Text>().fontSize;
-        // Integer division, so a flashTime of 3 gives a growTime of 1.
-        growTime = flashTime / 2;
+        // Half of flashTime, so growing and shrinking take equally long, e.g. 1.5 for 3.
+        growTime = flashTime / 2f;
     }
     // Update is called once per frame
     void Update()

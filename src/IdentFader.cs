@@ -10,10 +10,10 @@ public class IdentFader : MonoBehaviour
 {
   
     /// <summary>
-    /// The sequence begins at this index, so idents before it are never shown; with fewer entries
-    /// than this the prompt appears at once.
+    /// The sequence begins at this index, so idents before it are never shown; by default it is 0
+    /// and every ident is shown.
     /// </summary>
-    [SerializeField]private int currentIndex = 2;
+    [SerializeField]private int currentIndex = 0;
 
     private enum IdentState
     {
@@ -45,9 +45,8 @@ public class IdentFader : MonoBehaviour
         }
 
         fontSize = pressStart.GetComponentInChildren<Text>().fontSize;
-        // Integer division, so an odd flashTime rounds down, e.g. 5 gives a grow phase of 2
-        // seconds.
-        growTime = flashTime / 2;
+        // Half of flashTime, so growing and shrinking take equally long, e.g. 2.5 seconds for 5.
+        growTime = flashTime / 2f;
     }
 
     // Update is called once per frame
