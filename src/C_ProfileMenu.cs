@@ -182,8 +182,8 @@ public class C_ProfileMenu : Menu
             TotalHats += HS[i].Count;
         }
         newHats = new List<string>();
-        // This drops every hat name that appears more than once in HatsOwned, keeping neither
-        // copy. For example, ["a","a","b"] becomes ["b"]. The filtered list then replaces the
+        // This keeps the first copy of every hat name that appears more than once in HatsOwned.
+        // For example, ["a","a","b"] becomes ["a","b"]. The filtered list then replaces the
         // profile's list.
         foreach (string j in PlayerProfile.activeProfile.HatsOwned)
         {
@@ -195,7 +195,7 @@ public class C_ProfileMenu : Menu
                     j1 = true;
                 }
             }
-            if (j1 && hatcounter > 1)
+            if (newHats.Contains(j))
             { }
             else
             {
@@ -385,9 +385,8 @@ public class C_ProfileMenu : Menu
             var moveTowardsY = i * -(AchievementsRowList[1].GetComponent<RectTransform>().sizeDelta.y + 10) ; 
             var TargetPos = new Vector2(450,  moveTowardsY + UpDownSelector * (AchievementsRowList[1].GetComponent<RectTransform>().sizeDelta.y + 10));
             var test = AchievementsRowList[i].GetComponent<RectTransform>().anchoredPosition;
-            // Because the position is lerped with deltaTime, each call only moves the rows part of
-            // the way to their targets. Init calls this only once.
-            test = Vector2.Lerp(test, TargetPos, 10.0f * Time.deltaTime);
+            // Init calls this only once, so the rows are placed at their targets straight away.
+            test = TargetPos;
             AchievementsRowList[i].GetComponent<RectTransform>().anchoredPosition =
                 test;
             // Rows outside the visible band from -355 to 10 are hidden by scaling them to zero,
@@ -460,12 +459,11 @@ public class C_ProfileMenu : Menu
             foreach (var j in p.HatsOwned)
             {
                 // HS is indexed by world number (index 0 is the generic hats). A hat counts when
-                // its owned name equals the translation of the hat data's name parsed as a text
-                // id, so a name that isn't an integer makes int.Parse throw.
+                // its owned name equals the hat data's name, its text id.
                 for (int i = 0; i < HS[worldNum].Count; i++)
                 {
 
-                    if (j == LocalisationManager.GetTranslation(int.Parse(HS[worldNum][i].name)))
+                    if (j == HS[worldNum][i].name)
                     {
                         j1++;
                     }
@@ -620,10 +618,10 @@ public class C_ProfileMenu : Menu
 
     string GetNumWorldsComplete()
     {
-        // The "TotalWorldsComplete" key is only checked for existence. The count shown comes from
-        // intworldsComplete, which the world percentage methods accumulate.
+        // The count shown is the profile's TotalWorldsComplete, the worlds with every level
+        // completed.
         return playerData.IntTypes.ContainsKey("TotalWorldsComplete")
-            ? intworldsComplete +"/4"
+            ? playerData.IntTypes["TotalWorldsComplete"] +"/4"
             : "???";
     }
     

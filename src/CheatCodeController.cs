@@ -24,8 +24,7 @@ public class CheatCodeController : MonoBehaviour
                 all_hats.Add(HatLoader.LoadHatData(current_world));
             }
             cheatCode = new List<string> { "Menu_Up", "Menu_Up", "Menu_Down", "Menu_Down", "Menu_Left", "Menu_Right", "Menu_Left", "Menu_Right", "MenuBack", "MenuSelect" };
-            // If Rewired is not ready at Start, player stays null and Update throws on its first
-            // call.
+            // If Rewired is not ready at Start, Update fetches the player once it is.
             if (ReInput.isReady)
             {
                 player = ReInput.players.GetPlayer(0);
@@ -37,7 +36,11 @@ public class CheatCodeController : MonoBehaviour
     {
         if (!disable)
         {
-            if (player.GetAnyButtonDown())
+            if (player == null && ReInput.isReady)
+            {
+                player = ReInput.players.GetPlayer(0);
+            }
+            if (player != null && player.GetAnyButtonDown())
             {
                 // Any pressed button that is not the next expected one resets progress to the
                 // start, including a correct first button pressed mid-sequence.
@@ -80,12 +83,11 @@ public class CheatCodeController : MonoBehaviour
         {
             foreach (HatData d in list)
             {
-                // The hat name is a translation ID; d.name must parse as an int or int.Parse
-                // throws.
-                if (!PlayerProfile.activeProfile.HatIsOwned(LocalisationManager.GetTranslation(int.Parse(d.name))))
+                // The hat name is a translation ID, which the profile keeps for owned hats.
+                if (!PlayerProfile.activeProfile.HatIsOwned(d.name))
                 {
-                    PlayerProfile.activeProfile.BuyHat(LocalisationManager.GetTranslation(int.Parse(d.name)));
-                    PlayerProfile.activeProfile.UnlockHat(LocalisationManager.GetTranslation(int.Parse(d.name)));
+                    PlayerProfile.activeProfile.BuyHat(d.name);
+                    PlayerProfile.activeProfile.UnlockHat(d.name);
                 }
             }
         }

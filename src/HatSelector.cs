@@ -516,9 +516,8 @@ public class HatSelector : MonoBehaviour
             hatCost.text = all_hats[currentWorld][currentSelection].cost.ToString("#,##0");
 
 
-            // Ownership is checked by the translated name, so it depends on the current language
-            // matching the names stored in the profile.
-            if (PlayerProfile.activeProfile.HatIsOwned(hatName.text))
+            // Ownership is checked by the hat's text id, so it holds in every language.
+            if (PlayerProfile.activeProfile.HatIsOwned(all_hats[currentWorld][currentSelection].name))
             {
                 BuyButton.GetComponentInChildren<TextMeshProUGUI>().text = LocalisationManager.GetTranslation(212); //"Equip"
                 hatCost.gameObject.SetActive(false);
@@ -542,7 +541,7 @@ public class HatSelector : MonoBehaviour
                 hatCost.gameObject.SetActive(false);
                 CoinType.gameObject.SetActive(false);
             }
-            else if (!PlayerProfile.activeProfile.HatIsOwned(hatName.text))
+            else if (!PlayerProfile.activeProfile.HatIsOwned(all_hats[currentWorld][currentSelection].name))
             {
                 hatCost.gameObject.SetActive(true);
                 CoinType.gameObject.SetActive(true);
@@ -593,7 +592,7 @@ public class HatSelector : MonoBehaviour
             else
             {
                 //...not owned already... 
-                if (!PlayerProfile.activeProfile.HatIsOwned(hatName.text))
+                if (!PlayerProfile.activeProfile.HatIsOwned(all_hats[currentWorld][currentSelection].name))
                 {
                     Debug.Log("DOES NOT OWN OR HAS NOT UNLOCKED HAT: " + currentSelection);
                     ShowWarning(LocalisationManager.GetTranslation(146)); // show a warning message to user
@@ -625,7 +624,7 @@ public class HatSelector : MonoBehaviour
                 return;
 
             //If player does not own the hat yet....
-            if (!PlayerProfile.activeProfile.HatIsOwned(hatName.text))
+            if (!PlayerProfile.activeProfile.HatIsOwned(all_hats[currentWorld][currentSelection].name))
             {
                 //if player can't afford the hat show warning message
                 if (!CanAffordHat())
@@ -653,7 +652,7 @@ public class HatSelector : MonoBehaviour
         //Purple Coin Shop Logic
         else 
         {
-            if(!PlayerProfile.activeProfile.HatIsOwned(hatName.text))
+            if(!PlayerProfile.activeProfile.HatIsOwned(all_hats[currentWorld][currentSelection].name))
             {
                 if (PlayerProfile.activeProfile.CurrentPurpleCoinsBalance >= all_hats[currentWorld][currentSelection].cost)
                 {
@@ -684,7 +683,7 @@ public class HatSelector : MonoBehaviour
         
 
         //Refreshes buy and cost values after player selects buy
-        if (PlayerProfile.activeProfile.HatIsOwned(hatName.text))
+        if (PlayerProfile.activeProfile.HatIsOwned(all_hats[currentWorld][currentSelection].name))
         {
             BuyButton.GetComponentInChildren<TextMeshProUGUI>().text = LocalisationManager.GetTranslation(212); //"Equip"
             hatCost.gameObject.SetActive(false);
@@ -699,7 +698,7 @@ public class HatSelector : MonoBehaviour
     void UnlockHat()
     {
 
-        PlayerProfile.activeProfile.UnlockHat(hatName.text);
+        PlayerProfile.activeProfile.UnlockHat(all_hats[currentWorld][currentSelection].name);
 
 
 
@@ -720,7 +719,7 @@ public class HatSelector : MonoBehaviour
         Debug.Log("BUY HAT BUTTON: " + currentSelection + " BOUGHT HAT");
 
         // update the user profile
-        PlayerProfile.activeProfile.BuyHat(hatName.text);
+        PlayerProfile.activeProfile.BuyHat(all_hats[currentWorld][currentSelection].name);
         // Subtracts the cost, adds it to TotalCoinsSpent, then recomputes the balance. The
         // profile's totals feed UpdateCoinBalance.
         PlayerProfile.activeProfile.AddCoinBalance(-all_hats[currentWorld][currentSelection].cost);
@@ -759,7 +758,7 @@ public class HatSelector : MonoBehaviour
         Debug.Log("BUY purple HAT BUTTON: " + currentSelection + " BOUGHT HAT");
 
         // update the user profile
-        PlayerProfile.activeProfile.BuyHat(hatName.text);
+        PlayerProfile.activeProfile.BuyHat(all_hats[currentWorld][currentSelection].name);
 
         PlayerProfile.activeProfile.TotalPurpleCoinsSpent += all_hats[currentWorld][currentSelection].cost;
 
@@ -920,7 +919,7 @@ public class HatSelector : MonoBehaviour
                 hat_buttons[i].GetComponentsInChildren<Image>().ToList().Find(x => x.name.Equals("HatImage")).sprite = Resources.Load<Sprite>
                     ("ItemShop/hats/assets/" + all_hats[currentWorld][i].asset_path);
 
-                string hatTemp = LocalisationManager.GetTranslation(int.Parse(this.all_hats[currentWorld][i].name));
+                string hatTemp = this.all_hats[currentWorld][i].name;
 
                 // The first hat of world 0 always shows as unlocked.
                 if (PlayerProfile.activeProfile.HatsUnlocked.Contains(hatTemp) || (currentWorld == 0 && i == 0)) //ie) If the hat was unlocked//OR IS JUST
@@ -966,6 +965,11 @@ public class HatSelector : MonoBehaviour
             players_hat.LoadHatFromProfile(PlayerProfile.activeProfile, "Default_Player");
             //save
             SaveLoad.SaveActivePlayerProfile();
+        }
+        else
+        {
+            // Puts the equipped hat back in place of the last one previewed.
+            players_hat.LoadHatFromProfile(PlayerProfile.activeProfile, PlayerProfile.activeProfile.ProfileName);
         }
 
 

@@ -107,7 +107,8 @@ public class MainMenuTests
         Assert.Single(After(output, "PurpleBalance").Split('\n'), l => l.Contains("Padlock/Label = locked"));
         Assert.Equal(50, Saved(run, "IntTypes", "CurrentCoinsBalance").GetInt32());
         Assert.Equal(2, Saved(run, "IntTypes", "CurrentPurpleCoinsBalance").GetInt32());
-        Assert.Equal(new[] { "Top Hat", "Lab Goggles" }, Saved(run, "ListTypes", "HatsOwned").EnumerateArray().Select(h => h.GetString()));
+        // owned hats are kept by their text ids, the same in every language
+        Assert.Equal(new[] { "74", "76" }, Saved(run, "ListTypes", "HatsOwned").EnumerateArray().Select(h => h.GetString()));
         Assert.Equal(2, Saved(run, "IntTypes", "CurrentHatEquipped").GetInt32());
         Assert.Equal(0, Saved(run, "IntTypes", "CurrentWorldHatEquipped").GetInt32());
     }
@@ -131,6 +132,11 @@ public class MainMenuTests
         string back = After(output, "Scene: MainMenuScene");
         Assert.Contains("PlayButton/Text = RESUME", back);
         Assert.DoesNotContain("Profile/", back);
+
+        string world1 = string.Join(",", Enumerable.Range(1, 8).Select(l => "\"1_" + l + "\""));
+        string complete = WithProfile("\"GameStarted\":1", "\"LevelsCompleted\":[" + world1 + "],\"LevelsUnlocked\":[" + world1 + ",\"2_1\"]").FromMainMenu("press Menu_Down",
+            "press Menu_Down", "press Menu_Down", "press MenuSelect", "wait 1", "show Canvas/C_MainMenuScreen/Profile/Progress");
+        Assert.Contains("WorldsComplete/Value = 1/4", complete);
     }
 
     [Fact]
