@@ -28,9 +28,8 @@ public class HatLoader
 		if (lines.Count.Equals(0)) return null;
 
 		HatData data = null;
-		// The first line containing hat_name anywhere matches, so a name that is a substring of
-		// another hat's name or description can pick the wrong entry.
-		string line = lines.Find(x => x.Contains(hat_name));
+		// The first line whose name field equals hat_name matches.
+		string line = lines.Find(x => JsonUtility.FromJson<HatData>(x)?.name == hat_name);
 		if(string.IsNullOrEmpty(line))
 		{
 			Debug.LogError("no entry for: " + hat_name + " available");

@@ -544,11 +544,12 @@ public class LevelSelectManager : MonoBehaviour
 
         // change world
         currentWorld = newScreen;
-        // Wraps past either end, so left from world 1 goes to MAX_WORLDS and right from MAX_WORLDS
-        // goes to 1. MAX_WORLDS above 8 would index past the arrays, and any world never built (as
-        // in demo) has null entries.
-        currentWorld = (currentWorld < 1) ? MAX_WORLDS :
-                       (currentWorld > MAX_WORLDS) ? 1 :
+        // Wraps past either end of the built worlds, so left from world 1 goes to MAX_WORLDS (1 in
+        // demo, which builds world 1 alone) and right from there goes to 1. MAX_WORLDS above 8
+        // would index past the arrays.
+        int lastWorld = (!Helper.IsDemoMode()) ? MAX_WORLDS : 1;
+        currentWorld = (currentWorld < 1) ? lastWorld :
+                       (currentWorld > lastWorld) ? 1 :
                         currentWorld;
 
         // The fade needs the previous world to hide its backdrop; currentWorld is already the new

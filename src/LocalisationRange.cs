@@ -6,16 +6,16 @@ using UnityEngine;
 public class LocalisationRange : Localisation
 {
 
-    public int[] ids = new int[11];
+    public int[] ids = new int[15];
 
     override public void ApplyLocalisation()
     {
-        // Used directly as an array index, so ids must have an entry for every language that can
-        // be selected; NONE gives -1.
+        // Used directly as an array index, so ids has an entry for every language; NONE gives -1,
+        // which leaves the text untouched.
         int index = (int)LocalisationManager.currentLanguage;
 
         Debug.Log("INDEX: " + index);
-        id = ids[index];
+        id = (index < 0) ? -1 : ids[index];
         base.ApplyLocalisation();
     }
 }

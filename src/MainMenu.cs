@@ -54,19 +54,21 @@ public class MainMenu : Menu
             {
                 if (currentOffset < max_offset)
                 {
-                    // Moves 64 per frame; the final step can overshoot by up to 63, since the
-                    // screens move a full step while the offset is clamped.
+                    // Moves 64 per frame; the final step is cut short by what the offset is
+                    // clamped by, so the screens land exactly one screen width over.
+                    int step = transitionSpeed;
                     currentOffset += transitionSpeed;
 
                     if (currentOffset > max_offset)
                     {
+                        step -= currentOffset - max_offset;
                         currentOffset = max_offset;
                         moving = false;
                     }
 
                     // Only stops when the offset passes max_offset; an exact landing leaves moving
                     // true with no further movement.
-                    UpdateMenuPositions(transitionSpeed);
+                    UpdateMenuPositions(step);
                 }
             }
             else
@@ -75,17 +77,19 @@ public class MainMenu : Menu
                 if (currentOffset > 0)
                 {
                     ConsoleManager.Log("offset is: " + currentOffset);
+                    int step = transitionSpeed;
                     currentOffset -= transitionSpeed;
 
                     if (currentOffset <= 0)
                     {
+                        step += currentOffset;
                         moving = false;
                         currentOffset = 0;
 
                         ConsoleManager.Log("startPos returned to: " + startScreenBase.transform.position);
                     }
 
-                    UpdateMenuPositions(-transitionSpeed);
+                    UpdateMenuPositions(-step);
                 }
             }
         }

@@ -60,7 +60,7 @@ public class SwapPugMenuAgentCanvas : MonoBehaviour
 		switchTime = Random.Range(5f, 25f); //Choose random time between 5 and 25 secs for the next animation to occur
 
 		//random variety idle animations
-		switch (Random.Range(0,4))
+		switch (Random.Range(0,5))
 		{
 			case 0:
 				animTime = 3;
@@ -134,8 +134,8 @@ public class SwapPugMenuAgentCanvas : MonoBehaviour
 		}
 
 
-		// Used to exit random idle animations, only works if set timer ends, switch timer has not hit 0, isnt sleeping, and isnt currently playing an idle animation
-		if (animTime < 0 && switchTime > 0 && !idleAnim && !pugSleeping)
+		// Used to exit random idle animations, only works if set timer ends, isnt sleeping, and isnt currently playing an idle animation
+		if (animTime < 0 && !idleAnim && !pugSleeping)
 		{
 			
 			idleAnim = true;
