@@ -34,12 +34,9 @@ public class CameraRenderer : MonoBehaviour
                             if (Floor[i].transform.position.y - Floor[i].GetComponent<Collider2D>().bounds.extents.y < BC.transform.position.y + BC.bounds.extents.y)
                             {
                                 Floor[i].SetActive(true);
+                                continue;
                             }
                         }
-
-                        // Skips the disable below once x overlaps. An object that overlaps on x
-                        // but not on y is left in its current state, not hidden.
-                        continue;
                     }
                 }
                 Floor[i].SetActive(false);

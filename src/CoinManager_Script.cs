@@ -58,6 +58,11 @@ public class CoinManager_Script : MonoBehaviour
                 // The counter is taken from the list size, so it matches the banked snapshot
                 // rather than the coins picked up since.
                 i_PurpleCoinsCollected = PurpleCoinsCollected.Count;
+
+                if (null != CoinUI)
+                {
+                    CoinUI.UpdatePurpleUI(i_PurpleCoinsCollected);
+                }
             }
             else
             {
@@ -163,7 +168,10 @@ public class CoinManager_Script : MonoBehaviour
         try
         {
             i_PurpleCoinsCollected++;
-            CoinUI.UpdatePurpleUI(i_PurpleCoinsCollected);
+            if (CoinUI != null)
+            {
+                CoinUI.UpdatePurpleUI(i_PurpleCoinsCollected);
+            }
             if (!PurpleCoinsCollected.Contains(NID))
             {
                 PurpleCoinsCollected.Add(NID);

@@ -30,6 +30,10 @@ public class DimensionSwitchMaterial : DimensionSwitcher
         base.Awake();
     }
 
+    void OnDestroy() {
+        Destroy(switchMaterial);
+    }
+
     protected override void SetToCurrentDimension() {
         // Stops any blend in progress so two coroutines do not write _Blend at the same time.
         if (blendCoroutine != null) {

@@ -178,8 +178,8 @@ public class Helper
     public static Vector2[] CircleColliderToBoxPoints(Transform t, CircleCollider2D circle)
     {
         // Extents
-        float n = -circle.radius;
-        float s = circle.radius;
+        float n = circle.radius;
+        float s = -circle.radius;
         float w = -circle.radius;
         float e = circle.radius;
 
@@ -410,15 +410,15 @@ public class Helper
 
         DirectoryInfo directory = new DirectoryInfo(Helper.CheckFilePath(filePath));
 
-        // An empty pattern is passed to GetFiles when no type is given.
-        var type = fileType != "" ? fileType : "";
+        // With no type given every file is listed.
+        var type = fileType != "" ? fileType : "*";
 
         if (directory.GetFiles(type).Length == 0)
         {
             return false;
         }
 
-        FileInfo[] files_ = directory.GetFiles();
+        FileInfo[] files_ = directory.GetFiles(type);
 
         for (int i = 0; i < files_.Length; i++)
         {
@@ -523,7 +523,7 @@ public class Helper
             {
                 return 2;
             }
-            case "1-6":
+            case "1-3":
             {
                 return 3;
             }
@@ -531,15 +531,15 @@ public class Helper
             {
                 return 4;
             }
-            case "2-4":
+            case "2-7":
             {
                 return 5;
             }
-            case "3-2":
+            case "3-1":
             {
                 return 6;
             }
-            case "4-1":
+            case "4-4":
                 {
                     return 7;
                 }

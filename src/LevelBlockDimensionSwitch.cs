@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -14,7 +15,7 @@ public class LevelBlockDimensionSwitch : MonoBehaviour {
     LevelBlock level_block;
 
     // Start is called before the first frame update
-    void Start() {
+    IEnumerator Start() {
         level_block = GetComponent<LevelBlock>();
 
         swap_dimension_action += SwapDimension;
@@ -23,9 +24,15 @@ public class LevelBlockDimensionSwitch : MonoBehaviour {
         reset_dimension_action += resetDimension;
         GameManager.reset_switch_state.AddListener(reset_dimension_action);
 
-        // Relies on LevelBlock.Start having filled its children already; otherwise the block's
-        // tile array is still null.
+        // Waits a frame so that LevelBlock.Start, which Unity may run after this one, has filled
+        // the block's tile array.
+        yield return null;
         SwapDimension();
+    }
+
+    void OnDestroy() {
+        DimensionSwitch.dimension_switch_event.RemoveListener(swap_dimension_action);
+        GameManager.reset_switch_state.RemoveListener(reset_dimension_action);
     }
 
     // Update is called once per frame

@@ -41,9 +41,7 @@ public class LevelCollectables : MonoBehaviour
     void OnEnable() {
         if(!firstLoad)
         {
-            // The template list is emptied before ResetCoins runs, so this reset destroys the
-            // existing coins and has nothing to respawn.
-            savedCoins = new List<GameObject>();
+            // The templates saved in Start are kept, so the reset respawns every coin from them.
             coins = GetComponentsInChildren<Coin>();
             ResetCoins();
         }
@@ -62,8 +60,8 @@ public class LevelCollectables : MonoBehaviour
                     Destroy(coin.gameObject);
                 }
             }
-            //clear coin array
-            System.Array.Clear(coins, 0, coins.Length);
+            //new coin array, a slot for each template (collected coins are inactive and were not found)
+            coins = new Coin[savedCoins.Count];
             
             //respawn saved coins as active and add to new coin array
             int index = 0;
@@ -76,8 +74,6 @@ public class LevelCollectables : MonoBehaviour
                 resetCoin.transform.position = savedCoin.transform.position;
                 resetCoin.SetActive(true);
 
-                // Assumes there are no more templates than the coin array has slots, or this
-                // throws.
                 coins[index] = resetCoin.GetComponent<Coin>();
                 index++;
             }

@@ -28,12 +28,16 @@ public class ParallaxBackground : MonoBehaviour
     {
         cameraTransform = Camera.main.transform;
         camLastPosition = cameraTransform.position;
-        // Listeners are never removed, so the static event keeps a reference to this object after
-        // it is destroyed.
         swap_dimension_action += SwapDimension;
         DimensionSwitch.dimension_switch_event.AddListener(swap_dimension_action);
         reset_dimension_action += resetDimension;
         GameManager.reset_switch_state.AddListener(reset_dimension_action);
+    }
+
+    void OnDestroy()
+    {
+        DimensionSwitch.dimension_switch_event.RemoveListener(swap_dimension_action);
+        GameManager.reset_switch_state.RemoveListener(reset_dimension_action);
     }
 
     // Update is called once per frame

@@ -251,8 +251,8 @@ public class PlatformBuilder
                     platformParents[i].transform.SetParent(CreatedPlatform.transform);
                     master.dimensionObjects[i] = platformParents[i];
 
-                    // Ensure that only correct dimension is activated
-                    if (i != 0)
+                    // Ensure that only correct dimension is activated: the first parent built
+                    if (i != (platformParents[0] != null ? 0 : 1))
                     {
                         platformParents[i].SetActive(false);
                     }

@@ -23,10 +23,11 @@ public class PlaySoundFX : MonoBehaviour
     }
 
     /// <summary>
-    /// Cancels the loop's audio; pending Invoke calls end on the activeSelf check.
+    /// Cancels the loop's audio and its pending Invoke, so a re-enable starts one loop only.
     /// </summary>
     void OnDisable()
     {
+        CancelInvoke(nameof(PlaySound));
         SoundManager.StopAllSounds(sound);
     }
 

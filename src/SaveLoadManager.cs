@@ -29,7 +29,7 @@ public class SaveLoadManager
 
     public static bool SaveLevel(LevelSceneData sceneData)
     {
-        StreamWriter writer = OpenWriteFile("/Resources/LEVEL_DATA/", string.Format("{0}.txt", sceneData.LevelName));
+        using StreamWriter writer = OpenWriteFile("/Resources/LEVEL_DATA/", string.Format("{0}.txt", sceneData.LevelName));
         if (writer == null)
         {
             return false;
@@ -489,7 +489,7 @@ public class SaveLoadManager
     static void LoadTrigger(LevelObjectData data, LevelSceneData sceneData)
     {
         // NOTE use [trigger number]-[trigger type]-[string param] to parse trigger data
-        string[] dataSplit = data.name.Split('-');
+        string[] dataSplit = data.name.Split(new char[] { '-' }, 3);
         // Records with fewer than three parts are ignored silently.
         if (dataSplit.Length < 3)
         {

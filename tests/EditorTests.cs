@@ -159,6 +159,9 @@ public class EditorTests : IDisposable
         Assert.NotEmpty(common);
         Assert.Equal(common.Append("Vine").OrderBy(n => n), SaveLoadManager.GetPropFiles(2).OrderBy(n => n));
         Assert.Equal(common.OrderBy(n => n), SaveLoadManager.GetPropFiles(3).OrderBy(n => n));
+        Assert.True(Helper.GetAssetFileNames(out List<string> listed, world2));
+        Assert.Equal(new[] { "Vine" }, listed);
+        Assert.False(Helper.GetAssetFileNames(out listed, world2, "*.meta"));
 
         Assert.False(SaveLoadManager.LoadCurrentSettings(out LevelEditorSettings none));
         Assert.Null(none);
@@ -198,6 +201,16 @@ public class EditorTests : IDisposable
         Engine.Step();
         Assert.Contains("Log: Loaded Test Level Data: 1-2", log);
         Assert.Equal((Vector3)startRecord.Position + Vector3.back, Camera.main.transform.position);
+    }
+
+    [Fact]
+    public void ARuntimeSpikeBlockOfDimensionBShowsItsTiles()
+    {
+        File.WriteAllLines(LevelFile(1, 3), new[] { Line(0, -12, OBJECT_TYPE.MAIN, "MAIN"), Line(-4, -1, OBJECT_TYPE.START, "START"),
+            Line(8, -2, OBJECT_TYPE.OBSTACLE, "SPIKE_BLOCK_CROSS", 1) });
+        Assert.True(SaveLoadManager.LoadLevelData(new LevelSceneData(1, 3, true, false), 1, 3, true));
+        // In dimension A a B block shows its A_B tiles, as an A block shows its A_A tiles.
+        Assert.True(GameObject.Find("LEVEL_DATA/LEVEL_OBSTACLES/SPIKE_BLOCK_CROSS/BLOCK/DIMENSION_A_B").activeSelf);
     }
 
     [Fact]
