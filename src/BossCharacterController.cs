@@ -99,7 +99,6 @@ public class BossCharacterController : MonoBehaviour
         LevelDataEventManager.OnRuntimeLevelLoaded += OnRuntimeLevelLoaded;
         LevelDataEventManager.OnRuntimeLevelRestarted += OnRuntimeLevelRestarted;
 
-        // These listeners are never removed in OnDisable, unlike the level events.
         DimensionSwitch.dimension_switch_event.AddListener(OnSwitchBegin);
         DimensionSwitch.dimension_stopped_switch_event.AddListener(OnSwitchExit);
 
@@ -118,6 +117,9 @@ public class BossCharacterController : MonoBehaviour
     {
         LevelDataEventManager.OnRuntimeLevelLoaded -= OnRuntimeLevelLoaded;
         LevelDataEventManager.OnRuntimeLevelRestarted -= OnRuntimeLevelRestarted;
+
+        DimensionSwitch.dimension_switch_event.RemoveListener(OnSwitchBegin);
+        DimensionSwitch.dimension_stopped_switch_event.RemoveListener(OnSwitchExit);
     }
 
     /// <summary>
@@ -186,12 +188,14 @@ public class BossCharacterController : MonoBehaviour
             laserCoroutine = null;
         }
         
-        // Pooled laser objects are returned only when both references are set. The references
-        // themselves are never cleared.
-        if (lazorPrefab != null && lazorPrefabEnd != null)
+        // Pooled laser objects still held are returned and the references cleared, so a finished
+        // sequence's objects are not returned or altered again once the pool reuses them.
+        if (lazorPrefab != null || lazorPrefabEnd != null)
         {
             PoolingManager.ReturnToPool(lazorPrefab);
             PoolingManager.ReturnToPool(lazorPrefabEnd);
+            lazorPrefab = null;
+            lazorPrefabEnd = null;
         }
 
         laserCoverSprite.enabled = true;
@@ -333,6 +337,7 @@ public class BossCharacterController : MonoBehaviour
 
         lazorPrefab.transform.SetParent(null);
         PoolingManager.ReturnToPool(lazorPrefab);
+        lazorPrefab = null;
 
         laserCoverSprite.enabled = true;
         laserController.OnStopLaser();
@@ -342,7 +347,9 @@ public class BossCharacterController : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
 
+        lazorPrefabEnd.transform.SetParent(null);
         PoolingManager.ReturnToPool(lazorPrefabEnd);
+        lazorPrefabEnd = null;
     }
 
     void ClampPosition()

@@ -138,15 +138,16 @@ public class GameManager : MonoBehaviour
     private void InitialiseCheckpoints()
     {
         LevelCheckpoint[] checkpoints = Resources.FindObjectsOfTypeAll<LevelCheckpoint>();
-        // Index 0 is skipped. FindObjectsOfTypeAll also returns inactive objects and assets, and
-        // the array order is not guaranteed.
-        for (int i = 1; i < checkpoints.Length; i++)
+        // FindObjectsOfTypeAll also returns inactive objects and assets, and the array order is not
+        // guaranteed, so every entry is reset.
+        for (int i = 0; i < checkpoints.Length; i++)
         {
             // Each checkpoint is briefly activated so InitialiseSkin can run on an active object,
-            // then hidden again.
+            // then given back its own active state.
+            bool active = checkpoints[i].gameObject.activeSelf;
             checkpoints[i].gameObject.SetActive(true);
             checkpoints[i].InitialiseSkin();
-            checkpoints[i].gameObject.SetActive(false);
+            checkpoints[i].gameObject.SetActive(active);
         }
     }
 
@@ -222,15 +223,16 @@ public class GameManager : MonoBehaviour
 
 
             LevelCheckpoint[] checkpoints = Resources.FindObjectsOfTypeAll<LevelCheckpoint>();
-            for (int i = 1; i < checkpoints.Length; i++)
+            for (int i = 0; i < checkpoints.Length; i++)
             {
                 // Only checkpoints past the reached one are reset, so the earlier ones keep their
                 // state.
                 if (checkpoints[i].transform.position.x > checkpointPosition.x)
                 {
+                    bool active = checkpoints[i].gameObject.activeSelf;
                     checkpoints[i].gameObject.SetActive(true);
                     checkpoints[i].InitialiseSkin();
-                    checkpoints[i].gameObject.SetActive(false);
+                    checkpoints[i].gameObject.SetActive(active);
                 }
             }
         }

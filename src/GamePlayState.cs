@@ -36,6 +36,12 @@ public class GamePlayState : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        PlayerAliveState.player_alive_state_event.RemoveListener(playerAliveStateChanged);
+        InGameMenuState.ingame_menu_state_event.RemoveListener(ingameMenuStateChanged);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -277,11 +277,15 @@ public class LevelCellsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Level start and end markers, the level data root, special coins and power-ups are left out
-    /// of culling.
+    /// Level start and end markers, the level data root, special coins, power-ups and assets outside
+    /// the scene are left out of culling.
     /// </summary>
     bool IsValidObject(Collider2D c)
     {
+        // FindObjectsOfTypeAll also returns prefab assets, which lie in no scene
+        if (!c.gameObject.scene.IsValid())
+            return false;
+
         // Check for our level start
         if (c.name.Contains("LevelStart"))
             return false;

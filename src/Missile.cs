@@ -9,6 +9,12 @@ public class Missile : MonoBehaviour
         DimensionSwitch.dimension_switch_event.AddListener(OnSwitchBegin);
     }
 
+    void OnDestroy()
+    {
+        DimensionSwitch.dimension_stopped_switch_event.RemoveListener(OnSwitchExit);
+        DimensionSwitch.dimension_switch_event.RemoveListener(OnSwitchBegin);
+    }
+
     private void OnSwitchBegin()
     {
         Animator anim = transform.GetComponentInChildren<Animator>();

@@ -11,6 +11,7 @@ namespace UnityEngine.SceneManagement
         public string name { get; }
         public int buildIndex { get; }
         public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        public bool IsValid() => name != null;
         public static bool operator ==(Scene a, Scene b) => a.name == b.name;
         public static bool operator !=(Scene a, Scene b) => a.name != b.name;
         public override bool Equals(object o) => o is Scene s && s == this;

@@ -54,8 +54,10 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
-        internal Scene scene;
+        Scene sceneOf;
         internal bool isPrefab;
+        /// <summary>As Unity's: a prefab asset lies in no scene, so its scene is not valid.</summary>
+        public Scene scene { get => isPrefab ? default : sceneOf; internal set => sceneOf = value; }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool isStatic { get; set; }
