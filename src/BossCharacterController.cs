@@ -188,14 +188,12 @@ public class BossCharacterController : MonoBehaviour
             laserCoroutine = null;
         }
         
-        // Pooled laser objects still held are returned and the references cleared, so a finished
-        // sequence's objects are not returned or altered again once the pool reuses them.
+        // Pooled laser objects still held by a stopped sequence are returned; the references are
+        // cleared below, once their animation is running again.
         if (lazorPrefab != null || lazorPrefabEnd != null)
         {
             PoolingManager.ReturnToPool(lazorPrefab);
             PoolingManager.ReturnToPool(lazorPrefabEnd);
-            lazorPrefab = null;
-            lazorPrefabEnd = null;
         }
 
         laserCoverSprite.enabled = true;
@@ -226,6 +224,8 @@ public class BossCharacterController : MonoBehaviour
         {
             EnableAnimation(lazorPrefabEnd);
         }
+        lazorPrefab = null;
+        lazorPrefabEnd = null;
     }
 
     /// <summary>
@@ -330,6 +330,7 @@ public class BossCharacterController : MonoBehaviour
 
         lazorPrefab = PoolingManager.GetObject(lazorName, laserTransform.transform.position);
         lazorPrefab.transform.SetParent(laserTransform);
+        lazorPrefab.transform.GetComponentInChildren<Animator>().speed = 1f;
         laserController.OnLaserAlive();
         laserController.OnFireLaser();
 
@@ -344,6 +345,7 @@ public class BossCharacterController : MonoBehaviour
 
         lazorPrefabEnd = PoolingManager.GetObject(lazorName + "_End", laserTransform.transform.position);
         lazorPrefabEnd.transform.SetParent(laserTransform);
+        lazorPrefabEnd.transform.GetComponentInChildren<Animator>().speed = 1f;
 
         yield return new WaitForSeconds(1f);
 

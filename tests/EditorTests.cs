@@ -200,6 +200,22 @@ public class EditorTests : IDisposable
         Assert.Equal((Vector3)startRecord.Position + Vector3.back, Camera.main.transform.position);
     }
 
+    /// <summary>Issue 22: baking the cells of a loaded test level, with the editor's checkpoint prop loaded, takes the level's
+    /// objects, not the prefabs.</summary>
+    [Fact]
+    public void BakedCellsHoldTheLevelsObjectsOnly()
+    {
+        Engine.RegisterScene("1-2", () => Kit.Go("Loader").AddComponent<LevelLoaderScene>());
+        SceneManager.LoadScene("1-2");
+        Engine.Step();
+        UnityEngine.Object.FindObjectOfType<LevelLoaderScene>().LoadLevel();
+        Assert.NotNull(SaveLoadManager.GetPropToLoadFromName("Checkpoint", 1));
+        var cells = Kit.Go("Cells").AddComponent<LevelCellsManager>();
+        cells.BakeLevel();
+        Assert.Single(cells.cellsObjects, c => c.obj.GetComponent<LevelCheckpoint>());
+        Assert.Contains(cells.levelCells[0].objIDs, i => cells.cellsObjects[i].obj.GetComponent<LevelCheckpoint>());
+    }
+
     [Fact]
     public void LegacyDialogueFileIsParsed()
     {

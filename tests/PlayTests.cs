@@ -77,6 +77,17 @@ public class PlayTests
         Assert.Contains("\"CurrentCoinsBalance\": 0", profile);
     }
 
+    /// <summary>Issue 22: a retry from the start puts the reached flag of 1-1 back to its untouched skin, and it is reached again.</summary>
+    [Fact]
+    public void RetryFromTheStartResetsTheReachedCheckpoint()
+    {
+        string log = WithProfile("\"1_0\"", "\"1_1\"").FromMainMenu(Play, "wait 1.3", "hold Jump", "wait 0.5", "release Jump", "wait 5",
+            "show C_InGameMenus/C_GameOverMenu", "click C_InGameMenus/C_GameOverMenu/Buttons/RetryButton", "wait 1.3", "hold Jump", "wait 0.5", "release Jump", "wait 3");
+        string retried = log.Substring(log.IndexOf("C_GameOverMenu/DistanceText"));
+        Assert.Contains("Animation: Flag skin Sker_White", retried);
+        Assert.Contains("Animation: Flag Flag_Hit loop", retried.Substring(retried.IndexOf("Flag skin Sker_White")));
+    }
+
     /// <summary>Jobs 3, 4, 7: in A the wall of 1-2 stops the pug and kills it; in B it passes, takes every power-up and the shield
     /// takes the spike.</summary>
     [Fact]

@@ -151,6 +151,19 @@ public class StoryTests
         Assert.Matches("\"LevelsCompleted\": \\[[^\\]]*\"1_8\"", File.ReadAllText(run.ProfileFile));
     }
 
+    /// <summary>Issue 22: a retry from the pause menu while the boss charges its laser takes the charge glow off the boss.</summary>
+    [Fact]
+    public void RetryDuringTheLaserChargeLeavesNoLaserOnTheBoss()
+    {
+        const string Laser = "show LEVEL_DATA/LEVEL_OBJECTS/Boss/Sker/Laser";
+        string log = AtLevel("1_8").FromMainMenu(Play, "wait 2", "key X", "wait 5.5", "press Pause", "wait 0.5", Laser,
+            "click C_InGameMenus/C_PauseMenu/Buttons/RetryButton", "wait 1", Laser, "wait 12", Laser);
+        int retry = log.IndexOf("Laser/Lazor_Charge/Beam = Lazor_Charge");
+        Assert.True(retry > 0);
+        Assert.DoesNotContain("Lazor_Charge/Beam", log.Substring(retry + 10));
+        Assert.Contains("Laser: fire", log.Substring(retry));
+    }
+
     /// <summary>Job 4: completing 4-8 plays the outro with the OUTRO playlist, then the credits.</summary>
     [Fact]
     public void FinalLevelPlaysTheOutroThenCredits()

@@ -123,7 +123,9 @@ public static partial class Scenes
             Engine.RegisterPrefab("prefabs/boss/" + name, () =>
             {
                 var lazor = Kit.Go(name);
-                Kit.Go("Beam", lazor).AddComponent<Animator>();
+                var beam = Kit.Go("Beam", lazor);
+                beam.AddComponent<Animator>();
+                beam.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
                 return lazor;
             });
     }
