@@ -99,7 +99,6 @@ public class BossCharacterController : MonoBehaviour
         LevelDataEventManager.OnRuntimeLevelLoaded += OnRuntimeLevelLoaded;
         LevelDataEventManager.OnRuntimeLevelRestarted += OnRuntimeLevelRestarted;
 
-        // These listeners are never removed in OnDisable, unlike the level events.
         DimensionSwitch.dimension_switch_event.AddListener(OnSwitchBegin);
         DimensionSwitch.dimension_stopped_switch_event.AddListener(OnSwitchExit);
 
@@ -118,6 +117,9 @@ public class BossCharacterController : MonoBehaviour
     {
         LevelDataEventManager.OnRuntimeLevelLoaded -= OnRuntimeLevelLoaded;
         LevelDataEventManager.OnRuntimeLevelRestarted -= OnRuntimeLevelRestarted;
+
+        DimensionSwitch.dimension_switch_event.RemoveListener(OnSwitchBegin);
+        DimensionSwitch.dimension_stopped_switch_event.RemoveListener(OnSwitchExit);
     }
 
     /// <summary>
@@ -186,9 +188,9 @@ public class BossCharacterController : MonoBehaviour
             laserCoroutine = null;
         }
         
-        // Pooled laser objects are returned only when both references are set. The references
-        // themselves are never cleared.
-        if (lazorPrefab != null && lazorPrefabEnd != null)
+        // Pooled laser objects still held by a stopped sequence are returned; the references are
+        // cleared below, once their animation is running again.
+        if (lazorPrefab != null || lazorPrefabEnd != null)
         {
             PoolingManager.ReturnToPool(lazorPrefab);
             PoolingManager.ReturnToPool(lazorPrefabEnd);
@@ -222,6 +224,8 @@ public class BossCharacterController : MonoBehaviour
         {
             EnableAnimation(lazorPrefabEnd);
         }
+        lazorPrefab = null;
+        lazorPrefabEnd = null;
     }
 
     /// <summary>
@@ -326,6 +330,7 @@ public class BossCharacterController : MonoBehaviour
 
         lazorPrefab = PoolingManager.GetObject(lazorName, laserTransform.transform.position);
         lazorPrefab.transform.SetParent(laserTransform);
+        lazorPrefab.transform.GetComponentInChildren<Animator>().speed = 1f;
         laserController.OnLaserAlive();
         laserController.OnFireLaser();
 
@@ -333,16 +338,20 @@ public class BossCharacterController : MonoBehaviour
 
         lazorPrefab.transform.SetParent(null);
         PoolingManager.ReturnToPool(lazorPrefab);
+        lazorPrefab = null;
 
         laserCoverSprite.enabled = true;
         laserController.OnStopLaser();
 
         lazorPrefabEnd = PoolingManager.GetObject(lazorName + "_End", laserTransform.transform.position);
         lazorPrefabEnd.transform.SetParent(laserTransform);
+        lazorPrefabEnd.transform.GetComponentInChildren<Animator>().speed = 1f;
 
         yield return new WaitForSeconds(1f);
 
+        lazorPrefabEnd.transform.SetParent(null);
         PoolingManager.ReturnToPool(lazorPrefabEnd);
+        lazorPrefabEnd = null;
     }
 
     void ClampPosition()
