@@ -11,7 +11,7 @@ public class BarkScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // If Rewired is not ready at Start, player stays null and is never fetched again.
+        // If Rewired is not ready at Start, Update fetches the player once it is.
         if (ReInput.isReady)
         {
             player = ReInput.players.GetPlayer(0);
@@ -21,6 +21,15 @@ public class BarkScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (player == null)
+        {
+            if (!ReInput.isReady)
+            {
+                return;
+            }
+            player = ReInput.players.GetPlayer(0);
+        }
+
         if (player.GetButtonDown("Bark0") || player.GetButtonDown("Bark"))
         {
             SoundManager.PlaySound("SFX_Bark_1");

@@ -43,6 +43,11 @@ public class DimensionSwitch : MonoBehaviour
         LevelDataEventManager.OnPlayerSpawned -= OnPlayerSpawned;
     }
 
+    void OnDestroy()
+    {
+        GameManager.reset_switch_state.RemoveListener(OnResetSwitch);
+    }
+
     void OnPlayerSpawned()
     {
         // Switching is blocked for 0.8 s after spawn so that a held input does not flip the world
@@ -52,8 +57,8 @@ public class DimensionSwitch : MonoBehaviour
         // The spawn-time zoom is the target that the unwind step returns the camera to.
         camera_zoom_normal = Camera.main.orthographicSize;
         SoundManager.PlaySound("SFX_Switch");
-        // Added on every spawn with no matching removal, so repeated spawns add duplicate
-        // listeners.
+        // Taken off first, so repeated spawns keep a single listener; OnDestroy removes it.
+        GameManager.reset_switch_state.RemoveListener(OnResetSwitch);
         GameManager.reset_switch_state.AddListener(OnResetSwitch);
         StartCoroutine(DelayActivateSwitch());
     }
@@ -88,6 +93,12 @@ public class DimensionSwitch : MonoBehaviour
 
     private void OnResetSwitch()
     {
+        // A freeze still running ends on the next Update, which zooms back out and reports the
+        // switch stopped.
+        if (freeze_time)
+        {
+            total_freeze_time_remaining = 0f;
+        }
         freeze_time = false;
         current_world_dimension_state = WORLD_DIMENSION.A;
     }

@@ -29,6 +29,11 @@ public class DimensionSwitcher : MonoBehaviour {
         }
     }
 
+    protected virtual void OnDestroy() {
+        DimensionSwitch.dimension_switch_event.RemoveListener(OnSwapDimension);
+        GameManager.reset_switch_state.RemoveListener(OnResetDimension);
+    }
+
     public void OnSwapDimension() {
         SetToCurrentDimension();
     }

@@ -47,6 +47,11 @@ public class MovementActions : MonoBehaviour
     private int jumpStored;
 
     /// <summary>
+    /// A Jump press seen in Update, kept until the next fixed step reads it.
+    /// </summary>
+    private bool jumpPressed;
+
+    /// <summary>
     /// Per-step vertical move before power-up and height scaling, e.g. 0.15 * 0.3 minimum factor =
     /// 0.045 units per fixed step near the apex.
     /// </summary>
@@ -212,12 +217,13 @@ public class MovementActions : MonoBehaviour
                             FallBehaviour.fall_state = PlayerStates.FALL_STATE.GROUNDED;
                             PlayerStates.player_movement_state = PlayerStates.CURRENT_MOVEMENT.RUNNING;
                             // Re-sets RUNNING and notifies power-ups two frames later, after this
-                            // landing step has settled.
+                            // landing step has settled, unless a jump has begun by then.
                             StartCoroutine(canRunAgain());
                         }
                         else {
                             PlayerStates.player_movement_state = PlayerStates.CURRENT_MOVEMENT.STARTED_JUMP;
                             Debug.Log("Started jump - 314");
+                            this.jumpAction();
                             this.StartJump();
                             jumpStored = 0;
                         }
@@ -225,7 +231,7 @@ public class MovementActions : MonoBehaviour
                     if (FallBehaviour.fall_state.Equals(PlayerStates.FALL_STATE.GROUNDED))
                     {
                         GetComponent<SpriteRenderer>().flipX = true;
-                        if (InputStates.input_type_state.Equals(InputStates.INPUT_TYPE.JUMP) || Input.GetButtonDown("Jump"))
+                        if (InputStates.input_type_state.Equals(InputStates.INPUT_TYPE.JUMP) || jumpPressed)
                         {
                             if (PlayerStates.player_movement_state.Equals(PlayerStates.CURRENT_MOVEMENT.RUNNING) || PlayerStates.player_movement_state.Equals(PlayerStates.CURRENT_MOVEMENT.NONE))
                             {
@@ -249,7 +255,7 @@ public class MovementActions : MonoBehaviour
                         PlayerStates.player_movement_state = PlayerStates.CURRENT_MOVEMENT.JUMPING;
                     }
                     else {
-                        if (Input.GetButtonDown("Jump"))
+                        if (jumpPressed)
                         {
                             jumpStored = 30;
                         }
@@ -280,8 +286,17 @@ public class MovementActions : MonoBehaviour
         // Must run after the surface handling so the next step can detect the JUMPING to GROUNDED
         // transition.
         FallBehaviour.previous_fall_state = FallBehaviour.fall_state;
+        jumpPressed = false;
 
         UpdateCameraTracking();
+    }
+
+    void Update()
+    {
+        if (Input.GetButtonDown("Jump"))
+        {
+            jumpPressed = true;
+        }
     }
 
     public void UpdateCameraTracking()
@@ -305,8 +320,12 @@ public class MovementActions : MonoBehaviour
     {
         yield return null;
         yield return null;
-        PlayerStates.player_movement_state = PlayerStates.CURRENT_MOVEMENT.RUNNING;
-        powerUps.PlayerLanded();
+        // A jump started in these two frames has left the ground; it is not a landing.
+        if (FallBehaviour.fall_state.Equals(PlayerStates.FALL_STATE.GROUNDED))
+        {
+            PlayerStates.player_movement_state = PlayerStates.CURRENT_MOVEMENT.RUNNING;
+            powerUps.PlayerLanded();
+        }
     }
 
     private void OnCollisionExit2D(Collision2D collision)

@@ -131,6 +131,11 @@ public class MovementController : MonoBehaviour {
         playerController.controllers.maps.SetAllMapsEnabled(true);
     }
 
+    private void OnDestroy()
+    {
+        DimensionSwitch.dimension_switch_event.RemoveListener(OnSwapDimension);
+    }
+
     // Update is called once per frame
     protected void Update ()
     {
@@ -460,8 +465,10 @@ public class MovementController : MonoBehaviour {
         }
 
         DoJump();
-        // Does not check for a missing active profile.
-        PlayerProfile.activeProfile.TotalJumps++;
+        if (PlayerProfile.activeProfile != null)
+        {
+            PlayerProfile.activeProfile.TotalJumps++;
+        }
         return true;
     }
 

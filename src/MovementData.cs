@@ -81,7 +81,7 @@ public static class MovementData
         JSONMovementData json_move_data = JsonUtility.FromJson<JSONMovementData>(json);
 
         // if movedata is invalid, return an error
-        if (moveData == null)
+        if (json_move_data == null)
         {
             ConsoleManager.LogError("SET MOVE DATA FROM JSON ERROR: json data is invalid!");
             return false;
@@ -112,6 +112,7 @@ public static class MovementData
         // set all the default MoveData values
         SetMoveData("horizontal_speed", 300/50f);
         SetMoveData("floor_jump_power_x", 550);
+        SetMoveData("floor_jump_power_y", 60);
         SetMoveData("wall_jump_power_x", 105);
         SetMoveData("wall_jump_power_y", 250);
         SetMoveData("jump_magnitude", 6.5f);

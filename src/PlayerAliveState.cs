@@ -60,12 +60,21 @@ public class PlayerAliveState : MonoBehaviour {
     }
 
     /// <summary>
-    /// Subscribes on each enable; nothing shown unsubscribes, so repeated enables add more
-    /// listeners.
+    /// Subscribes on each enable; OnDisable unsubscribes.
     /// </summary>
     void OnEnable() {
         LevelDataEventManager.OnPlayerSpawned += OnPlayerSpawned;
         creatureObject.SetActive(true);
+    }
+
+    void OnDisable() {
+        LevelDataEventManager.OnPlayerSpawned -= OnPlayerSpawned;
+    }
+
+    void OnDestroy() {
+        Obstacle.player_collide_with_obstacle_event.RemoveListener(playerCollideWithSpike);
+        DimensionSwitch.dimension_switch_event.RemoveListener(OnSwitchBegin);
+        DimensionSwitch.dimension_stopped_switch_event.RemoveListener(OnSwitchEnd);
     }
 
     private void OnPlayerSpawned() {
@@ -98,21 +107,25 @@ public class PlayerAliveState : MonoBehaviour {
         int world = LevelManager.levelData.world - 1;
         int level = LevelManager.levelData.level - 1;
         LevelDataEventManager.PlayerFailed();
-        // Stats are recorded only when the profile list has entries, the indices are valid and the
-        // player died to the right of the start.
-        if (PlayerProfile.activeProfile.FurthestDistancePerLevel.Count > 0 && world >= 0 && level >= 0 && LevelSessionData.player.transform.position.x > start.transform.position.x) {
+        // Stats are recorded only when a profile is active, its list has entries, the indices are
+        // valid and the player died to the right of the start.
+        if (PlayerProfile.activeProfile != null && PlayerProfile.activeProfile.FurthestDistancePerLevel.Count > 0 && world >= 0 && level >= 0 && LevelSessionData.player.transform.position.x > start.transform.position.x) {
             // A new record uses only horizontal distance and clears the last death marker;
             // otherwise the marker is set where the player died.
             if (LevelSessionData.player.transform.position.x - start.transform.position.x > PlayerProfile.activeProfile.FurthestDistancePerLevel[world][level]) {
                 PlayerProfile.activeProfile.FurthestDistancePerLevel[world][level] = LevelSessionData.player.transform.position.x - start.transform.position.x;
-                PB.LastDeathPoint = Vector3.zero;
-                PB.dist = dist;
-            } else {
+                if (PB) {
+                    PB.LastDeathPoint = Vector3.zero;
+                    PB.dist = dist;
+                }
+            } else if (PB) {
                 PB.LastDeathPoint = LevelSessionData.player.transform.position;
                 PB.dist = dist;
             }
 
-            IGM.distanceTraveled = dist;
+            if (IGM) {
+                IGM.distanceTraveled = dist;
+            }
 
             if (PlayerProfile.activeProfile != null) {
                 // The distance is truncated to whole units before it is added to the total.

@@ -20,6 +20,12 @@ public class PlayerDimensionSwitch : MonoBehaviour
         DimensionSwitch.dimension_switch_event.AddListener(SwapDimension);
     }
 
+    void OnDestroy()
+    {
+        GameManager.reset_switch_state.RemoveListener(OnResetSwitch);
+        DimensionSwitch.dimension_switch_event.RemoveListener(SwapDimension);
+    }
+
     private void OnResetSwitch()
     {
         // Effects are only destroyed when more than one is tagged, so a single effect still

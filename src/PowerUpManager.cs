@@ -29,7 +29,8 @@ public class ActivePowerUp
         // Uses Time.time, which stops while timeScale is 0, so only switch pauses have to be
         // subtracted by hand.
         timeStarted = Time.time;
-        startOfPause = 0;
+        // One collected during a switch counts its pause from now; PauseTimer overwrites it.
+        startOfPause = Time.time;
         lengthOfPause = 0;
         this.duration = duration;
     }
@@ -117,6 +118,12 @@ public class PowerUpManager : MonoBehaviour
         DimensionSwitch.dimension_switch_event.AddListener(PauseTimer);
         DimensionSwitch.dimension_stopped_switch_event.AddListener(UnPauseTimer);
         InitPowerups();
+    }
+
+    void OnDestroy()
+    {
+        DimensionSwitch.dimension_switch_event.RemoveListener(PauseTimer);
+        DimensionSwitch.dimension_stopped_switch_event.RemoveListener(UnPauseTimer);
     }
 
     //initalise the power ups for the player

@@ -10,8 +10,8 @@ public class PugAnimationController : MonoBehaviour
     {
         get
         {
-            // Nothing shown in this class decrements busyTime; it only falls through
-            // ClearBusyState or an override.
+            // busyTime runs down while the animation is updated, or is cleared by ClearBusyState
+            // or an override.
             return this.busyTime > 0;
         }
     }
@@ -58,6 +58,12 @@ public class PugAnimationController : MonoBehaviour
         GameManager.reset_switch_state.AddListener(OnResetSwitch);
         DimensionSwitch.dimension_switch_event.AddListener(OnSwapDimension);
         SetHat();
+    }
+
+    private void OnDestroy()
+    {
+        GameManager.reset_switch_state.RemoveListener(OnResetSwitch);
+        DimensionSwitch.dimension_switch_event.RemoveListener(OnSwapDimension);
     }
 
     public void SetAnimation(string anim, bool overrideBusyState = false, bool loop = true, bool counter_clockwise = false, float blend_rate = 0.5f)
@@ -153,6 +159,7 @@ public class PugAnimationController : MonoBehaviour
 
         // do not update our animation if our time scale is 0
         if (this.cr.local_time_scale > 0) {
+            this.busyTime = Mathf.Max(0f, this.busyTime - Time.deltaTime);
             this.UpdateAnimations();
         }
     }
