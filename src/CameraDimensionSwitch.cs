@@ -20,6 +20,11 @@ public class CameraDimensionSwitch : MonoBehaviour
         dimension_switch = GameObject.Find("LEVEL_MANAGER").GetComponent<DimensionSwitch>();
         }
     }
+
+    void OnDestroy()
+    {
+        DimensionSwitch.dimension_switch_event.RemoveListener(swap_dimension_action);
+    }
     /// <summary>
     /// Keeps the VHS effect forced on every frame while the level manager's freeze_time is set,
     /// then turns it off once the freeze ends.

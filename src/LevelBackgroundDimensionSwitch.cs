@@ -29,6 +29,11 @@ public class LevelBackgroundDimensionSwitch : MonoBehaviour {
         SwapDimension();
     }
 
+    void OnDestroy() {
+        DimensionSwitch.dimension_switch_event.RemoveListener(swap_dimension_action);
+        GameManager.reset_switch_state.RemoveListener(OnResetSwitch);
+    }
+
     private void OnResetSwitch() {
         level_background.swapToCurrentDimension();
     }

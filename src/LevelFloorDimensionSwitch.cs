@@ -27,6 +27,11 @@ public class LevelFloorDimensionSwitch : MonoBehaviour {
         SwapDimension();
     }
 
+    void OnDestroy() {
+        DimensionSwitch.dimension_switch_event.RemoveListener(swap_dimension_action);
+        GameManager.reset_switch_state.RemoveListener(reset_dimension_action);
+    }
+
     private void resetDimension() {
         foreach (LevelTile tile in level_tiles) {
             tile.swapToCurrentDimension();

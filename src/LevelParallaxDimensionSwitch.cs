@@ -23,6 +23,11 @@ public class LevelParallaxDimensionSwitch : MonoBehaviour {
         GameManager.reset_switch_state.AddListener(reset_dimension_state);
     }
 
+    void OnDestroy() {
+        DimensionSwitch.dimension_switch_event.RemoveListener(swap_dimension_action);
+        GameManager.reset_switch_state.RemoveListener(reset_dimension_state);
+    }
+
     private void resetDimension() {
         parallax_layer.swapToCurrentDimension();
     }

@@ -35,6 +35,11 @@ public class TutorialManager : MonoBehaviour
         ResetEnvironment();
     }
 
+    void OnDestroy()
+    {
+        GameManager.reset_switch_state.RemoveListener(reset);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -23,10 +23,14 @@ public class TutorialStateHelper : MonoBehaviour
 		T_Purple_Coin = GameObject.Find("T_Purple_Coin");
 		T_Switch_1 = GameObject.Find("T_Switch_1");
 
-		// The listener is never removed, so it stays registered with GameManager after this object
-		// is destroyed.
+		// OnDestroy removes the listener again.
 		reset += ResetTutorial;
 		GameManager.reset_switch_state.AddListener(reset);
+	}
+
+	private void OnDestroy()
+	{
+		GameManager.reset_switch_state.RemoveListener(reset);
 	}
 
 	void ResetTutorial()
