@@ -30,8 +30,9 @@ public class DimensionSwitchMaterial : DimensionSwitcher
         base.Awake();
     }
 
-    void OnDestroy() {
+    protected override void OnDestroy() {
         Destroy(switchMaterial);
+        base.OnDestroy();
     }
 
     protected override void SetToCurrentDimension() {
