@@ -19,20 +19,23 @@ public class InGameMenuUI : MonoBehaviour
     void Start()
     {
         player = ReInput.players.GetPlayer(0);
-        TopMenu = GameObject.Find("C_InGameMenus").GetComponentInChildren<InGameMenu>();
+        TopMenu = GameObject.Find("C_InGameMenus")?.GetComponentInChildren<InGameMenu>();
     }
     void Update()
     {
         if (player.GetButtonDown("Pause") && CanPauseGame())
         {
             // Start may run before the menu object exists or the cached reference may have been
-            // destroyed, so the lookup is repeated here; Find throws nothing but returns null,
-            // which would fault on the next line.
+            // destroyed, so the lookup is repeated here; while the menu object is absent, Find
+            // returns null and the press is ignored.
             if (!TopMenu)
             {
-                TopMenu = GameObject.Find("C_InGameMenus").GetComponentInChildren<InGameMenu>();
+                TopMenu = GameObject.Find("C_InGameMenus")?.GetComponentInChildren<InGameMenu>();
             }
-            TopMenu.OnClickedPauseGame();
+            if (TopMenu)
+            {
+                TopMenu.OnClickedPauseGame();
+            }
         }
     }
     private bool CanPauseGame()

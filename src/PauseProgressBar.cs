@@ -82,8 +82,9 @@ public class PauseProgressBar : MonoBehaviour
 
 
         // Order matters: the level length and levelStart set here are used by the checkpoint and
-        // fill calculations.
+        // fill calculations, which are skipped while either end of the level is missing.
         CalculateLevelLength();
+        if (!levelStart || !levelEnd) return;
         SetUpCheckpoints();
         CalculateFillPercentages();
     }
@@ -95,6 +96,7 @@ public class PauseProgressBar : MonoBehaviour
         if (!levelStart || !levelEnd)
         {
             Debug.LogError("Either Level Start or Level End Not Found");
+            return;
         }
         // With LevelStart at x=10 and LevelEnd at x=210, levelLength is 200.
         levelLength = levelEnd.transform.position.x - levelStart.transform.position.x;

@@ -159,7 +159,7 @@ public class ProgressBar : MonoBehaviour
             // Checkpoint x is normalised against the level's start-to-end span, then scaled to a
             // 170-unit bar width (180 - 10). For example, a checkpoint halfway along the level
             // lands at 85 before the parent-scale multiply.
-            var pos = (CheckpointsInLevel[i].gameObject.transform.position.x - levelStart.transform.position.x) / (levelEnd.transform.position.x - levelStart.transform.position.x) * (180f - 10f);
+            var pos = (CheckpointsInLevel[i].gameObject.transform.position.x - levelStartPos.x) / (levelEndPos.x - levelStartPos.x) * (180f - 10f);
             GameObject i2 = Instantiate(CheckpointBase, new Vector3(0, -.5f, 0), transform.rotation);
             i2.transform.SetParent(gameObject.transform.GetChild(0));
             i2.GetComponent<RectTransform>().localPosition = new Vector3(pos * transform.parent.localScale.x, -.819f, 0);
