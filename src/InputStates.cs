@@ -19,9 +19,8 @@ public class InputStates : MonoBehaviour
     void Start()
     {
         // Both states start as NONE until input sets them.
-        int none_val = (int) INPUT_TYPE.NONE;
-        input_type_state = (INPUT_TYPE)none_val;
-        last_input_type_state = (INPUT_TYPE)none_val;
+        input_type_state = INPUT_TYPE.NONE;
+        last_input_type_state = INPUT_TYPE.NONE;
     }
 
     // Update is called once per frame
