@@ -303,8 +303,7 @@ public class MovementController : MonoBehaviour {
 
     protected void UpdateGroundedState()
     {
-        Collider2D[] cols = null;
-        cols = Physics2D.OverlapBoxAll(groundPosition.position, groundBoxExtents, 0, groundLayers);
+        Collider2D[] cols = Physics2D.OverlapBoxAll(groundPosition.position, groundBoxExtents, 0, groundLayers);
 
         if (cols == null || cols.Length == 0)
         {
