@@ -30,10 +30,10 @@ public class PlayerDimensionSwitch : MonoBehaviour
     {
         // Effects are only destroyed when more than one is tagged, so a single effect still
         // playing survives a reset.
-        GameObject[] switch_animation = GameObject.FindGameObjectsWithTag("player_switch_anim");
-        if (switch_animation.Length > 1)
+        GameObject[] switch_animations = GameObject.FindGameObjectsWithTag("player_switch_anim");
+        if (switch_animations.Length > 1)
         {
-            foreach (GameObject obj in switch_animation)
+            foreach (GameObject obj in switch_animations)
             {
                 Destroy(obj);
             }
