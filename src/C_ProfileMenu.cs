@@ -171,9 +171,9 @@ public class C_ProfileMenu : Menu
         playerData = PlayerProfile.activeProfile.GetPlayerProfileData();
 
         HS = new List<List<HatData>>();
-        foreach (string i in hats)
+        foreach (string hatFile in hats)
         {
-            HS.Add(HatLoader.LoadHatData(i));
+            HS.Add(HatLoader.LoadHatData(hatFile));
         }
 
         TotalHats = 0;
@@ -185,21 +185,21 @@ public class C_ProfileMenu : Menu
         // This keeps the first copy of every hat name that appears more than once in HatsOwned.
         // For example, ["a","a","b"] becomes ["a","b"]. The filtered list then replaces the
         // profile's list.
-        foreach (string j in PlayerProfile.activeProfile.HatsOwned)
+        foreach (string hatName in PlayerProfile.activeProfile.HatsOwned)
         {
-            hatcounter = 0; bool j1 = false;
-            foreach (string k in PlayerProfile.activeProfile.HatsOwned)
+            hatcounter = 0; bool found = false;
+            foreach (string otherHat in PlayerProfile.activeProfile.HatsOwned)
             {
-                if (j == k)
+                if (hatName == otherHat)
                 { hatcounter++;
-                    j1 = true;
+                    found = true;
                 }
             }
-            if (newHats.Contains(j))
+            if (newHats.Contains(hatName))
             { }
             else
             {
-               newHats.Add(j);
+               newHats.Add(hatName);
             }
         }
         PlayerProfile.activeProfile.HatsOwned = newHats;
@@ -216,18 +216,18 @@ public class C_ProfileMenu : Menu
         menuTabSelector = 0;
 
         //Unlock Lock
-        int i1 = 1;
-        // Dictionary enumeration order is assumed to match the order the pairs were added, so i1 =
+        int worldNum = 1;
+        // Dictionary enumeration order is assumed to match the order the pairs were added, so worldNum =
         // 1..4 lines up with worlds one to four. A world shows as unlocked only when exactly 8 of
         // its levels are in LevelsCompleted.
         foreach (KeyValuePair<GameObject, GameObject> pair in worldUnlockObjects)
         {
-            if (GetLevelsCompleteString(i1) == 8)
+            if (GetLevelsCompleteString(worldNum) == 8)
             {
                 pair.Key.SetActive(false);
                 pair.Value.SetActive(true);
             }
-            i1++;
+            worldNum++;
         }
         
         PopulateStatRows();
@@ -453,19 +453,19 @@ public class C_ProfileMenu : Menu
     private string GetWorldHatsString(int worldNum)
     {
         var p = PlayerProfile.activeProfile;
-        int j1 = 0;
+        int ownedCount = 0;
         if (HS != null)
         {
-            foreach (var j in p.HatsOwned)
+            foreach (var hatName in p.HatsOwned)
             {
                 // HS is indexed by world number (index 0 is the generic hats). A hat counts when
                 // its owned name equals the hat data's name, its text id.
                 for (int i = 0; i < HS[worldNum].Count; i++)
                 {
 
-                    if (j == HS[worldNum][i].name)
+                    if (hatName == HS[worldNum][i].name)
                     {
-                        j1++;
+                        ownedCount++;
                     }
                 }
 
@@ -473,7 +473,7 @@ public class C_ProfileMenu : Menu
         }
         else
         {
-            PercentageDone += j1;
+            PercentageDone += ownedCount;
         }
 
         if (HS != null)
@@ -482,28 +482,28 @@ public class C_ProfileMenu : Menu
         }
 
 
-        return j1 + "/" + HS[worldNum].Count;
+        return ownedCount + "/" + HS[worldNum].Count;
     }
 
     private int GetLevelsCompleteString(int worldNum)
     {
         var p = PlayerProfile.activeProfile;
-        int j1 = 0;
-        int j = p.LevelsPerWorld;
-        PercentageTotal += j; 
+        int complete = 0;
+        int levelsPerWorld = p.LevelsPerWorld;
+        PercentageTotal += levelsPerWorld; 
 
-        foreach (string i in p.LevelsCompleted)
+        foreach (string levelCompleted in p.LevelsCompleted)
         {
             // Only the first character of each completed-level id is read as the world digit,
             // which limits this to worlds 0 to 9. It also adds LevelsPerWorld to PercentageTotal
             // on every call. The tutorial's entry (level 0) is not one of the world's levels.
-            if (char.GetNumericValue(i[0]) == worldNum && !i.EndsWith("_0"))
+            if (char.GetNumericValue(levelCompleted[0]) == worldNum && !levelCompleted.EndsWith("_0"))
             {
-                j1++;
+                complete++;
             }
         }
 
-        return j1;
+        return complete;
 
     }
 
