@@ -160,10 +160,10 @@ public class C_ProfileMenu : Menu
 
     void Init()
     {
-        var gm = GameObject.Find("C_MenuScript");
-        if (gm)
+        var menuScript = GameObject.Find("C_MenuScript");
+        if (menuScript)
         {
-            navigator = gm.GetComponent<C_MainMenu>().navigator;
+            navigator = menuScript.GetComponent<C_MainMenu>().navigator;
         }
 
         // Init assumes an active profile exists. Every later read goes through
@@ -384,11 +384,11 @@ public class C_ProfileMenu : Menu
             // -1, the list sits one row lower.
             var moveTowardsY = i * -(AchievementsRowList[1].GetComponent<RectTransform>().sizeDelta.y + 10) ; 
             var TargetPos = new Vector2(450,  moveTowardsY + UpDownSelector * (AchievementsRowList[1].GetComponent<RectTransform>().sizeDelta.y + 10));
-            var test = AchievementsRowList[i].GetComponent<RectTransform>().anchoredPosition;
+            var rowPosition = AchievementsRowList[i].GetComponent<RectTransform>().anchoredPosition;
             // Init calls this only once, so the rows are placed at their targets straight away.
-            test = TargetPos;
+            rowPosition = TargetPos;
             AchievementsRowList[i].GetComponent<RectTransform>().anchoredPosition =
-                test;
+                rowPosition;
             // Rows outside the visible band from -355 to 10 are hidden by scaling them to zero,
             // not by deactivating them.
             if (AchievementsRowList[i].GetComponent<RectTransform>().anchoredPosition.y > 10 ||

@@ -24,10 +24,10 @@ public class C_SettingsMenu : Menu
 
     void Start()
     {
-        var gm = GameObject.Find("C_MenuScript");
-        if (gm)
+        var menuScript = GameObject.Find("C_MenuScript");
+        if (menuScript)
         {
-            navigator = gm.GetComponent<C_MainMenu>().navigator;
+            navigator = menuScript.GetComponent<C_MainMenu>().navigator;
         }
 
         MusicLevelSlider.onValueChanged.AddListener(OnMusicLevelChanged);
