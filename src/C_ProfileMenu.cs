@@ -610,7 +610,7 @@ public class C_ProfileMenu : Menu
         max += TotalHats;
         
         // Calculate and return percentage
-        var percentage = (float)total / (float)max;
+        var percentage = (float)total / max;
         PercentageGameProgress = (float)System.Math.Round(percentage, 2);
         
         return string.Format("{0:0.0}", PercentageGameProgress * 100f) + "%";
