@@ -101,7 +101,7 @@ public class HatSelector : MonoBehaviour
     private int prevMenuScroll;
 
     private int LocalWorld;
-    private int LocalLevel;
+    private int LocalHat;
 
     //prev button that was selected for world_buttons
     private Button oldButton;
@@ -446,13 +446,13 @@ public class HatSelector : MonoBehaviour
         button.colour = Color.Lerp(button.colour, new Color(1, 1, 1, a), 8 * Time.deltaTime);
 
         LocalWorld = PlayerProfile.activeProfile.CurrentWorldHatEquipped;
-        LocalLevel = PlayerProfile.activeProfile.CurrentHatEquipped;
+        LocalHat = PlayerProfile.activeProfile.CurrentHatEquipped;
 
         // a is never negative, so this condition only checks that the button is the equipped hat
         // in the current world.
-        if (currentWorld == LocalWorld && i == LocalLevel && a >= 0)
+        if (currentWorld == LocalWorld && i == LocalHat && a >= 0)
         {
-            if (LocalLevel != currentSelection)
+            if (LocalHat != currentSelection)
             {
                 Color b = Boarder.GetComponent<Image>().color;
 
@@ -864,7 +864,7 @@ public class HatSelector : MonoBehaviour
         hat_buttons.Clear();
 
         int world = PlayerProfile.activeProfile.CurrentWorldHatEquipped;
-        int num = PlayerProfile.activeProfile.CurrentHatEquipped;
+        int equippedHat = PlayerProfile.activeProfile.CurrentHatEquipped;
 
         
         //Creates Hat UI Button for as many hats that are in hat.json file
@@ -886,7 +886,7 @@ public class HatSelector : MonoBehaviour
             hat_buttons.Add(new_button);
 
             //should set the border by using the final i rather than currentselection to ensure ordering is right
-            if (currentWorld == world && i == num)
+            if (currentWorld == world && i == equippedHat)
             {
                 Boarder.transform.SetParent(new_button.transform);
                 this.Boarder.transform.localScale = BoarderScale * this.transform.parent.localScale;
@@ -1053,7 +1053,7 @@ public class HatSelector : MonoBehaviour
 
     private void RemoveCurrentHat()
     {
-        int num = PlayerProfile.activeProfile.CurrentHatEquipped;
+        int equippedHat = PlayerProfile.activeProfile.CurrentHatEquipped;
         int world = PlayerProfile.activeProfile.CurrentWorldHatEquipped;
 
         // The equipped indices are cleared to -1 during the reload, then restored, so the profile
@@ -1063,7 +1063,7 @@ public class HatSelector : MonoBehaviour
 
         players_hat.LoadHatFromProfile(PlayerProfile.activeProfile, "Default_Player");
 
-        PlayerProfile.activeProfile.CurrentHatEquipped = num; //Reset to save the profile with the correct hat index values
+        PlayerProfile.activeProfile.CurrentHatEquipped = equippedHat; //Reset to save the profile with the correct hat index values
         PlayerProfile.activeProfile.CurrentWorldHatEquipped = world;
     }
     public void SetCurrentWorld(int world)
