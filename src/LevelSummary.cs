@@ -31,19 +31,19 @@ public class LevelSummary : MonoBehaviour
 
     public float P;
     /// <summary>
-    /// Levels count out of a fixed 8, and levels and coins share one percentage. Example: L=2 with
-    /// 10 of 30 coins gives 12/38 = 31.6, shown as 31%.
+    /// Levels count out of a fixed 8, and levels and coins share one percentage. Example:
+    /// LevelsComplete=2 with 10 of 30 coins gives 12/38 = 31.6, shown as 31%.
     /// </summary>
-    public void SetData(int L, int CurrentCoins, int TotalCoins)
+    public void SetData(int LevelsComplete, int CurrentCoins, int TotalCoins)
     {
-        float totalCollectibles = L + CurrentCoins;
+        float totalCollectibles = LevelsComplete + CurrentCoins;
         float possibleCollectibles = TotalCoins + 8;
         P = (totalCollectibles / possibleCollectibles) * 100;
         Coins.text = CurrentCoins + "/" + TotalCoins;
-        Levels.text =  LocalisationManager.GetTranslation(GameText.CollectibleLevelsShort) + " " + L + "/" + 8;
+        Levels.text =  LocalisationManager.GetTranslation(GameText.CollectibleLevelsShort) + " " + LevelsComplete + "/" + 8;
 
         // With nothing collected, "0%" is shown directly instead of P.
-        if(L > 0 || CurrentCoins > 0)
+        if(LevelsComplete > 0 || CurrentCoins > 0)
         {
             Percentage.text = ((int)P).ToString() + "%";
         }
