@@ -66,10 +66,10 @@ public class InGameMenuNavigator : Navigator
         {
             if (pauseMenuBase.activeInHierarchy)
             {
-                GameObject eventSystem = GameObject.Find("C_InGameMenus/C_PauseMenu/Buttons");
-                if (null != eventSystem)
+                GameObject buttonsParent = GameObject.Find("C_InGameMenus/C_PauseMenu/Buttons");
+                if (null != buttonsParent)
                 {
-                    Button[] buttons = eventSystem.GetComponentsInChildren<Button>();
+                    Button[] buttons = buttonsParent.GetComponentsInChildren<Button>();
 
                     pauseScreenButtons = new List<Button>(buttons);
 
@@ -95,10 +95,10 @@ public class InGameMenuNavigator : Navigator
             
             if (failedMenuBase.activeInHierarchy)
             {
-                GameObject eventSystem = GameObject.Find("C_InGameMenus/C_GameOverMenu/Buttons");
-                if (null != eventSystem)
+                GameObject buttonsParent = GameObject.Find("C_InGameMenus/C_GameOverMenu/Buttons");
+                if (null != buttonsParent)
                 {
-                    Button[] buttons = eventSystem.GetComponentsInChildren<Button>();
+                    Button[] buttons = buttonsParent.GetComponentsInChildren<Button>();
 
                     failScreenButtons = new List<Button>(buttons);
 
@@ -122,10 +122,10 @@ public class InGameMenuNavigator : Navigator
 
             if (completeMenuBase.activeInHierarchy)
             {
-                GameObject eventSystem = GameObject.Find("C_InGameMenus/C_GameCompleteMenu/Buttons");
-                if (null != eventSystem)
+                GameObject buttonsParent = GameObject.Find("C_InGameMenus/C_GameCompleteMenu/Buttons");
+                if (null != buttonsParent)
                 {
-                    Button[] buttons = eventSystem.GetComponentsInChildren<Button>();
+                    Button[] buttons = buttonsParent.GetComponentsInChildren<Button>();
 
                     completeScreenButtons = new List<Button>(buttons);
 
