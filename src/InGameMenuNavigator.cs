@@ -299,10 +299,9 @@ public class InGameMenuNavigator : Navigator
             switch (currentMenuVertPos)
             {
                 case 0:
-                    float tempVar = currentMenuHorizPos;
                     // Each horizontal press moves the slider by 0.1 of its value. For example, 0.5
                     // becomes 0.6 after a right press.
-                    settingsMusicSlider.value += tempVar * 0.1f;
+                    settingsMusicSlider.value += currentMenuHorizPos * 0.1f;
                     settingsMusicSlider.Select();
                     // Resetting the horizontal position to 0 stops the slider from moving again on
                     // later frames without new input.
@@ -312,8 +311,7 @@ public class InGameMenuNavigator : Navigator
                     break;
 
                 case 1:
-                    tempVar = currentMenuHorizPos;
-                    settingsSfxSlider.value += tempVar * 0.1f;
+                    settingsSfxSlider.value += currentMenuHorizPos * 0.1f;
                     settingsSfxSlider.Select();
                     currentMenuHorizPos = 0;
                     settingSliders[0].SetSelectState(false);
