@@ -160,10 +160,10 @@ public class ProgressBar : MonoBehaviour
             // 170-unit bar width (180 - 10). For example, a checkpoint halfway along the level
             // lands at 85 before the parent-scale multiply.
             var pos = (CheckpointsInLevel[i].gameObject.transform.position.x - levelStartPos.x) / (levelEndPos.x - levelStartPos.x) * (180f - 10f);
-            GameObject i2 = Instantiate(CheckpointBase, new Vector3(0, -.5f, 0), transform.rotation);
-            i2.transform.SetParent(gameObject.transform.GetChild(0));
-            i2.GetComponent<RectTransform>().localPosition = new Vector3(pos * transform.parent.localScale.x, -.819f, 0);
-            i2.transform.localScale = new Vector3(.8f, .8f, 0);
+            GameObject checkpointMarker = Instantiate(CheckpointBase, new Vector3(0, -.5f, 0), transform.rotation);
+            checkpointMarker.transform.SetParent(gameObject.transform.GetChild(0));
+            checkpointMarker.GetComponent<RectTransform>().localPosition = new Vector3(pos * transform.parent.localScale.x, -.819f, 0);
+            checkpointMarker.transform.localScale = new Vector3(.8f, .8f, 0);
         }
     }
 
@@ -274,12 +274,12 @@ public class ProgressBar : MonoBehaviour
             {
                 // Indexing here assumes the profile holds at least world+1 lists, each with at
                 // least level+1 entries.
-                float f = PlayerProfile.activeProfile.FurthestDistancePerLevel[world][level];
+                float furthestDistance = PlayerProfile.activeProfile.FurthestDistancePerLevel[world][level];
 
                 // Check if the current player position is less than the furthest point
-                if (FP < (f / levelLength))
+                if (FP < (furthestDistance / levelLength))
                 {
-                    float newFP = (f / levelLength);
+                    float newFP = (furthestDistance / levelLength);
                     // Set FurthestMarker to the last known furthest distance
                     if (FurthestMarker)
                     {
