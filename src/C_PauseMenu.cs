@@ -94,21 +94,21 @@ public class C_PauseMenu : Menu
 
 		OnPauseMenu(false, 1.0f);
 
-		var script = transform.parent.transform.parent.Find("MenuScript").GetComponent<InGameMenu>();
+		var inGameMenu = transform.parent.transform.parent.Find("MenuScript").GetComponent<InGameMenu>();
 
 		// After closing, a pending death or completion screen reopens with its navigator;
 		// otherwise InGameMenu is told the pause menu just closed.
 		if (gameManager.GetComponent<GameManager>().deathTriggered)
 		{
-			script.navigator.NavigatorOnLevelFailed();
-			script.navigator.enabled = true;
-			script.failedMenuBase.SetActive(true);
+			inGameMenu.navigator.NavigatorOnLevelFailed();
+			inGameMenu.navigator.enabled = true;
+			inGameMenu.failedMenuBase.SetActive(true);
 		}
 		else if (gameManager.GetComponent<GameManager>().completedTriggered)
 		{
-			script.navigator.NavigatorOnLevelEndReached();
-			script.navigator.enabled = true;
-			script.completeMenuBase.SetActive(true);
+			inGameMenu.navigator.NavigatorOnLevelEndReached();
+			inGameMenu.navigator.enabled = true;
+			inGameMenu.completeMenuBase.SetActive(true);
 		}
 		else
 		{
@@ -199,9 +199,9 @@ public class C_PauseMenu : Menu
 			LevelDataEventManager.PlayerRetriedLevelFromCheckpoint();
 	}
 
-	public void OnPauseMenu(bool SetCoins, float MusicVol)
+	public void OnPauseMenu(bool paused, float MusicVol)
 	{
-		SoundManager.CheckPauseVolume(SetCoins, MusicVol);
+		SoundManager.CheckPauseVolume(paused, MusicVol);
 	}
 
 	public void OnExitButtonClicked()
