@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour
         // bring back fresh ones after the live ones have moved.
         foreach (GameObject distruptor in falling)
         {
-            GameObject copy = Instantiate(distruptor) as GameObject;
+            GameObject copy = Instantiate(distruptor);
             copy.name = distruptor.name;
             // Expects an object named Obstacles; if it is missing, the parent lookup throws.
             copy.transform.parent = parent.transform;
@@ -187,7 +187,7 @@ public class GameManager : MonoBehaviour
 
         foreach (GameObject distruptor in cachedFalling)
         {
-            GameObject copy = Instantiate(distruptor) as GameObject;
+            GameObject copy = Instantiate(distruptor);
             copy.transform.parent = parent.transform;
             copy.transform.position = distruptor.transform.position;
             copy.SetActive(true);
