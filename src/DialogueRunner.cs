@@ -95,8 +95,8 @@ public class DialogueRunner : MonoBehaviour
     [System.NonSerialized] private GameObject level_data;
     [System.NonSerialized] private GameObject level_manager;
     [System.NonSerialized] private GameObject console_menu_object;
-    [System.NonSerialized] private Vector3 levelManager;
-    [System.NonSerialized] private Vector3 levelData;
+    [System.NonSerialized] private Vector3 levelManagerPosition;
+    [System.NonSerialized] private Vector3 levelDataPosition;
     [System.NonSerialized] private Vector3 playerPosition;
     private Controller activeController;
     /// <summary>
@@ -164,7 +164,7 @@ public class DialogueRunner : MonoBehaviour
         level_data = GameObject.Find("LEVEL_DATA");
         if (level_data != null)
         {
-            levelData = level_data.transform.position;
+            levelDataPosition = level_data.transform.position;
             level_data.transform.position = new Vector3(level_data.transform.position.x,
                                                         level_data.transform.position.y,
                                                        100);
@@ -172,7 +172,7 @@ public class DialogueRunner : MonoBehaviour
         level_manager = GameObject.Find("LEVEL_MANAGER");
         if (level_manager != null)
         {
-            levelManager = level_manager.transform.position;
+            levelManagerPosition = level_manager.transform.position;
             level_manager.transform.position = new Vector3(level_manager.transform.position.x,
                                                           level_manager.transform.position.y,
                                                           100);
@@ -314,8 +314,8 @@ public class DialogueRunner : MonoBehaviour
         if (curtain == null || curtain.fillAmount >= 1)
         {
             runOutroCurtain = false;
-            if (level_data != null) { level_data.transform.position = levelData; }
-            if (level_manager != null) { level_manager.transform.position = levelManager; }
+            if (level_data != null) { level_data.transform.position = levelDataPosition; }
+            if (level_manager != null) { level_manager.transform.position = levelManagerPosition; }
             if (console_menu_object != null) { console_menu_object.SetActive(true); }
             if (menus != null) { menus.ResumePlay(); }
             LevelDataEventManager.CutsceneFinished();
