@@ -698,7 +698,6 @@ public class DialogueRunner : MonoBehaviour
         /// </summary>
         void OnControllerDisconnected(ControllerStatusChangedEventArgs args)
     {
-        var active = activeController;
         if (player.controllers.joystickCount > 0)
         {
             activeController = player.controllers.Joysticks[0];
