@@ -46,8 +46,7 @@ public class DialogueSystem : MonoBehaviour
         try
         {
             string file = File.ReadAllText(Application.dataPath + "/Resources/dialogue/" + file_name + ".json");
-            DialogueEvent de = JsonUtility.FromJson<DialogueEvent>(file);
-            return de;
+            return JsonUtility.FromJson<DialogueEvent>(file);
         }
         catch (IOException e)
         {
