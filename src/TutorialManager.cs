@@ -46,20 +46,20 @@ public class TutorialManager : MonoBehaviour
         if (null != controllerPlayer && controllerPlayer.GetButtonDown("Skip"))
         {
             // Find Tutorial State Manager
-            var TutorialStateManager = GameObject.Find("TutorialStateManager");
-            if (null != TutorialStateManager)
+            var tutorialStateManager = GameObject.Find("TutorialStateManager");
+            if (null != tutorialStateManager)
             {
                 // Skip does nothing unless the state manager's resetState is set.
-                if (TutorialStateManager.GetComponent<global::TutorialStateManager>().resetState)
+                if (tutorialStateManager.GetComponent<global::TutorialStateManager>().resetState)
                 {
-                    if (TutorialStateManager.GetComponent<global::TutorialStateManager>().targetScene != "")
+                    if (tutorialStateManager.GetComponent<global::TutorialStateManager>().targetScene != "")
                     {
                         // Re-enable jumping and switching
                         GameObject.Find("C_InGameMenus/MenuScript").GetComponent<InGameMenu>().jumpDisabled = false;
                         GameObject.Find("C_InGameMenus/MenuScript").GetComponent<InGameMenu>().switchDisabled = false;
 
-                        TutorialStateManager.GetComponent<global::TutorialStateManager>().resetState = true;
-                        global::TutorialStateManager targetTutorialStateManager = TutorialStateManager.GetComponent<global::TutorialStateManager>();
+                        tutorialStateManager.GetComponent<global::TutorialStateManager>().resetState = true;
+                        global::TutorialStateManager targetTutorialStateManager = tutorialStateManager.GetComponent<global::TutorialStateManager>();
                         SceneManager.LoadScene(targetTutorialStateManager.targetScene);
 
                         // LoadScene only switches scenes at the end of the frame, so this line
