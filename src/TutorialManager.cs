@@ -50,16 +50,16 @@ public class TutorialManager : MonoBehaviour
             if (null != tutorialStateManager)
             {
                 // Skip does nothing unless the state manager's resetState is set.
-                if (tutorialStateManager.GetComponent<global::TutorialStateManager>().resetState)
+                if (tutorialStateManager.GetComponent<TutorialStateManager>().resetState)
                 {
-                    if (tutorialStateManager.GetComponent<global::TutorialStateManager>().targetScene != "")
+                    if (tutorialStateManager.GetComponent<TutorialStateManager>().targetScene != "")
                     {
                         // Re-enable jumping and switching
                         GameObject.Find("C_InGameMenus/MenuScript").GetComponent<InGameMenu>().jumpDisabled = false;
                         GameObject.Find("C_InGameMenus/MenuScript").GetComponent<InGameMenu>().switchDisabled = false;
 
-                        tutorialStateManager.GetComponent<global::TutorialStateManager>().resetState = true;
-                        global::TutorialStateManager targetTutorialStateManager = tutorialStateManager.GetComponent<global::TutorialStateManager>();
+                        tutorialStateManager.GetComponent<TutorialStateManager>().resetState = true;
+                        TutorialStateManager targetTutorialStateManager = tutorialStateManager.GetComponent<TutorialStateManager>();
                         SceneManager.LoadScene(targetTutorialStateManager.targetScene);
 
                         // LoadScene only switches scenes at the end of the frame, so this line
