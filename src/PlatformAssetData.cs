@@ -28,9 +28,9 @@ public class PlatformAssetData
 		// Slot order must match CORNER_TILE, EDGE_TILE and FILL_TILE in PlatformBuilder.
 		this.sprites = new Sprite[3];
 
-		this.sprites[0] = Resources.Load<Sprite>(this.Corner());
-		this.sprites[1] = Resources.Load<Sprite>(this.Edge());
-		this.sprites[2] = Resources.Load<Sprite>("tiles/white"); // Fill tile
+		this.sprites[PlatformBuilder.CORNER_TILE] = Resources.Load<Sprite>(this.Corner());
+		this.sprites[PlatformBuilder.EDGE_TILE] = Resources.Load<Sprite>(this.Edge());
+		this.sprites[PlatformBuilder.FILL_TILE] = Resources.Load<Sprite>("tiles/white"); // Fill tile
 
 		// Always reports success, even when Resources.Load finds no sprite; a missing sprite shows
 		// up as a null entry that the builder skips.
