@@ -21,7 +21,7 @@ public struct LevelFileData
         level--;
 
         // World and level are 1-based, so world 2, level 3 lands at index (1 * 8) + 2 = 10.
-        fileStates[(world * 8)+level] = state;
+        fileStates[(world * LevelEditor.LEVEL_COUNT)+level] = state;
     }
 
     public int GetFileState(int world, int level)
@@ -30,6 +30,6 @@ public struct LevelFileData
         level--;
 
         // Levels above 8 run into the next world's slots; an index beyond the array length throws.
-        return fileStates[(world * 8) + level];
+        return fileStates[(world * LevelEditor.LEVEL_COUNT) + level];
     }
 }

@@ -260,9 +260,9 @@ public class SaveLoadManager
     {
         // Worlds and levels are both 1 to 8. The search goes world by world, and the first file
         // that exists is loaded, even if it is empty.
-        for (int i = 1; i <= 8; i++)
+        for (int i = 1; i <= LevelEditor.WORLD_COUNT; i++)
         {
-            for (int j = 1; j <= 8; j++)
+            for (int j = 1; j <= LevelEditor.LEVEL_COUNT; j++)
             {
                 string levelName = string.Format("LEVEL_{0}_{1}.txt", i, j);
                 if (LevelDataExists(levelName))
@@ -594,9 +594,9 @@ public class SaveLoadManager
     // Should only be used for editor
     public static void CheckLevelFiles()
     {
-        for (int i = 1; i <= 8; i++)
+        for (int i = 1; i <= LevelEditor.WORLD_COUNT; i++)
         {
-            for (int j = 1; j <= 8; j++)
+            for (int j = 1; j <= LevelEditor.LEVEL_COUNT; j++)
             {
                 string levelName = string.Format("LEVEL_{0}_{1}.txt", i, j);
                 if (!LevelDataExists(levelName))
@@ -613,9 +613,9 @@ public class SaveLoadManager
     {
         // 64 means 8 worlds times 8 levels.
         fileData = new LevelFileData(64);
-        for (int i = 1; i <= 8; i++)
+        for (int i = 1; i <= LevelEditor.WORLD_COUNT; i++)
         {
-            for (int j = 1; j <= 8; j++)
+            for (int j = 1; j <= LevelEditor.LEVEL_COUNT; j++)
             {
                 string levelName = string.Format("LEVEL_{0}_{1}.txt", i, j);
                 if (!LevelDataExists(levelName))
@@ -742,7 +742,7 @@ public class SaveLoadManager
 
         // Counts name matches in levels 1 to 8 of one world. Missing files are skipped with a
         // warning.
-        for (int j = 1; j <= 8; j++)
+        for (int j = 1; j <= LevelEditor.LEVEL_COUNT; j++)
         {
             string levelName = string.Format("LEVEL_{0}_{1}.txt", worldNumber, j);
 
