@@ -108,17 +108,17 @@ public class ObstacleBuilder
     {
         // A neutral spike uses one sprite; otherwise four are loaded in a fixed order that
         // BuildSpikeOne indexes into.
-        string first = string.Format("sprites/spikes/world_{0}/", worldNumber);
+        string folder = string.Format("sprites/spikes/world_{0}/", worldNumber);
         if (dimensionType == WORLD_DIMENSION.NEUTRAL)
         {
-            requiredSprites.Add(Resources.Load<Sprite>(first + "n_wide"));
+            requiredSprites.Add(Resources.Load<Sprite>(folder + "n_wide"));
             return;
         }
 
-        requiredSprites.Add(Resources.Load<Sprite>(first + "a_wide_1"));
-        requiredSprites.Add(Resources.Load<Sprite>(first + "b_wide_1"));
-        requiredSprites.Add(Resources.Load<Sprite>(first + "b_wide_2"));
-        requiredSprites.Add(Resources.Load<Sprite>(first + "a_wide_2"));
+        requiredSprites.Add(Resources.Load<Sprite>(folder + "a_wide_1"));
+        requiredSprites.Add(Resources.Load<Sprite>(folder + "b_wide_1"));
+        requiredSprites.Add(Resources.Load<Sprite>(folder + "b_wide_2"));
+        requiredSprites.Add(Resources.Load<Sprite>(folder + "a_wide_2"));
     }
     #endregion
 
