@@ -211,8 +211,8 @@ public class LevelCellsManager : MonoBehaviour
 
         for (int l = 0; l < levelCells[cellIndex].objIDs.Count; l++)
         {
-            int obj = levelCells[cellIndex].objIDs[l];
-            Gizmos.DrawSphere(cellsObjects[obj].Position, 1f);
+            int index = levelCells[cellIndex].objIDs[l];
+            Gizmos.DrawSphere(cellsObjects[index].Position, 1f);
         }
     }
 
