@@ -366,10 +366,10 @@ public class Helper
 
     public static bool IsTutorialStage()
     {
-        var worlds = GetActiveSceneNames();
+        var sceneNames = GetActiveSceneNames();
         // A loaded scene whose name contains "1-0" marks the tutorial; otherwise loaded level data
         // decides.
-        var result = System.Array.Find(worlds, element => element.Contains("1-0"));
+        var result = System.Array.Find(sceneNames, element => element.Contains("1-0"));
         if (string.IsNullOrEmpty(result) && GameObject.Find("LEVEL_DATA"))
         {
             return LevelManager.levelData.world == 1 && LevelManager.levelData.level == 0;
