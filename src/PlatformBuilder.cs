@@ -385,25 +385,25 @@ public class PlatformBuilder
 
     protected virtual bool BuildTile(int r, int c, int index, WORLD_DIMENSION platformDimension)
     {
-        PlatformAsset assetData = this.GetTile(index, r, c);
+        PlatformAsset tileAsset = this.GetTile(index, r, c);
 
-        if (assetData.sprite == null)
+        if (tileAsset.sprite == null)
         {
             // A missing sprite counts as success only for fill positions, which CreateFillTile
             // covers with one stretched sprite instead.
-            return assetData.isFillTile;
+            return tileAsset.isFillTile;
         }
 
-        GameObject sprite = new GameObject(assetData.sprite.name);
+        GameObject sprite = new GameObject(tileAsset.sprite.name);
         sprite.transform.SetParent(this.platformParents[index].transform);
         sprite.tag = "FloorTile";
         sprite.layer = LayerMask.NameToLayer("Floor");
 
         // Sprite configuration
         SpriteRenderer renderer = sprite.AddComponent<SpriteRenderer>();
-        renderer.sprite = assetData.sprite;
-        renderer.flipX = assetData.flipX;
-        renderer.flipY = assetData.flipY;
+        renderer.sprite = tileAsset.sprite;
+        renderer.flipX = tileAsset.flipX;
+        renderer.flipY = tileAsset.flipY;
 
         // Entity transform
         float firstTileOffset_x = ((float)this.width - 1) / 2.0f * -0.5f;
@@ -414,9 +414,9 @@ public class PlatformBuilder
         float tileOffset_y = r * -0.5f + firstTileOffset_y; // Negative because rows go downwards as they go up
 
         sprite.transform.localPosition = new Vector3(tileOffset_x, tileOffset_y, 0);
-        sprite.transform.localRotation = Quaternion.Euler(0, 0, assetData.angle * 90);
+        sprite.transform.localRotation = Quaternion.Euler(0, 0, tileAsset.angle * 90);
 
-        if (assetData.isFillTile)
+        if (tileAsset.isFillTile)
         {
             WORLD_DIMENSION dimension = index <= 1 ? WORLD_DIMENSION.A : WORLD_DIMENSION.B;
 
