@@ -248,12 +248,12 @@ public class SteamAchievementManager : AchievementManager
     /// </summary>
     public override async Task<bool> ResetAllAchievementsAsync()
     {
-        var resetStatsTask = await ResetStatsAsync().ConfigureAwait(true);
-        if (resetStatsTask == null)
+        var resetStatsResult = await ResetStatsAsync().ConfigureAwait(true);
+        if (resetStatsResult == null)
         {
             return false;
         }
-        return resetStatsTask.Value.m_eResult == EResult.k_EResultOK;
+        return resetStatsResult.Value.m_eResult == EResult.k_EResultOK;
     }
 
     private static async Task<UserStatsReceived_t?> RequestStatsAsyncInternal(CGameID thisGameId)
